@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Assets.Scripts.GUI.Animations
+{
+    public class NguiRotateAround : MonoBehaviour
+    {
+        internal void Update()
+        {
+            // Despite the name, this is degrees per frame: -10 degrees per second clockwise, e.g.
+            // -0.167 at 60 fps.
+            float rotationsPerMinute = -Time.deltaTime * 10;
+
+            transform.localEulerAngles += new Vector3(0, 0, rotationsPerMinute);
+        }
+    }
+}

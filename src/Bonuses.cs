@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using Assets.Scripts.Bonus;
+using UnitySharedLibrary.Utils;
+using UnityEngine;
+
+/// <summary>
+/// Bonuses
+/// </summary>
+public class Bonuses : MonoBehaviour {
+    private Dictionary<Transform, PlaceInScene> dictPlacesInScene;
+
+    void Awake()
+    {
+        // Includes this root transform, so it is also restored on Initialize.
+        Transform[] tr = GetComponentsInChildren<Transform>();
+        if (tr.Length > 0)
+        {
+            dictPlacesInScene = new Dictionary<Transform, PlaceInScene>();
+            foreach (Transform t in tr)
+            {
+                dictPlacesInScene.Add(t, new PlaceInScene(t));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Puts every bonus back at its recorded pose and puts its rigidbody to sleep; Awake must have
+    /// filled the dictionary first.
+    /// </summary>
+    public void Initialize()
+    {
+        foreach (KeyValuePair<Transform, PlaceInScene> pair in dictPlacesInScene)
+        {
+            Transform t = pair.Key;
+            PlaceInScene p = pair.Value;
+            t.position = pair.Value.position;
+            t.rotation = pair.Value.rotation;
+            if (t.rigidbody != null)
+                t.rigidbody.Sleep();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+	public class CentralPlace : MonoBehaviour
+	{
+		void OnEnable()
+		{
+		}
+	}
