@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Scripts.Global;
-using Assets.Scripts.Menus;
-using Assets.Scripts.Utils;
 using GA.API;
 using UnitySharedLibrary.Global;
 

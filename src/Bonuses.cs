@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Bonus;
 using UnitySharedLibrary.Utils;
 using UnityEngine;
 

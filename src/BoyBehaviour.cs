@@ -15,7 +15,7 @@ public class BoyBehaviour : GoalKeeper, IAnimatedCharacter, IGoalKeeper, IObserv
     public enum BoyType
     {
         GoalKeeper,
-        Blocking
+        Blocking, BallCollider
     }
     
     public IkLimbC ikLimbLeft;

@@ -33,7 +33,7 @@ public class BreakableWindow : MonoBehaviour {
             AudioController.Play(SoundBreak, transform);
             triggered = true;
             // Each break also switches the panel state and shakes the main camera.
-            Singleton<PlaceSwitcher>.Instance.PanelMove.StateMachine.ChangeState(new NGUIPanelState.StrikedBallPanelState("badboy01.mp4"));
+            Singleton<PlaceSwitcher>.Instance.PanelMove.StateMachine.ChangeState(new Assets.Scripts.NGUI.NGUIPanelState.StrikedBallPanelState("badboy01.mp4"));
             Camera.main.GetComponent<MainCamera>().ShakeCamera();
             StartCoroutine(ResetMaterialCoroutine());
         }

@@ -2,7 +2,6 @@ using System;
 using Assets.Scripts.Ball;
 using Assets.Scripts.Global;
 using UnityEngine;
-using NewGame.Controllers;
 using UnitySharedLibrary.Global;
 
 public class CansTrigger : GoalTrigger {

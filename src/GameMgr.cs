@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Control;
 using Assets.Scripts.Game.Score;
-using Assets.Scripts.Gameplay;
 
 /// <summary>
 /// Built once with the type; construction also sends analytics events and initializes the Facebook

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Game.Score;
-using Assets.Scripts.Gameplay;
-using Assets.Scripts.Minigames.Caravans;
 using UnityEngine;
 
 public static class Globals {

@@ -1,5 +1,4 @@
 using Assets.Scripts.Ball;
-using Assets.Scripts.GUI.Game;
 using Assets.Scripts.Global;
 using UnityEngine;
 using UnitySharedLibrary.Global;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Assets.Scripts.Ball;
 using Assets.Scripts.Game;
 using Assets.Scripts.Game.Attempt;
+using Assets.Scripts.Global;
 using UnityEngine;
 using UnitySharedLibrary.Global;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Score = Assets.Scripts.GUI.Models.Score;
+using Score = Assets.Scripts.Game.Score.Score;
 
 public class MainMenuScoreUpdater : MonoBehaviour
 {

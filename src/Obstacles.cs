@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Global;
-using Assets.Scripts.Obstacle;
 using Assets.Scripts.Sounds;
 using UnitySharedLibrary.Utils;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using UnitySharedLibrary.Global;
-using UnitySharedLibrary.ServicesOld.GUI;
 using UnityEngine;
 
 using UnitySharedLibrary.Utils;

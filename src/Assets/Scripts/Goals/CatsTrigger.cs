@@ -35,7 +35,7 @@ namespace Assets.Scripts.Goals
 		public override void OnTriggerEnter(Collider other) {
 			if (!_catFrightened && other.CompareTag("Ball")) {
 				MyLogger.Info("Outside of cat trigger was hit");
-				var ball = collider.gameObject;
+				var ball = other.gameObject;
 				var ballController = Singleton<PlaceSwitcher>.Instance.BallController;
 				// coef and itemsCountCoef are overwritten; objectValueTrigger and hitItemsCount
 				// accumulate.

@@ -91,7 +91,7 @@ namespace Assets.Scripts.NGUI
             }
             // Control type is read on every enable, so a settings change applies the next time the
             // HUD is shown.
-            Move = GameMgr.Instance.ControlType == ControlTypes.Joystick ? (IMove) _joystickMove : _gyroMove;
+            Move = GameMgr.Instance.ControlType == ControlType.Joystick ? (IMove) _joystickMove : _gyroMove;
             Move.Enable();
             Move.MovementAmountChanged += ControlAmountDragged;
             MyLogger.Info(string.Format("HUD enabled with controller {0}", Move));

@@ -1,4 +1,3 @@
-using Assets.Scripts.Game.Accessory;
 using UnityEngine;
 
 namespace Assets.Scripts.FSM.Player

@@ -1,5 +1,4 @@
 using Assets.Scripts.Global;
-using Assets.Scripts.GUI.Game;
 using Assets.Scripts.NGUI;
 using UnityEngine;
 using UnitySharedLibrary.Global;

@@ -43,7 +43,7 @@ namespace Assets.Scripts.GUI.Tutorials
         /// </summary>
         internal void OnEnable()
         {
-            if (GameMgr.Instance.ControlType == ControlType.Gyro)
+            if (GameMgr.Instance.ControlType == ControlType.Gyroscope)
             {
                 // With gyro control this tutorial does not apply, so it hands back to the options
                 // state immediately.

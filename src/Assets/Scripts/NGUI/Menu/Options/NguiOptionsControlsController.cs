@@ -38,7 +38,7 @@ namespace Assets.Scripts.NGUI.Menu.Options
             switch (buttonName)
             {
                 case "buttonGyro":
-                    GameMgr.Instance.ControlType = ControlType.Gyro;
+                    GameMgr.Instance.ControlType = ControlType.Gyroscope;
                     MyLogger.Info("Control changed to Gyroscope");
                     Singleton<PlaceSwitcher>.Instance.PanelMove.GetComponent<GyroMove>().ResetGyro();
                     GA.API.Design.NewEvent("Control:Changed:Gyroscope");

@@ -1,6 +1,6 @@
 using Assets.Scripts.DiFsm;
 using Assets.Scripts.GUI.Tutorials;
-using GA;
+using GA.API;
 using UnitySharedLibrary.Global;
 
 namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialState
@@ -13,7 +13,7 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
     {
         public void OnEnter(AnimatedTutorialGhostPlayer entity)
         {
-            API.Design.NewEvent("Tutorial:Ghost:Joystick:Follow");
+            Design.NewEvent("Tutorial:Ghost:Joystick:Follow");
 
             entity.Animator.SetBool("continue", false);
 

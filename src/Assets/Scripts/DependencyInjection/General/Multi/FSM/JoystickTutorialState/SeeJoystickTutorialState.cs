@@ -1,6 +1,6 @@
 using Assets.Scripts.DiFsm;
 using Assets.Scripts.GUI.Tutorials;
-using GA;
+using GA.API;
 using UnityEngine;
 
 namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialState
@@ -13,7 +13,7 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
     {
         public void OnEnter(AnimatedTutorialGhostPlayer entity)
         {
-            API.Design.NewEvent("Tutorial:Ghost:Joystick:Started");
+            Design.NewEvent("Tutorial:Ghost:Joystick:Started");
 
             // The Follow step sets "continue" back to false.
             entity.Animator.SetBool("continue", true);

@@ -1,7 +1,7 @@
 using System.Collections;
 using Assets.Scripts.DiFsm;
 using Assets.Scripts.GUI.Tutorials;
-using GA;
+using GA.API;
 using UnityEngine;
 
 namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialState
@@ -10,7 +10,7 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
     {
         public void OnEnter(AnimatedTutorialGhostPlayer entity)
         {
-            API.Design.NewEvent("Tutorial:Ghost:Joystick:Finished");
+            Design.NewEvent("Tutorial:Ghost:Joystick:Finished");
             Global.MyLogger.Info("Tutorial completed");
 
             entity.HeaderLabel.text = "GREAT!";

@@ -1,6 +1,6 @@
 using Assets.Scripts.DiFsm;
 using Assets.Scripts.GUI.Tutorials;
-using GA;
+using GA.API;
 using UnityEngine;
 
 namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialState
@@ -12,7 +12,7 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
     {
         public void OnEnter(AnimatedTutorialGhostPlayer entity)
         {
-            API.Design.NewEvent("Tutorial:Ghost:Joystick:Skipped");
+            Design.NewEvent("Tutorial:Ghost:Joystick:Skipped");
             Global.MyLogger.Info("Tutorial skipped");
 
             entity.Close();

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Control
+{
+    public enum ControlType
+    {
+        Joystick,
+        Gyroscope
+    }
+}

@@ -1,0 +1,9 @@
+using Assets.Scripts.DiFsm;
+using Assets.Scripts.GUI.Tutorials;
+
+namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialState
+{
+    public interface ITutorialCompletedJoystickTutorialState : IDiState<AnimatedTutorialGhostPlayer>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Assets.Scripts.DependencyInjection.PlatformDependent.Single.Store
+{
+    public interface IStoreController
+    {
+        void Initialize(Action onReloadGui);
+
+        void GetFullVersionAction();
+    }
+}

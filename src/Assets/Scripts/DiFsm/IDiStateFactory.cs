@@ -1,0 +1,7 @@
+namespace Assets.Scripts.DiFsm
+{
+    public interface IDiStateFactory<T>
+    {
+        TE CreateState<TE>();
+    }
+}

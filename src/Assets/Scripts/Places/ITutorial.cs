@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Places
+{
+    public interface ITutorial
+    {
+        void Show();
+        void Hide();
+    }
+}

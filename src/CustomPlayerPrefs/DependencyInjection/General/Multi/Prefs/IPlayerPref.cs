@@ -1,0 +1,7 @@
+namespace CustomPlayerPrefs.DependencyInjection.General.Multi.Prefs
+{
+    public interface IPlayerPref<T>
+    {
+        T Default { get; }
+    }
+}

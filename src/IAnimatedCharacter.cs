@@ -1,0 +1,4 @@
+public interface IAnimatedCharacter
+{
+    void BasicPosition();
+}

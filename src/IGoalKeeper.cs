@@ -1,0 +1,4 @@
+public interface IGoalKeeper
+{
+    void CatchBall();
+}

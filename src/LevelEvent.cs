@@ -1,0 +1,5 @@
+public enum LevelEvent
+{
+    Same,
+    New
+}
