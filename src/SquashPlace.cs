@@ -16,4 +16,9 @@ public class SquashPlace : Place
         base.Awake();
         //place is valid for squash: (no restrictions)
     }
+
+    public override void AttemptNew(bool beginLevel)
+    {
+        ((SquashTrigger) MainTrigger).OnEnable();
+    }
 }

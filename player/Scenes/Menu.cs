@@ -74,6 +74,14 @@ namespace Player
 			var back = Button<NGUISwitchMenu>("BackFromOptionsButton", options);
 			back.currentPanelObject = options;
 			back.nextPanelObject = main;
+			var credits = Obj("CreditsPanel", root, false);
+			Label("CreditsText", credits, "Credits");
+			var toCredits = Button<NGUISwitchMenuSubs>("CreditsButton", main);
+			toCredits.currentPanelObjects = new[] {main, buy};
+			toCredits.nextPanelObjects = new[] {credits};
+			var fromCredits = Button<NGUISwitchMenuSubs>("BackFromCreditsButton", credits);
+			fromCredits.currentPanelObjects = new[] {credits};
+			fromCredits.nextPanelObjects = new[] {main};
 		}
 	}
 }

@@ -9,6 +9,7 @@ namespace Player
 		{
 			Engine.ClearScenes();
 			Engine.RegisterScene(0, "menu", Menu);
+			RegisterEpisodes();
 		}
 	}
 }

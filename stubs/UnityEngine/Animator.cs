@@ -1,4 +1,4 @@
-// Stand-in of Unity's Animator: parameters and a current state kept; the host sets the state the animation reaches.
+// Stand-in of Unity's Animator: parameters and a current state kept (back to the defaults when its object goes inactive); the host sets the state reached.
 using System.Collections.Generic;
 using System.Text;
 
@@ -32,7 +32,8 @@ namespace UnityEngine
 			return (int)~crc;
 		}
 
-		public void SetState(string name) { _stateHash = StringToHash(name); }
+		internal void Rewind() { _parameters.Clear(); _stateHash = 0; }
+		public void SetState(string name) { _stateHash = StringToHash(name.Contains(".") ? name : "Base Layer." + name); }
 		public void CrossFade(int stateNameHash, float transitionDuration) { _stateHash = stateNameHash; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(_stateHash); }
 

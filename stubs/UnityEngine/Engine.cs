@@ -16,7 +16,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
-		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+		static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
 		static int? pendingLevel;
 		static bool stepping, building;
 		static int tick;
@@ -186,20 +186,20 @@ namespace UnityEngine
 			Print("Error: " + e);
 		}
 
-		static MethodInfo Method(Type type, string name, bool withArg)
+		static MethodInfo Method(Type type, string name, Type arg)
 		{
-			var key = (type, name, withArg);
+			var key = (type, name, arg);
 			if (methods.TryGetValue(key, out var found)) return found;
 			for (var t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (var m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (m.Name == name && !m.IsAbstract && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1 && (found == null || m.GetParameters().Length == (withArg ? 1 : 0)))
+					if (m.Name == name && !m.IsAbstract && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1 && (found == null || (arg == null ? m.GetParameters().Length == 0 : m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsAssignableFrom(arg))))
 						found = m;
 			return methods[key] = found;
 		}
 
 		internal static object Call(MonoBehaviour b, string name, object arg)
 		{
-			var m = Method(b.GetType(), name, arg != null);
+			var m = Method(b.GetType(), name, arg?.GetType());
 			if (m == null) return null;
 			var ps = m.GetParameters();
 			try
@@ -267,6 +267,7 @@ namespace UnityEngine
 				if (go.destroyed || go.activeInHierarchy == before[i]) continue;
 				foreach (var c in go.components.ToArray())
 				{
+					if (c is Animator animator && !go.activeInHierarchy) animator.Rewind();
 					if (!(c is MonoBehaviour b)) continue;
 					if (go.activeInHierarchy) Wake(b);
 					else
@@ -320,7 +321,7 @@ namespace UnityEngine
 					if (b.awoken) Call(b, "OnDestroy", null);
 				}
 				Forget(c);
-				c.gameObject.components.Remove(c);
+				c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
 			}
 			else obj.destroyed = true;
 		}
@@ -330,7 +331,7 @@ namespace UnityEngine
 			c.destroyed = true;
 			if (!(c is MonoBehaviour b)) return;
 			b.live = false;
-			behaviours.Remove(b);
+			behaviours.RemoveAll(x => ReferenceEquals(x, b));
 			StopCoroutines(b, null);
 			invokes.RemoveAll(i => i.owner == (object)b);
 		}

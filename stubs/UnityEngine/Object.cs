@@ -104,7 +104,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(flags))
 				{
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					if (!standIn && (f.IsInitOnly || (!f.IsPublic || f.IsNotSerialized) && !f.IsDefined(typeof(SerializeField), false))) continue;
+					if (!standIn && (f.IsInitOnly || (!f.IsPublic || f.IsDefined(typeof(NonSerializedAttribute), false)) && !f.IsDefined(typeof(SerializeField), false))) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 			}

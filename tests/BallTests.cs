@@ -1,0 +1,214 @@
+using System;
+using Assets.Scripts.FSM.Player;
+using UnityEngine;
+using Xunit;
+using static Tests.Game;
+
+namespace Tests
+{
+	public class BallTests : IDisposable
+	{
+		public void Dispose()
+		{
+			Episode.Forget();
+		}
+
+		private static Rigidbody Ball { get { return PlaceSwitcher.Instance.BallController.rigidbody; } }
+
+		private static bool HudStar(int n) { return Active("HudStars/Star" + n + "/spriteActive"); }
+
+		[Fact]
+		public void PressDragReleaseKicksTheBallWithTheSwipesVelocity()
+		{
+			Episode.Open();
+			Episode.PlayLevel1();
+			Run("press PanelHud");
+			Assert.Equal("AimingPanelState", Episode.PanelState);
+			Run("drag PanelHud 0 200", "release PanelHud");
+			var velocity = Ball.velocity;
+			Assert.Equal(PlaceSwitcher.Instance.playerCharacter.GetComponent<BallControl>().CurrentShotVelocity, velocity);
+			Assert.True(Logged("Shoot velocity=" + velocity + " spin=" + Vector3.zero));
+			Assert.True(velocity.y > 0 && velocity.z > 0 && Mathf.Abs(velocity.x) < 1e-3f);
+			Assert.False(Ball.isKinematic);
+			Assert.Equal(1, PlaceSwitcher.Instance.BallController.Kicks);
+			Assert.Equal(1, Episode.Player.LevelInfo.AttemptsMade);
+			Assert.Equal("StillPanelState", Episode.PanelState);
+		}
+
+		[Fact]
+		public void SwipeSideAndCurveSteerTheKick()
+		{
+			Episode.Open();
+			Episode.PlayLevel1();
+			Run("press PanelHud", "drag PanelHud 100 200", "release PanelHud");
+			Assert.True(Ball.velocity.x > 0);
+
+			Run("click buttonMenu", "click buttonRestart");
+			Run("press PanelHud", "drag PanelHud -100 200", "release PanelHud");
+			Assert.True(Ball.velocity.x < 0);
+
+			Run("click buttonMenu", "click buttonRestart");
+			Run("press PanelHud", "drag PanelHud 40 100", "drag PanelHud -40 100", "release PanelHud");
+			Obj("Ball(Clone)").transform.position = Obj("GoalTrigger").transform.position;
+			Run("enter GoalTrigger");
+			Assert.True(Ball.angularVelocity != Vector3.zero);
+			Assert.Equal(PlaceSwitcher.Instance.BallController.CalculateSideSpinScore(), PlaceSwitcher.Instance.BallController.ScoringInfo.GetParam("spin"));
+			Assert.True(PlaceSwitcher.Instance.BallController.ScoringInfo.CalculatePoints() > 1000);
+		}
+
+		[Theory]
+		[InlineData("0 200", "0 -195", false)]
+		[InlineData("0 20", null, false)]
+		[InlineData("0 -100", null, false)]
+		[InlineData("0 200", "0 -100", true)]
+		public void ReleaseInTheCancelSquareOrBelowTheStartCancels(string drag, string back, bool kicked)
+		{
+			Episode.Open();
+			Episode.PlayLevel1();
+			Run("press PanelHud", "drag PanelHud " + drag);
+			if (back != null) Run("drag PanelHud " + back);
+			Run("release PanelHud", "wait 0.1");
+			Assert.Equal(kicked, Logged("Shoot velocity="));
+			Assert.Equal(kicked ? 1 : 0, PlaceSwitcher.Instance.BallController.Kicks);
+			Assert.Equal(!kicked, Ball.isKinematic);
+			Assert.Equal("StillPanelState", Episode.PanelState);
+		}
+
+		[Fact]
+		public void DribbleButtonAndAnUpwardDragDribbleTheBallUp()
+		{
+			Episode.Open();
+			Episode.PlayLevel1();
+			Assert.True(Active("DribbleButton"));
+			Run("press DribbleButton");
+			Assert.Equal("DribblingPanelState", PlaceSwitcher.Instance.PanelMove.StateMachine.ParallelState.GetType().Name);
+			Assert.True(PlaceSwitcher.Instance.PanelMove.GetComponent<BallDribble>().enabled);
+			Assert.False(Ball.isKinematic);
+			Assert.False(PlaceSwitcher.Instance.PanelMove.Move.IsEnabled());
+
+			Run("drag DribbleButton 0 5");
+			Assert.Equal(Vector3.zero, Ball.velocity);
+			Run("drag DribbleButton 0 30");
+			Assert.True(Ball.velocity.y > 1f);
+			Assert.True(Logged("GA Design Gui:Dribbling:Up"));
+			var up = Ball.velocity.y;
+			Run("drag DribbleButton 0 30");
+			Assert.Equal(up, Ball.velocity.y);
+
+			Run("release DribbleButton");
+			Assert.Equal("NullPanelState", PlaceSwitcher.Instance.PanelMove.StateMachine.ParallelState.GetType().Name);
+			Assert.False(PlaceSwitcher.Instance.PanelMove.GetComponent<BallDribble>().enabled);
+		}
+
+		[Fact]
+		public void BallOutOfReachUsesUpAKickAndWithNoneLeftTheAttempt()
+		{
+			Episode.Open();
+			Episode.PlayLevel1();
+			Run("press Joystick", "drag Joystick 0 -100", "wait 6", "release Joystick");
+			Assert.False(PlaceSwitcher.Instance.BallController.Reachable);
+			Assert.Equal("StillPanelState", Episode.PanelState);
+
+			Run("press DribbleButton", "wait 0.1", "release DribbleButton");
+			Assert.Equal(1, PlaceSwitcher.Instance.BallController.Kicks);
+			Assert.Equal(0, Episode.Player.LevelInfo.AttemptsMade);
+			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.True(PlaceSwitcher.Instance.PanelMove.Move.IsEnabled());
+
+			Run("press DribbleButton", "wait 0.1", "release DribbleButton");
+			Assert.Equal("LostBallPanelState", Episode.PanelState);
+			Assert.Equal(2, PlaceSwitcher.Instance.BallController.Kicks);
+			Assert.Equal(1, Episode.Player.LevelInfo.AttemptsMade);
+
+			Run("wait 2.5");
+			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.Equal(0, PlaceSwitcher.Instance.BallController.Kicks);
+			Assert.True(PlaceSwitcher.Instance.BallController.Reachable);
+			Assert.IsType<MinigamePlayerState>(Episode.State);
+		}
+
+		[Fact]
+		public void GoalsScoreShowStarsAndThreeAttemptsEndTheLevelInSuccess()
+		{
+			Episode.Open();
+			Episode.PlayLevel1();
+			Assert.Equal("0/ 0", Text("LabelScore"));
+			Assert.Equal("3", Obj("BallsLeftDigit1").GetComponent<UISprite>().spriteName);
+			Episode.Shoot();
+			Obj("Ball(Clone)").transform.position = Obj("GoalTrigger").transform.position;
+			Run("enter GoalTrigger", "wait 0.1");
+			Assert.True(PlaceSwitcher.Instance.BallController.ScoringInfo.Scored());
+			Assert.Equal("+ 1000", Text("ScoringText1"));
+			Assert.Equal("1000/ 1000", Text("LabelScore"));
+			Run("wait 0.4");
+			Assert.True(HudStar(3));
+			Assert.False(HudStar(4));
+			Assert.Equal("2", Obj("BallsLeftDigit1").GetComponent<UISprite>().spriteName);
+
+			Run("wait 2");
+			Episode.Goal();
+			Assert.Equal("2000/ 2000", Text("LabelScore"));
+			Episode.Goal();
+			Assert.IsType<EndOfLevelSuccessPlayerState>(Episode.State);
+			Assert.True(Active("PanelEndOfLevel"));
+			Assert.False(Active("PanelHud"));
+			Assert.Equal("3000", Text("EolScore"));
+			Assert.True(Active("EolNextButton"));
+			Run("wait 2");
+			Assert.True(Active("EolStars/Star3/spriteActive"));
+			Assert.False(Active("EolStars/Star4/spriteActive"));
+			Assert.True(Active("EolHighScore"));
+			Assert.Equal(3, GameMgr.Instance.Score.GetScorePlace(PlaceSwitcher.Instance.CurrentPlace.CurrentLevel).Stars);
+		}
+
+		[Fact]
+		public void FewerThanThreeStarsEndsTheLevelFailedWithoutNext()
+		{
+			Episode.Open();
+			Episode.PlayLevel1();
+			Episode.Goal();
+			Episode.Goal();
+			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Episode.Miss();
+			Assert.IsType<EndOfLevelFailedPlayerState>(Episode.State);
+			Assert.True(Active("PanelEndOfLevel"));
+			Assert.False(Active("EolNextButton"));
+			Assert.False(Active("EolInfo"));
+			Assert.Equal("2000", Text("EolScore"));
+			Assert.Equal(2, Episode.Player.LevelInfo.TotalRatingMade);
+
+			Run("click EolRestartButton");
+			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.Equal(0, Episode.Player.LevelInfo.AttemptsMade);
+			Assert.Equal("0/ 2000", Text("LabelScore"));
+			Assert.Equal("LEVEL 1", Text("LabelLevel"));
+		}
+
+		[Fact]
+		public void NextGoesToTheFollowingLevelAndLevelsBackToTheGrid()
+		{
+			Episode.Open();
+			Episode.PlayLevel1();
+			Episode.Goal();
+			Episode.Goal();
+			Episode.Goal();
+			Run("click EolNextButton");
+			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.Equal(1, PlaceSwitcher.Instance.CurrentPlace.CurrentLevelIndex);
+			Assert.Equal("LEVEL 2", Text("LabelLevel"));
+			Assert.Equal("0/ 0", Text("LabelScore"));
+			Assert.True(Active("PanelHud"));
+
+			Episode.Miss();
+			Episode.Miss();
+			Episode.Miss();
+			Assert.IsType<EndOfLevelFailedPlayerState>(Episode.State);
+			Run("wait 1.5");
+			Assert.False(Active("EolStars/Star1/spriteActive"));
+			Run("click EolLevelsButton");
+			Assert.IsType<ChooseLevelPlayerState>(Episode.State);
+			Assert.True(Active("NGUILevel2/Lock/EnterIcon"));
+			Assert.True(Active("NGUILevel3/Lock/LockIcon"));
+		}
+	}
+}

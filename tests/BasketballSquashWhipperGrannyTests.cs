@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+using Assets.Scripts.FSM.Player;
+using UnityEngine;
+using Xunit;
+using static Tests.Game;
+
+namespace Tests
+{
+	public class BasketballSquashWhipperGrannyTests
+	{
+		private static void Play(int episode, string minigameButton)
+		{
+			Start();
+			GameMgr.Instance.Score = new Assets.Scripts.Game.Score.Score(new List<string> {"EP01", "EP02", "EP03", "EP04", "EP05", "EP06", "ALL"});
+			for (var i = 1; i < episode; i++) CustomPrefs.SetBool("finished_EP0" + i, true);
+			Engine.LoadLevel("menu");
+			Run("click ButtonEp0" + episode, "click " + minigameButton, "click NGUILevel1", "click CloseTutorial", "wait 0.2");
+			for (var i = 1; i < episode; i++) CustomPrefs.SetBool("finished_EP0" + i, false);
+		}
+
+		private static void Shoot()
+		{
+			Run("press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1");
+		}
+
+		private static PlayerCharacter Player { get { return PlaceSwitcher.Instance.playerCharacter; } }
+
+		private static object State { get { return Player.StateMachine.CurrentState; } }
+
+		private static bool Scored { get { return PlaceSwitcher.Instance.BallController.ScoringInfo.Scored(); } }
+
+		[Fact]
+		public void BallStayingInTheBasketOverTwoSecondsScoresAndCompletesTheLevel()
+		{
+			Play(2, "ThirdMinigameButton");
+			Assert.Equal("BasketballPlace", PlaceSwitcher.Instance.CurrentPlace.name);
+			Assert.Equal("1 target left", Text("LabelAdditionalLevelInfo"));
+			Shoot();
+			Run("enter Basket1", "wait 2.1", "stay Basket1", "wait 0.1");
+			Assert.Equal("0 targets left", Text("LabelAdditionalLevelInfo"));
+			Assert.Equal(2800f, Player.LevelInfo.PointsMade);
+			Run("wait 2.5");
+			Assert.IsType<EndOfLevelSuccessPlayerState>(State);
+			Assert.Equal("2800", Text("EolScore"));
+			Assert.True(Active("EolNextButton"));
+		}
+
+		[Fact]
+		public void BasketScoresOnlyOnceTheBallHasStayedTwoSeconds()
+		{
+			Play(2, "ThirdMinigameButton");
+			Shoot();
+			Run("enter Basket1", "wait 1.5", "stay Basket1");
+			Assert.False(Scored);
+			Run("stay Basket1");
+			Assert.False(Scored);
+			Run("wait 0.6", "stay Basket1");
+			Assert.True(Scored);
+		}
+
+		[Fact]
+		public void LevelEndsOnlyWhenEveryTargetIsTriggered()
+		{
+			Play(2, "ThirdMinigameButton");
+			Shoot();
+			Run("enter Basket1", "wait 2.1", "stay Basket1", "wait 2.5", "click EolNextButton", "wait 0.2");
+			Assert.Equal(2, PlaceSwitcher.Instance.CurrentPlace.CurrentLevel.Index);
+			Assert.Equal("2 targets left", Text("LabelAdditionalLevelInfo"));
+
+			Shoot();
+			Run("hit Backboard2", "break Backboard2", "wait 0.1");
+			Assert.True(Scored);
+			Assert.Equal("1 target left", Text("LabelAdditionalLevelInfo"));
+			Run("wait 2.5");
+			Assert.IsType<MinigamePlayerState>(State);
+
+			Shoot();
+			Run("enter Basket2", "wait 2.1", "stay Basket2", "wait 2.5");
+			Assert.Equal("0 targets left", Text("LabelAdditionalLevelInfo"));
+			Assert.IsType<EndOfLevelSuccessPlayerState>(State);
+		}
+
+		[Fact]
+		public void SquashScoresOnTheThirdWallEntry()
+		{
+			Play(2, "SecondMinigameButton");
+			Assert.Equal("SquashPlace", PlaceSwitcher.Instance.CurrentPlace.name);
+			Shoot();
+			Run("enter SquashWall", "enter SquashWall");
+			Assert.False(Scored);
+			Run("enter SquashWall", "wait 2.5");
+			Assert.Equal(1000f, Player.LevelInfo.PointsMade);
+			Assert.Equal(1, Player.LevelInfo.GoalsMade);
+		}
+
+		[Fact]
+		public void SquashAllowsOneBounceBetweenWallEntriesAndEndsTheAttemptOnTheSecond()
+		{
+			Play(2, "SecondMinigameButton");
+			Shoot();
+			Run("enter SquashWall", "hit SquashFloor", "enter SquashWall", "hit SquashFloor", "enter SquashWall");
+			Assert.True(Scored);
+			Run("wait 2.5");
+
+			Shoot();
+			Run("enter SquashWall", "hit SquashFloor", "hit SquashFloor");
+			Assert.False(PlaceSwitcher.Instance.BallReady);
+			Run("enter SquashWall", "enter SquashWall", "wait 2.5");
+			Assert.Equal(1000f, Player.LevelInfo.PointsMade);
+			Assert.Equal(2, Player.LevelInfo.AttemptsMade);
+
+			Shoot();
+			Run("enter SquashWall", "enter SquashWall", "enter SquashWall", "wait 2.5");
+			Assert.Equal(2000f, Player.LevelInfo.PointsMade);
+		}
+
+		[Fact]
+		public void WhipperGoalScoresAndTheWallAndHayBaleTouchTheBall()
+		{
+			Play(4, "FirstMinigameButton");
+			Assert.Equal("WhipperPlace", PlaceSwitcher.Instance.CurrentPlace.name);
+			Shoot();
+			var ball = PlaceSwitcher.Instance.BallController;
+			var speed = ball.rigidbody.velocity.magnitude;
+			Run("hit HayBale1", "hit WhipperWall1");
+			Assert.Equal(speed * 0.5f, ball.rigidbody.velocity.magnitude, 3);
+			Assert.Equal(1f, ball.ScoringInfo.GetParam("wall"));
+			Run("enter WhipperGoal", "wait 2.5");
+			Assert.Equal(1000f, Player.LevelInfo.PointsMade);
+		}
+
+		[Fact]
+		public void BallHittingGrannyWakesHerAndForceFailsTheLevelWithHerVideo()
+		{
+			Play(4, "SecondMinigameButton");
+			Assert.Equal("GrannyPlace", PlaceSwitcher.Instance.CurrentPlace.name);
+			Shoot();
+			Run("hit FlowerPot1", "break FlowerPot1", "wait 0.1");
+			Assert.Equal("1 target left", Text("LabelAdditionalLevelInfo"));
+			Run("hit Granny", "wait 0.1");
+			Assert.True(Obj("Granny").GetComponent<Animator>().GetBool("wake"));
+			Assert.True(Logged("Audio Play ID_49"));
+			Assert.IsType<EndOfLevelForceFailedPlayerState>(State);
+			Assert.Equal(0f, Player.LevelInfo.PointsMade);
+			Run("wait 2.5");
+			Assert.True(Logged("Movie badboy02.mp4"));
+			Assert.True(Active("PanelEndOfLevel"));
+			Assert.False(Active("EolNextButton"));
+		}
+
+		[Fact]
+		public void BreakingTheWindowForceFailsTheLevelWithItsVideo()
+		{
+			Play(4, "SecondMinigameButton");
+			Shoot();
+			Run("enter GrannyWindow", "wait 0.1");
+			Assert.Equal("window_broken", Obj("GrannyWindowFrame").renderer.material.GetTexture("_MainTex").name);
+			Assert.IsType<EndOfLevelForceFailedPlayerState>(State);
+			Run("wait 2.5");
+			Assert.True(Logged("Movie badboy01.mp4"));
+			Assert.False(Logged("Movie badboy02.mp4"));
+			Assert.True(Active("PanelEndOfLevel"));
+			Assert.Equal("window", Obj("GrannyWindowFrame").renderer.material.GetTexture("_MainTex").name);
+		}
+
+		[Fact]
+		public void BreakablesBreakOnAHardHitAndComeBackWhenTheLevelStartsAgain()
+		{
+			Play(4, "FirstMinigameButton");
+			var whole = Obj("Crate1Whole");
+			Shoot();
+			Run("hit Crate1Whole 5");
+			Assert.True(whole.renderer.enabled);
+			Assert.False(whole.collider.enabled);
+
+			Run("click buttonMenu", "click buttonRestart", "wait 0.2");
+			Assert.True(whole.collider.enabled);
+			Shoot();
+			Run("hit Crate1Whole 8", "wait 0.1");
+			var broken = Obj("Crate1/WhipperPlaceBroken(Clone)");
+			var piece = Obj("Crate1/WhipperPlaceBroken(Clone)/Piece2").transform;
+			var at = piece.position;
+			Assert.False(whole.renderer.enabled);
+			Assert.False(whole.collider.enabled);
+			Assert.True(broken.activeInHierarchy);
+			Assert.False(piece.rigidbody.isKinematic);
+			piece.position += Vector3.up;
+
+			Run("click buttonMenu", "click buttonRestart", "wait 0.2");
+			Assert.True(whole.activeInHierarchy && whole.renderer.enabled && whole.collider.enabled);
+			Assert.False(broken.activeInHierarchy);
+			Assert.Equal(at, piece.position);
+			Assert.True(piece.rigidbody.isKinematic);
+		}
+	}
+}
