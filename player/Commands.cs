@@ -62,11 +62,11 @@ namespace Player
 					break;
 				case "drag":
 					var delta = new Vector2(F(a[2]), F(a[3]));
-					Touch(_touch.current);
+					Touch(Named(a[1]));
 					_touch.delta = delta;
 					_touch.pos += delta;
 					_touch.totalDelta += delta;
-					Named(a[1]).SendMessage("OnDrag", delta);
+					(_touch.pressed ?? _touch.current).SendMessage("OnDrag", delta);
 					break;
 				case "tilt":
 					Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3]));
@@ -90,7 +90,7 @@ namespace Player
 					if (joint != null) UnityEngine.Object.Destroy(joint);
 					break;
 				case "state":
-					Named(a[1]).GetComponent<Animator>().SetState(a[2]);
+					Named(a[1]).GetComponent<Animator>().SetState(string.Join(" ", a, 2, a.Length - 2));
 					break;
 				case "wait":
 					Engine.Run(F(a[1]));

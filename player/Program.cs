@@ -12,6 +12,7 @@ namespace Player
 			string line;
 			while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 				Commands.Run(line);
+			Engine.Shutdown();
 		}
 
 		public static void Start(bool lite, string prefsFile)

@@ -62,11 +62,12 @@ public class GolfScoringInfo : IBallScoringInfo
         var kickCount = GetParam("kicks");
         var par = GetParam("par");
         // One kick under par counts as even. For example, with par 4 and 2 kicks, overPar is 1 and
-        // the score is 4000. With 4 kicks the score is 2000; with 7 kicks it is clamped to 0.
+        // the score is 4000. With 4 kicks the score is 2000; with 7 kicks it is clamped to 0. The
+        // bonuses are added on top.
         var overPar = par - kickCount - 1;
 
         // With no kicks recorded the attempt scores nothing.
-        if (kickCount > 0) return Mathf.Max(3000f + overPar * 1000f, 0);
+        if (kickCount > 0) return Mathf.Max(3000f + overPar * 1000f, 0) + GetParam("bonuses");
         return 0;
     }
 

@@ -59,7 +59,7 @@ public class GyroMove : MonoBehaviour, IMove
 				}
 
 				// accelerometer turn
-				float axis = -Input.acceleration.x;
+				float axis = -(Input.acceleration.x - AccelerometerOffset.x);
 				var rollNormalized = _gyroscope.RollNormalized;
 				
 				// The curve is applied to the magnitude and the sign is restored, so the response

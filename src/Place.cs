@@ -275,7 +275,7 @@ public abstract class Place : MonoBehaviour, IPlace
 
     public override int GetHashCode()
     {
-        return id.GetHashCode();
+        return id.Aggregate(0, (hash, c) => hash * 31 + c);
     }
 
     public override string ToString()

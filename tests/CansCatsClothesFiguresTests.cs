@@ -191,6 +191,7 @@ namespace Tests
 			Assert.True(Ball.Scored());
 			Run("wait 2.5");
 			Assert.IsType<EndOfLevelSuccessPlayerState>(State);
+			Assert.Equal("21000", Text("EolScore"));
 		}
 
 		[Fact]

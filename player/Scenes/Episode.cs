@@ -48,6 +48,7 @@ namespace Player
 			var player = Obj("Player");
 			var character = player.AddComponent<PlayerCharacter>();
 			player.AddComponent<NavMeshAgent>().stoppingDistance = 1f;
+			player.AddComponent<CharacterController>();
 			player.AddComponent<CharacterMotor>();
 			((Behaviour) player.AddComponent(typeof(PlayerCharacter).Assembly.GetType("PlayerFPSInputController"))).enabled = false;
 			var ballControl = player.AddComponent<BallControl>();
@@ -70,7 +71,7 @@ namespace Player
 				// ScoringLabel wakes before its controller, as the project's script execution order has it.
 				Set(scoring, "<Label>k__BackingField", text);
 			}
-			Obj("BallWatcherPositioner", player).transform.localPosition = new Vector3(0f, 0.75f, 0f);
+			Obj("BallWatcherPositioner", player);
 			Add<BallWatcher>("BallWatcher", player);
 
 			var root = Obj("UI Root");
@@ -112,6 +113,8 @@ namespace Player
 			switcher.centralPlace = central.gameObject;
 			switcher.places = new GameObject[3];
 			for (var i = 0; i < 3; i++) switcher.places[i] = places[i].gameObject;
+			Add<GoogleMobileAdsScript>("GoogleMobileAds");
+			Add<Assets.Scripts.External.EveryPlayRecorder>("EveryPlayRecorder");
 		}
 
 		private static MenuStars Stars(string name, GameObject parent, string star)

@@ -85,6 +85,13 @@ namespace UnityEngine
 				if (!go.destroyed && go.transform.parent == null && go.activeInHierarchy) Activated(go);
 		}
 
+		public static void Shutdown()
+		{
+			Broadcast("OnApplicationQuit");
+			foreach (var go in objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+		}
+
 		public static void Step()
 		{
 			if (stepping) return;

@@ -8,7 +8,7 @@ namespace Player
 	{
 		internal static Place Cans()
 		{
-			var place = Place<CansPlace, CansTrigger>("CansPlace", 2);
+			var place = Place<CansPlace, CansTrigger>("CansPlace", 3);
 			place.maxKicksCount = -1;
 			var trigger = place.transform.Find("GoalTrigger").GetComponent<CansTrigger>();
 			trigger.name = "CansTrigger";

@@ -14,7 +14,7 @@ namespace Assets.Scripts.Ball
         public new float CalculatePoints()
         {
             // For example par 4, 2 kicks and 3 cans at 1000 give 4000 + 3000 = 7000.
-            return (Scored() ? base.CalculatePoints() : 0) + GetParam("bonuses");
+            return Scored() ? base.CalculatePoints() : GetParam("bonuses");
         }
 
         public new Dictionary<string, float> SeparateInfo()

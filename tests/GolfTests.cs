@@ -1,0 +1,150 @@
+using System;
+using UnityEngine;
+using Xunit;
+using static Tests.Game;
+
+namespace Tests
+{
+	public class GolfTests : IDisposable
+	{
+		public void Dispose()
+		{
+			Episode.Forget();
+		}
+
+		private static void PlayGolf(int level)
+		{
+			Episode.Open(level > 1);
+			Run("click SecondMinigameButton", "click NGUILevel" + level);
+			if (level == 1) Run("click CloseTutorial");
+			Run("wait 0.2");
+		}
+
+		private static void Kick()
+		{
+			Run("press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1");
+		}
+
+		private static Transform Ball { get { return PlaceSwitcher.Instance.BallController.transform; } }
+
+		private static float Points { get { return PlaceSwitcher.Instance.playerCharacter.LevelInfo.PointsMade; } }
+
+		private static Vector3 InGolf(float x, float y, float z)
+		{
+			return Obj("Golf").transform.TransformPoint(new Vector3(x, y, z));
+		}
+
+		[Fact]
+		public void HolingInParScoresAgainstTheParAndEndsTheLevel()
+		{
+			PlayGolf(1);
+			Kick();
+			Kick();
+			Kick();
+			Assert.Equal(3f, PlaceSwitcher.Instance.BallController.ScoringInfo.GetParam("kicks"));
+			Run("enter GolfHole", "wait 2.5");
+			Assert.Equal(2000f, Points);
+			Assert.Equal("2000", Text("EolScore"));
+			Assert.True(Active("EolNextButton"));
+		}
+
+		[Theory]
+		[InlineData(1, 1, 4000f)]
+		[InlineData(1, 6, 0f)]
+		[InlineData(2, 1, 5000f)]
+		public void EachKickUnderTheLevelsParIsWorthAThousand(int level, int kicks, float points)
+		{
+			PlayGolf(level);
+			for (var i = 0; i < kicks; i++) Kick();
+			Run("enter GolfHole", "wait 0.1");
+			Assert.Equal(points, Points);
+		}
+
+		[Fact]
+		public void OnlyTheHoleEndsTheAttemptNotTheTimeOfAGoalShot()
+		{
+			PlayGolf(1);
+			Kick();
+			Run("wait 10");
+			Assert.False(Active("EolScore"));
+			Assert.Equal(1, PlaceSwitcher.Instance.playerCharacter.LevelInfo.AttemptsMade);
+			Kick();
+			Run("enter GolfHole", "wait 2.5");
+			Assert.Equal("3000", Text("EolScore"));
+		}
+
+		[Fact]
+		public void BonusHitAddsOnceToThePoints()
+		{
+			PlayGolf(1);
+			Kick();
+			Run("hit GolfBonus1");
+			var info = PlaceSwitcher.Instance.BallController.ScoringInfo;
+			Assert.Equal(1000f, info.GetParam("bonuses"));
+			Assert.Equal("+1 HIT", Text("ScoringText1"));
+			Run("hit GolfBonus1");
+			Assert.Equal(1000f, info.GetParam("bonuses"));
+			Run("enter GolfHole", "wait 0.1");
+			Assert.Equal(5000f, Points);
+		}
+
+		[Fact]
+		public void BallOutsideEveryZoneReturnsToWhereItWasKickedFrom()
+		{
+			PlayGolf(1);
+			var tee = Ball.position;
+			Kick();
+			Run("enter golfZone1_a");
+			Ball.position = InGolf(0f, 0.141f, 12f);
+			Run("enter golfZone2_a", "exit golfZone1_a");
+			Assert.Equal(InGolf(0f, 0.141f, 12f), Ball.position);
+
+			// The player walks up to the ball (the stand-in's NavMeshAgent does not move him).
+			PlaceSwitcher.Instance.playerCharacter.transform.position = InGolf(0f, 0.75f, 10f);
+			Kick();
+			Ball.position = InGolf(9f, 0.141f, 14f);
+			Run("exit golfZone2_a");
+			Assert.Equal(InGolf(0f, 0.141f, 12f), Ball.position);
+			Assert.NotEqual(tee, Ball.position);
+			Assert.True(PlaceSwitcher.Instance.BallController.rigidbody.IsSleeping());
+		}
+
+		[Fact]
+		public void CameraLooksAtTheBallFollowsTheGolfPathAndItsButtonsSwitchTheMode()
+		{
+			PlayGolf(1);
+			var watcher = Obj("BallWatcher").GetComponent<BallWatcher>();
+			var camera = Obj("Main Camera").transform;
+			Assert.Equal(BallWatcher.WatchType.CameraAndHeading, watcher.watchType);
+			Ball.position = InGolf(3f, 0.141f, 5f);
+			Run("wait 1");
+			Assert.True(camera.forward.x > 0.2f && watcher.transform.forward.x > 0.2f);
+
+			Run("click CameraFocusButton");
+			Assert.Equal(BallWatcher.WatchType.BallPosition, watcher.watchType);
+			var held = camera.forward;
+			Ball.position = InGolf(-3f, 0.141f, 5f);
+			Run("wait 1");
+			Assert.True(Vector3.Angle(held, camera.forward) < 1f);
+			Run("click CameraFocusButton");
+			Assert.Equal(BallWatcher.WatchType.CameraFollow, watcher.watchType);
+
+			var player = PlaceSwitcher.Instance.playerCharacter.transform;
+			Ball.position = InGolf(0f, 0.141f, 2f);
+			Kick();
+			Run("enter golfZone1_a");
+			Ball.position = InGolf(0f, 0.141f, 20f);
+			Run("click CameraFollowButton");
+			Assert.Equal(51, Obj("CameraFollowOn").GetComponent<UISprite>().depth);
+			Run("wait 2");
+			var onPath = player.position;
+			Assert.InRange(onPath.z, InGolf(0f, 0f, 10f).z, InGolf(0f, 0f, 18f).z);
+			Assert.Equal(InGolf(0f, 0f, 0f).x, onPath.x, 3);
+			Run("wait 3");
+			Assert.Equal(InGolf(0f, 0f, 18f).z, player.position.z, 1);
+			Run("click CameraFollowButton", "wait 1");
+			Assert.Equal(InGolf(0f, 0f, 18f).z, player.position.z, 1);
+			Assert.Equal(50, Obj("CameraFollowOn").GetComponent<UISprite>().depth);
+		}
+	}
+}
