@@ -1,4 +1,3 @@
-using System;
 using Assets.Scripts.FSM.Player;
 using UnityEngine;
 using Xunit;
@@ -6,13 +5,8 @@ using static Tests.Game;
 
 namespace Tests
 {
-	public class BallTests : IDisposable
+	public class BallTests
 	{
-		public void Dispose()
-		{
-			Episode.Forget();
-		}
-
 		private static Rigidbody Ball { get { return PlaceSwitcher.Instance.BallController.rigidbody; } }
 
 		private static bool HudStar(int n) { return Active("HudStars/Star" + n + "/spriteActive"); }
@@ -20,26 +14,24 @@ namespace Tests
 		[Fact]
 		public void PressDragReleaseKicksTheBallWithTheSwipesVelocity()
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
+			Play(1, "First");
 			Run("press PanelHud");
-			Assert.Equal("AimingPanelState", Episode.PanelState);
+			Assert.Equal("AimingPanelState", PanelState);
 			Run("drag PanelHud 0 200", "release PanelHud");
 			var velocity = Ball.velocity;
-			Assert.Equal(PlaceSwitcher.Instance.playerCharacter.GetComponent<BallControl>().CurrentShotVelocity, velocity);
+			Assert.Equal(Character.GetComponent<BallControl>().CurrentShotVelocity, velocity);
 			Assert.True(Logged("Shoot velocity=" + velocity + " spin=" + Vector3.zero));
 			Assert.True(velocity.y > 0 && velocity.z > 0 && Mathf.Abs(velocity.x) < 1e-3f);
 			Assert.False(Ball.isKinematic);
 			Assert.Equal(1, PlaceSwitcher.Instance.BallController.Kicks);
-			Assert.Equal(1, Episode.Player.LevelInfo.AttemptsMade);
-			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.Equal(1, Character.LevelInfo.AttemptsMade);
+			Assert.Equal("StillPanelState", PanelState);
 		}
 
 		[Fact]
 		public void SwipeSideAndCurveSteerTheKick()
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
+			Play(1, "First");
 			Run("press PanelHud", "drag PanelHud 100 200", "release PanelHud");
 			Assert.True(Ball.velocity.x > 0);
 
@@ -63,22 +55,20 @@ namespace Tests
 		[InlineData("0 200", "0 -100", true)]
 		public void ReleaseInTheCancelSquareOrBelowTheStartCancels(string drag, string back, bool kicked)
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
+			Play(1, "First");
 			Run("press PanelHud", "drag PanelHud " + drag);
 			if (back != null) Run("drag PanelHud " + back);
 			Run("release PanelHud", "wait 0.1");
 			Assert.Equal(kicked, Logged("Shoot velocity="));
 			Assert.Equal(kicked ? 1 : 0, PlaceSwitcher.Instance.BallController.Kicks);
 			Assert.Equal(!kicked, Ball.isKinematic);
-			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.Equal("StillPanelState", PanelState);
 		}
 
 		[Fact]
 		public void DribbleButtonAndAnUpwardDragDribbleTheBallUp()
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
+			Play(1, "First");
 			Assert.True(Active("DribbleButton"));
 			Run("press DribbleButton");
 			Assert.Equal("DribblingPanelState", PlaceSwitcher.Instance.PanelMove.StateMachine.ParallelState.GetType().Name);
@@ -103,38 +93,36 @@ namespace Tests
 		[Fact]
 		public void BallOutOfReachUsesUpAKickAndWithNoneLeftTheAttempt()
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
+			Play(1, "First");
 			Run("press Joystick", "drag Joystick 0 -100", "wait 6", "release Joystick");
 			Assert.False(PlaceSwitcher.Instance.BallController.Reachable);
-			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.Equal("StillPanelState", PanelState);
 
 			Run("press DribbleButton", "wait 0.1", "release DribbleButton");
 			Assert.Equal(1, PlaceSwitcher.Instance.BallController.Kicks);
-			Assert.Equal(0, Episode.Player.LevelInfo.AttemptsMade);
-			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.Equal(0, Character.LevelInfo.AttemptsMade);
+			Assert.Equal("StillPanelState", PanelState);
 			Assert.True(PlaceSwitcher.Instance.PanelMove.Move.IsEnabled());
 
 			Run("press DribbleButton", "wait 0.1", "release DribbleButton");
-			Assert.Equal("LostBallPanelState", Episode.PanelState);
+			Assert.Equal("LostBallPanelState", PanelState);
 			Assert.Equal(2, PlaceSwitcher.Instance.BallController.Kicks);
-			Assert.Equal(1, Episode.Player.LevelInfo.AttemptsMade);
+			Assert.Equal(1, Character.LevelInfo.AttemptsMade);
 
 			Run("wait 2.5");
-			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.Equal("StillPanelState", PanelState);
 			Assert.Equal(0, PlaceSwitcher.Instance.BallController.Kicks);
 			Assert.True(PlaceSwitcher.Instance.BallController.Reachable);
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 		}
 
 		[Fact]
 		public void GoalsScoreShowStarsAndThreeAttemptsEndTheLevelInSuccess()
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
+			Play(1, "First");
 			Assert.Equal("0/ 0", Text("LabelScore"));
 			Assert.Equal("3", Obj("BallsLeftDigit1").GetComponent<UISprite>().spriteName);
-			Episode.Shoot();
+			Shoot();
 			Obj("Ball(Clone)").transform.position = Obj("GoalTrigger").transform.position;
 			Run("enter GoalTrigger", "wait 0.1");
 			Assert.True(PlaceSwitcher.Instance.BallController.ScoringInfo.Scored());
@@ -146,10 +134,10 @@ namespace Tests
 			Assert.Equal("2", Obj("BallsLeftDigit1").GetComponent<UISprite>().spriteName);
 
 			Run("wait 2");
-			Episode.Goal();
+			Goal();
 			Assert.Equal("2000/ 2000", Text("LabelScore"));
-			Episode.Goal();
-			Assert.IsType<EndOfLevelSuccessPlayerState>(Episode.State);
+			Goal();
+			Assert.IsType<EndOfLevelSuccessPlayerState>(State);
 			Assert.True(Active("PanelEndOfLevel"));
 			Assert.False(Active("PanelHud"));
 			Assert.Equal("3000", Text("EolScore"));
@@ -164,22 +152,21 @@ namespace Tests
 		[Fact]
 		public void FewerThanThreeStarsEndsTheLevelFailedWithoutNext()
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
-			Episode.Goal();
-			Episode.Goal();
-			Assert.IsType<MinigamePlayerState>(Episode.State);
-			Episode.Miss();
-			Assert.IsType<EndOfLevelFailedPlayerState>(Episode.State);
+			Play(1, "First");
+			Goal();
+			Goal();
+			Assert.IsType<MinigamePlayerState>(State);
+			Miss();
+			Assert.IsType<EndOfLevelFailedPlayerState>(State);
 			Assert.True(Active("PanelEndOfLevel"));
 			Assert.False(Active("EolNextButton"));
 			Assert.False(Active("EolInfo"));
 			Assert.Equal("2000", Text("EolScore"));
-			Assert.Equal(2, Episode.Player.LevelInfo.TotalRatingMade);
+			Assert.Equal(2, Character.LevelInfo.TotalRatingMade);
 
 			Run("click EolRestartButton");
-			Assert.IsType<MinigamePlayerState>(Episode.State);
-			Assert.Equal(0, Episode.Player.LevelInfo.AttemptsMade);
+			Assert.IsType<MinigamePlayerState>(State);
+			Assert.Equal(0, Character.LevelInfo.AttemptsMade);
 			Assert.Equal("0/ 2000", Text("LabelScore"));
 			Assert.Equal("LEVEL 1", Text("LabelLevel"));
 		}
@@ -187,26 +174,25 @@ namespace Tests
 		[Fact]
 		public void NextGoesToTheFollowingLevelAndLevelsBackToTheGrid()
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
-			Episode.Goal();
-			Episode.Goal();
-			Episode.Goal();
+			Play(1, "First");
+			Goal();
+			Goal();
+			Goal();
 			Run("click EolNextButton");
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 			Assert.Equal(1, PlaceSwitcher.Instance.CurrentPlace.CurrentLevelIndex);
 			Assert.Equal("LEVEL 2", Text("LabelLevel"));
 			Assert.Equal("0/ 0", Text("LabelScore"));
 			Assert.True(Active("PanelHud"));
 
-			Episode.Miss();
-			Episode.Miss();
-			Episode.Miss();
-			Assert.IsType<EndOfLevelFailedPlayerState>(Episode.State);
+			Miss();
+			Miss();
+			Miss();
+			Assert.IsType<EndOfLevelFailedPlayerState>(State);
 			Run("wait 1.5");
 			Assert.False(Active("EolStars/Star1/spriteActive"));
 			Run("click EolLevelsButton");
-			Assert.IsType<ChooseLevelPlayerState>(Episode.State);
+			Assert.IsType<ChooseLevelPlayerState>(State);
 			Assert.True(Active("NGUILevel2/Lock/EnterIcon"));
 			Assert.True(Active("NGUILevel3/Lock/LockIcon"));
 		}

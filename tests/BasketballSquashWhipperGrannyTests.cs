@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Assets.Scripts.FSM.Player;
 using UnityEngine;
 using Xunit;
@@ -8,37 +7,18 @@ namespace Tests
 {
 	public class BasketballSquashWhipperGrannyTests
 	{
-		private static void Play(int episode, string minigameButton)
-		{
-			Start();
-			GameMgr.Instance.Score = new Assets.Scripts.Game.Score.Score(new List<string> {"EP01", "EP02", "EP03", "EP04", "EP05", "EP06", "ALL"});
-			for (var i = 1; i < episode; i++) CustomPrefs.SetBool("finished_EP0" + i, true);
-			Engine.LoadLevel("menu");
-			Run("click ButtonEp0" + episode, "click " + minigameButton, "click NGUILevel1", "click CloseTutorial", "wait 0.2");
-			for (var i = 1; i < episode; i++) CustomPrefs.SetBool("finished_EP0" + i, false);
-		}
-
-		private static void Shoot()
-		{
-			Run("press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1");
-		}
-
-		private static PlayerCharacter Player { get { return PlaceSwitcher.Instance.playerCharacter; } }
-
-		private static object State { get { return Player.StateMachine.CurrentState; } }
-
 		private static bool Scored { get { return PlaceSwitcher.Instance.BallController.ScoringInfo.Scored(); } }
 
 		[Fact]
 		public void BallStayingInTheBasketOverTwoSecondsScoresAndCompletesTheLevel()
 		{
-			Play(2, "ThirdMinigameButton");
+			Play(2, "Third");
 			Assert.Equal("BasketballPlace", PlaceSwitcher.Instance.CurrentPlace.name);
 			Assert.Equal("1 target left", Text("LabelAdditionalLevelInfo"));
 			Shoot();
 			Run("enter Basket1", "wait 2.1", "stay Basket1", "wait 0.1");
 			Assert.Equal("0 targets left", Text("LabelAdditionalLevelInfo"));
-			Assert.Equal(2800f, Player.LevelInfo.PointsMade);
+			Assert.Equal(2800f, Points);
 			Run("wait 2.5");
 			Assert.IsType<EndOfLevelSuccessPlayerState>(State);
 			Assert.Equal("2800", Text("EolScore"));
@@ -48,7 +28,7 @@ namespace Tests
 		[Fact]
 		public void BasketScoresOnlyOnceTheBallHasStayedTwoSeconds()
 		{
-			Play(2, "ThirdMinigameButton");
+			Play(2, "Third");
 			Shoot();
 			Run("enter Basket1", "wait 1.5", "stay Basket1");
 			Assert.False(Scored);
@@ -61,7 +41,7 @@ namespace Tests
 		[Fact]
 		public void LevelEndsOnlyWhenEveryTargetIsTriggered()
 		{
-			Play(2, "ThirdMinigameButton");
+			Play(2, "Third");
 			Shoot();
 			Run("enter Basket1", "wait 2.1", "stay Basket1", "wait 2.5", "click EolNextButton", "wait 0.2");
 			Assert.Equal(2, PlaceSwitcher.Instance.CurrentPlace.CurrentLevel.Index);
@@ -83,20 +63,20 @@ namespace Tests
 		[Fact]
 		public void SquashScoresOnTheThirdWallEntry()
 		{
-			Play(2, "SecondMinigameButton");
+			Play(2, "Second");
 			Assert.Equal("SquashPlace", PlaceSwitcher.Instance.CurrentPlace.name);
 			Shoot();
 			Run("enter SquashWall", "enter SquashWall");
 			Assert.False(Scored);
 			Run("enter SquashWall", "wait 2.5");
-			Assert.Equal(1000f, Player.LevelInfo.PointsMade);
-			Assert.Equal(1, Player.LevelInfo.GoalsMade);
+			Assert.Equal(1000f, Points);
+			Assert.Equal(1, Character.LevelInfo.GoalsMade);
 		}
 
 		[Fact]
 		public void SquashAllowsOneBounceBetweenWallEntriesAndEndsTheAttemptOnTheSecond()
 		{
-			Play(2, "SecondMinigameButton");
+			Play(2, "Second");
 			Shoot();
 			Run("enter SquashWall", "hit SquashFloor", "enter SquashWall", "hit SquashFloor", "enter SquashWall");
 			Assert.True(Scored);
@@ -106,18 +86,18 @@ namespace Tests
 			Run("enter SquashWall", "hit SquashFloor", "hit SquashFloor");
 			Assert.False(PlaceSwitcher.Instance.BallReady);
 			Run("enter SquashWall", "enter SquashWall", "wait 2.5");
-			Assert.Equal(1000f, Player.LevelInfo.PointsMade);
-			Assert.Equal(2, Player.LevelInfo.AttemptsMade);
+			Assert.Equal(1000f, Points);
+			Assert.Equal(2, Character.LevelInfo.AttemptsMade);
 
 			Shoot();
 			Run("enter SquashWall", "enter SquashWall", "enter SquashWall", "wait 2.5");
-			Assert.Equal(2000f, Player.LevelInfo.PointsMade);
+			Assert.Equal(2000f, Points);
 		}
 
 		[Fact]
 		public void WhipperGoalScoresAndTheWallAndHayBaleTouchTheBall()
 		{
-			Play(4, "FirstMinigameButton");
+			Play(4, "First");
 			Assert.Equal("WhipperPlace", PlaceSwitcher.Instance.CurrentPlace.name);
 			Shoot();
 			var ball = PlaceSwitcher.Instance.BallController;
@@ -126,13 +106,13 @@ namespace Tests
 			Assert.Equal(speed * 0.5f, ball.rigidbody.velocity.magnitude, 3);
 			Assert.Equal(1f, ball.ScoringInfo.GetParam("wall"));
 			Run("enter WhipperGoal", "wait 2.5");
-			Assert.Equal(1000f, Player.LevelInfo.PointsMade);
+			Assert.Equal(1000f, Points);
 		}
 
 		[Fact]
 		public void BallHittingGrannyWakesHerAndForceFailsTheLevelWithHerVideo()
 		{
-			Play(4, "SecondMinigameButton");
+			Play(4, "Second");
 			Assert.Equal("GrannyPlace", PlaceSwitcher.Instance.CurrentPlace.name);
 			Shoot();
 			Run("hit FlowerPot1", "break FlowerPot1", "wait 0.1");
@@ -141,7 +121,7 @@ namespace Tests
 			Assert.True(Obj("Granny").GetComponent<Animator>().GetBool("wake"));
 			Assert.True(Logged("Audio Play ID_49"));
 			Assert.IsType<EndOfLevelForceFailedPlayerState>(State);
-			Assert.Equal(0f, Player.LevelInfo.PointsMade);
+			Assert.Equal(0f, Points);
 			Run("wait 2.5");
 			Assert.True(Logged("Movie badboy02.mp4"));
 			Assert.True(Active("PanelEndOfLevel"));
@@ -151,7 +131,7 @@ namespace Tests
 		[Fact]
 		public void BreakingTheWindowForceFailsTheLevelWithItsVideo()
 		{
-			Play(4, "SecondMinigameButton");
+			Play(4, "Second");
 			Shoot();
 			Run("enter GrannyWindow", "wait 0.1");
 			Assert.Equal("window_broken", Obj("GrannyWindowFrame").renderer.material.GetTexture("_MainTex").name);
@@ -166,7 +146,7 @@ namespace Tests
 		[Fact]
 		public void BreakablesBreakOnAHardHitAndComeBackWhenTheLevelStartsAgain()
 		{
-			Play(4, "FirstMinigameButton");
+			Play(4, "First");
 			var whole = Obj("Crate1Whole");
 			Shoot();
 			Run("hit Crate1Whole 5");

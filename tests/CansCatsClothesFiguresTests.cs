@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Assets.Scripts.FSM.Player;
 using UnityEngine;
 using Xunit;
@@ -8,38 +6,11 @@ using static Tests.Game;
 namespace Tests
 {
 	// Cans, cats, clothes, figures and targets, played with the player's commands.
-	public class CansCatsClothesFiguresTests : IDisposable
+	public class CansCatsClothesFiguresTests
 	{
-		// The cheat and the high scores are static: each test leaves them as a fresh game has them.
-		public void Dispose()
-		{
-			GameMgr.Instance.CheatOn = Globals.LEVEL_UNLOCK = false;
-			GameMgr.Instance.Score = new Assets.Scripts.Game.Score.Score(new List<string> {"EP01", "EP02", "EP03", "EP04", "EP05", "EP06", "ALL"});
-		}
-
-		// The menu's cheat unlocks every episode, place and level; then the episode, its place and the level.
-		private static void Play(int episode, string place, int level = 1)
-		{
-			Start();
-			Run("click CheatLeft", "click CheatLeft", "click CheatLeft", "click CheatRight", "click CheatRight",
-				"click CheatLeft", "click CheatLeft", "click CheatLeft");
-			Run("click ButtonEp0" + episode, "click " + place + "MinigameButton", "click NGUILevel" + level);
-			if (level == 1) Run("click CloseTutorial");
-			Run("wait 0.2");
-		}
-
-		private static void Shoot()
-		{
-			Run("press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1");
-		}
-
 		private static IBallScoringInfo Ball { get { return PlaceSwitcher.Instance.BallController.ScoringInfo; } }
 
-		private static float Points { get { return PlaceSwitcher.Instance.playerCharacter.LevelInfo.PointsMade; } }
-
 		private static string LevelInfo { get { return Text("LabelAdditionalLevelInfo"); } }
-
-		private static object State { get { return PlaceSwitcher.Instance.playerCharacter.StateMachine.CurrentState; } }
 
 		private static Animator Cat(string name) { return Obj(name).GetComponent<Animator>(); }
 

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Assets.Scripts.Game.Score;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -11,12 +13,58 @@ namespace Tests
 {
 	public static class Game
 	{
-		public static void Start(bool lite = false)
+		public static readonly List<string> ScoreNames = new List<string> {"EP01", "EP02", "EP03", "EP04", "EP05", "EP06", "ALL"};
+		public static readonly string Device = SystemInfo.deviceUniqueIdentifier;
+
+		// A fresh game: what lasts in the process between runs (scores, the cloud copies, the cheat, the device id) is forgotten.
+		public static void Start(bool lite = false, bool cheat = false)
 		{
 			Engine.Output = null;
-			GameMgr.Instance.CheatOn = false;
+			Engine.Reset();
+			foreach (var name in ScoreNames) JCloudData.DeleteKey("highscore_" + name);
+			foreach (var name in ScoreNames) JCloudData.DeleteKey("finished_" + name + "_cloud");
+			SystemInfo.deviceUniqueIdentifier = Device;
+			GameMgr.Instance.Score = new Score(ScoreNames);
+			GameMgr.Instance.CheatOn = Globals.LEVEL_UNLOCK = cheat;
 			Program.Start(lite, null);
 		}
+
+		// A fresh game, then the episode, its First, Second or Third place and the level; later episodes and levels are opened by the cheat.
+		public static void Play(int episode, string place, int level = 1, bool lite = false)
+		{
+			Start(lite, episode > 1 || level > 1);
+			Run("click ButtonEp0" + episode, "click " + place + "MinigameButton", "click NGUILevel" + level);
+			if (level == 1) Run("click CloseTutorial");
+			Run("wait 0.2");
+		}
+
+		public static void Shoot()
+		{
+			Run("press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1");
+		}
+
+		// The ball flies into the level's goal trigger (the stand-in has no physics to carry it there).
+		public static void Goal()
+		{
+			Shoot();
+			var trigger = PlaceSwitcher.Instance.CurrentPlace.MainTrigger.transform;
+			PlaceSwitcher.Instance.BallController.transform.position = trigger.position;
+			Run("enter " + trigger.name, "wait 2.5");
+		}
+
+		public static void Miss()
+		{
+			Shoot();
+			Run("wait 10.5");
+		}
+
+		public static PlayerCharacter Character { get { return PlaceSwitcher.Instance.playerCharacter; } }
+
+		public static object State { get { return Character.StateMachine.CurrentState; } }
+
+		public static string PanelState { get { return PlaceSwitcher.Instance.PanelMove.StateMachine.CurrentState.GetType().Name; } }
+
+		public static float Points { get { return Character.LevelInfo.PointsMade; } }
 
 		public static void Run(params string[] commands)
 		{
@@ -38,7 +86,7 @@ namespace Tests
 			return Engine.Find(name).GetComponent<UILabel>().text;
 		}
 
-		/// Runs the player program itself in a folder of its own (its playerprefs.txt lasts between runs there).
+		// Runs the player program itself in a folder of its own (its playerprefs.txt lasts between runs there).
 		public static string Play(string folder, string args, params string[] commands)
 		{
 			Directory.CreateDirectory(folder);

@@ -1,33 +1,12 @@
-using System;
 using UnityEngine;
 using Xunit;
 using static Tests.Game;
 
 namespace Tests
 {
-	public class GolfTests : IDisposable
+	public class GolfTests
 	{
-		public void Dispose()
-		{
-			Episode.Forget();
-		}
-
-		private static void PlayGolf(int level)
-		{
-			Episode.Open(level > 1);
-			Run("click SecondMinigameButton", "click NGUILevel" + level);
-			if (level == 1) Run("click CloseTutorial");
-			Run("wait 0.2");
-		}
-
-		private static void Kick()
-		{
-			Run("press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1");
-		}
-
 		private static Transform Ball { get { return PlaceSwitcher.Instance.BallController.transform; } }
-
-		private static float Points { get { return PlaceSwitcher.Instance.playerCharacter.LevelInfo.PointsMade; } }
 
 		private static Vector3 InGolf(float x, float y, float z)
 		{
@@ -37,10 +16,10 @@ namespace Tests
 		[Fact]
 		public void HolingInParScoresAgainstTheParAndEndsTheLevel()
 		{
-			PlayGolf(1);
-			Kick();
-			Kick();
-			Kick();
+			Play(1, "Second");
+			Shoot();
+			Shoot();
+			Shoot();
 			Assert.Equal(3f, PlaceSwitcher.Instance.BallController.ScoringInfo.GetParam("kicks"));
 			Run("enter GolfHole", "wait 2.5");
 			Assert.Equal(2000f, Points);
@@ -54,8 +33,8 @@ namespace Tests
 		[InlineData(2, 1, 5000f)]
 		public void EachKickUnderTheLevelsParIsWorthAThousand(int level, int kicks, float points)
 		{
-			PlayGolf(level);
-			for (var i = 0; i < kicks; i++) Kick();
+			Play(1, "Second", level);
+			for (var i = 0; i < kicks; i++) Shoot();
 			Run("enter GolfHole", "wait 0.1");
 			Assert.Equal(points, Points);
 		}
@@ -63,12 +42,12 @@ namespace Tests
 		[Fact]
 		public void OnlyTheHoleEndsTheAttemptNotTheTimeOfAGoalShot()
 		{
-			PlayGolf(1);
-			Kick();
+			Play(1, "Second");
+			Shoot();
 			Run("wait 10");
 			Assert.False(Active("EolScore"));
-			Assert.Equal(1, PlaceSwitcher.Instance.playerCharacter.LevelInfo.AttemptsMade);
-			Kick();
+			Assert.Equal(1, Character.LevelInfo.AttemptsMade);
+			Shoot();
 			Run("enter GolfHole", "wait 2.5");
 			Assert.Equal("3000", Text("EolScore"));
 		}
@@ -76,8 +55,8 @@ namespace Tests
 		[Fact]
 		public void BonusHitAddsOnceToThePoints()
 		{
-			PlayGolf(1);
-			Kick();
+			Play(1, "Second");
+			Shoot();
 			Run("hit GolfBonus1");
 			var info = PlaceSwitcher.Instance.BallController.ScoringInfo;
 			Assert.Equal(1000f, info.GetParam("bonuses"));
@@ -91,17 +70,17 @@ namespace Tests
 		[Fact]
 		public void BallOutsideEveryZoneReturnsToWhereItWasKickedFrom()
 		{
-			PlayGolf(1);
+			Play(1, "Second");
 			var tee = Ball.position;
-			Kick();
+			Shoot();
 			Run("enter golfZone1_a");
 			Ball.position = InGolf(0f, 0.141f, 12f);
 			Run("enter golfZone2_a", "exit golfZone1_a");
 			Assert.Equal(InGolf(0f, 0.141f, 12f), Ball.position);
 
 			// The player walks up to the ball (the stand-in's NavMeshAgent does not move him).
-			PlaceSwitcher.Instance.playerCharacter.transform.position = InGolf(0f, 0.75f, 10f);
-			Kick();
+			Character.transform.position = InGolf(0f, 0.75f, 10f);
+			Shoot();
 			Ball.position = InGolf(9f, 0.141f, 14f);
 			Run("exit golfZone2_a");
 			Assert.Equal(InGolf(0f, 0.141f, 12f), Ball.position);
@@ -112,7 +91,7 @@ namespace Tests
 		[Fact]
 		public void CameraLooksAtTheBallFollowsTheGolfPathAndItsButtonsSwitchTheMode()
 		{
-			PlayGolf(1);
+			Play(1, "Second");
 			var watcher = Obj("BallWatcher").GetComponent<BallWatcher>();
 			var camera = Obj("Main Camera").transform;
 			Assert.Equal(BallWatcher.WatchType.CameraAndHeading, watcher.watchType);
@@ -129,9 +108,9 @@ namespace Tests
 			Run("click CameraFocusButton");
 			Assert.Equal(BallWatcher.WatchType.CameraFollow, watcher.watchType);
 
-			var player = PlaceSwitcher.Instance.playerCharacter.transform;
+			var player = Character.transform;
 			Ball.position = InGolf(0f, 0.141f, 2f);
-			Kick();
+			Shoot();
 			Run("enter golfZone1_a");
 			Ball.position = InGolf(0f, 0.141f, 20f);
 			Run("click CameraFollowButton");

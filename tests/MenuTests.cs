@@ -30,7 +30,6 @@ namespace Tests
 			Engine.LoadLevel("menu");
 			Assert.False(Active("LockEp02"));
 			Assert.True(Active("LockEp03"));
-			CustomPrefs.SetBool("finished_EP01", false);
 
 			Run("click ButtonEp01");
 			Assert.Equal("EP01", Application.loadedLevelName);
@@ -42,7 +41,6 @@ namespace Tests
 			Start();
 			CustomPrefs.SetBool("finished_EP01_cloud", true);
 			Engine.LoadLevel("menu");
-			CustomPrefs.SetBool("finished_EP01_cloud", false);
 			Assert.False(Active("LockEp02"));
 		}
 
@@ -63,7 +61,6 @@ namespace Tests
 			Run("click CheatLeft", "click CheatLeft", "click CheatLeft", "click CheatRight", "click CheatRight", "click CheatLeft", "click CheatLeft", "click CheatLeft");
 			Assert.True(Globals.LEVEL_UNLOCK);
 			Assert.False(Active("LockEp06"));
-			GameMgr.Instance.CheatOn = Globals.LEVEL_UNLOCK = false;
 		}
 
 		[Fact]
@@ -126,6 +123,24 @@ namespace Tests
 			var output = Play(NewFolder(), "", "click QuitButton", "show");
 			Assert.Contains("Quit", output);
 			Assert.DoesNotContain("== menu ==", output);
+		}
+
+		[Fact]
+		public void FreeFirstEpisodeSellsItsOtherPlacesAndItsLastLevelOffersTheFullGame()
+		{
+			Start(lite: true);
+			Run("click ButtonEp01", "click SecondMinigameButton");
+			Assert.True(Active("BuyButton"));
+			Assert.False(Active("PanelLevels"));
+			Run("click BackButton");
+			Assert.False(Active("BuyButton"));
+
+			Play(1, "First", 3, lite: true);
+			Goal();
+			Goal();
+			Goal();
+			Assert.True(Active("EolBuyFullGameButton"));
+			Assert.False(Active("EolNextButton"));
 		}
 	}
 }

@@ -1,25 +1,11 @@
-using System;
 using UnityEngine;
 using Xunit;
 using static Tests.Game;
 
 namespace Tests
 {
-	public class PenaltyTests : IDisposable
+	public class PenaltyTests
 	{
-		public void Dispose()
-		{
-			Episode.Forget();
-		}
-
-		private static void PlayPenalty(int level)
-		{
-			Episode.Open(level > 1);
-			Run("click FirstMinigameButton", "click NGUILevel" + level);
-			if (level == 1) Run("click CloseTutorial");
-			Run("wait 0.2");
-		}
-
 		private static void Kick()
 		{
 			Run("press PanelHud", "drag PanelHud 0 40", "release PanelHud");
@@ -28,8 +14,6 @@ namespace Tests
 		private static Animator Animator(string boy) { return Obj(boy).GetComponent<Animator>(); }
 
 		private static IBallScoringInfo Info { get { return PlaceSwitcher.Instance.BallController.ScoringInfo; } }
-
-		private static float Points { get { return PlaceSwitcher.Instance.playerCharacter.LevelInfo.PointsMade; } }
 
 		// The ball reaches this point of the goal trigger (the stand-in has no physics to fly it there).
 		private static void BallEnters(string trigger, float x, float y)
@@ -41,7 +25,7 @@ namespace Tests
 		[Fact]
 		public void KickMakesTheKeeperPickTheSectorAndDive()
 		{
-			PlayPenalty(1);
+			Play(1, "First");
 			Run("state GoalKeeper Brankar_idle1_aa");
 			Kick();
 			var target = Obj("GoalKeeperBallTarget").transform.position;
@@ -70,7 +54,7 @@ namespace Tests
 		[InlineData(0f, -1f, 583f)]
 		public void GoalScoresWithTheCoefficientOfWhereTheBallEntered(float x, float y, float points)
 		{
-			PlayPenalty(1);
+			Play(1, "First");
 			Kick();
 			BallEnters("GoalTrigger", x, y);
 			Assert.True(Info.Scored());
@@ -85,7 +69,7 @@ namespace Tests
 		[InlineData("enter CleanHit", "clean hit")]
 		public void BarsAndACleanHitAddTheirBonusToAGoal(string touch, string bonus)
 		{
-			PlayPenalty(1);
+			Play(1, "First");
 			Kick();
 			Run(touch);
 			BallEnters("GoalTrigger", 0f, 0f);
@@ -96,20 +80,20 @@ namespace Tests
 		[Fact]
 		public void BarWithoutAGoalScoresNothingAndTheBallBehindTheLineEndsTheAttempt()
 		{
-			PlayPenalty(1);
+			Play(1, "First");
 			Kick();
 			Run("hit CrossBar");
 			PlaceSwitcher.Instance.BallController.transform.position = Obj("PenaltyGoal").transform.TransformPoint(new Vector3(0f, 0.141f, 2f));
 			Run("wait 0.1");
 			Assert.Equal(0f, Points);
-			Assert.Equal(1, PlaceSwitcher.Instance.playerCharacter.LevelInfo.AttemptsMade);
+			Assert.Equal(1, Character.LevelInfo.AttemptsMade);
 			Assert.False(PlaceSwitcher.Instance.BallRespawning.BallReady);
 		}
 
 		[Fact]
 		public void DefenderBlocksTheSectorInFrontOfHim()
 		{
-			PlayPenalty(2);
+			Play(1, "First", 2);
 			Run("state Defender Brankar_idle1_aa");
 			Kick();
 			Assert.Equal(4, Animator("Defender").GetInteger("GoalSector"));
@@ -121,7 +105,7 @@ namespace Tests
 		[Fact]
 		public void VariableGoalChangesItsSizeForEachNewAttempt()
 		{
-			PlayPenalty(3);
+			Play(1, "First", 3);
 			var goal = Obj("VariableGoalTrigger").transform;
 			Assert.Equal(goal.GetComponent<GoalTrigger>(), PlaceSwitcher.Instance.CurrentPlace.MainTrigger);
 			for (var i = 0; i < 2; i++)

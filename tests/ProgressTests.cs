@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Assets.Scripts.DependencyInjection;
@@ -15,63 +14,8 @@ using static Tests.Game;
 namespace Tests
 {
 	// Finishing episodes and the game, high scores, saved prefs, analytics, ads and recording (jobs 4, 5, 30-33).
-	public class ProgressTests : IDisposable
+	public class ProgressTests
 	{
-		private static readonly List<string> ScoreNames = new List<string> {"EP01", "EP02", "EP03", "EP04", "EP05", "EP06", "ALL"};
-		private static readonly string Device = SystemInfo.deviceUniqueIdentifier;
-
-		public ProgressTests()
-		{
-			Forget();
-		}
-
-		public void Dispose()
-		{
-			Forget();
-		}
-
-		// What lasts in the process between runs of the game: scores, the cloud copies, the cheat, the device id.
-		private static void Forget()
-		{
-			Engine.Reset();
-			foreach (var name in ScoreNames) JCloudData.DeleteKey("highscore_" + name);
-			foreach (var name in ScoreNames) JCloudData.DeleteKey("finished_" + name + "_cloud");
-			SystemInfo.deviceUniqueIdentifier = Device;
-			GameMgr.Instance.Score = new Score(ScoreNames);
-			GameMgr.Instance.CheatOn = Globals.LEVEL_UNLOCK = Globals.LITE = false;
-		}
-
-		private static void Cheat()
-		{
-			Run("click CheatLeft", "click CheatLeft", "click CheatLeft", "click CheatRight", "click CheatRight",
-				"click CheatLeft", "click CheatLeft", "click CheatLeft");
-		}
-
-		private static void PenaltyLevel1()
-		{
-			Run("click ButtonEp01", "click FirstMinigameButton", "click NGUILevel1", "click CloseTutorial", "wait 0.2");
-		}
-
-		private static void Shoot()
-		{
-			Run("press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1");
-		}
-
-		// The ball flies into the goal's middle (the stand-in has no physics to carry it there).
-		private static void Goal()
-		{
-			Shoot();
-			var trigger = PlaceSwitcher.Instance.CurrentPlace.MainTrigger.transform;
-			PlaceSwitcher.Instance.BallController.transform.position = trigger.position;
-			Run("enter " + trigger.name, "wait 2.5");
-		}
-
-		private static void Miss()
-		{
-			Shoot();
-			Run("wait 10.5");
-		}
-
 		// One kick that knocks every can of the level down.
 		private static void AllCansDown()
 		{
@@ -84,14 +28,11 @@ namespace Tests
 		// With the cheat, the last level of the episode's last place.
 		private static void LastLevel(int episode)
 		{
-			Start();
-			Cheat();
+			Start(cheat: true);
 			Run("click ButtonEp0" + episode, "click ThirdMinigameButton");
 			Run("click NGUILevel" + PlaceSwitcher.Instance.CurrentPlace.LevelsCount, "wait 0.2");
 			AllCansDown();
 		}
-
-		private static float Points { get { return PlaceSwitcher.Instance.playerCharacter.LevelInfo.PointsMade; } }
 
 		// The total a new start of the program loads from the two saved copies, as GameMgr does.
 		private static float Stored { get { return new Score(ScoreNames).GetTotalScore(); } }
@@ -122,8 +63,7 @@ namespace Tests
 		[Fact]
 		public void HighScoreIsSavedWhenTheNextLevelStartsOnPauseAndOnLeaving()
 		{
-			Start();
-			PenaltyLevel1();
+			Play(1, "First");
 			Goal(); Goal(); Goal();
 			var level1 = Points;
 			Assert.Equal(0f, Stored);
@@ -148,8 +88,7 @@ namespace Tests
 		[Fact]
 		public void OfTheTwoSavedCopiesTheHigherIsLoaded()
 		{
-			Start();
-			PenaltyLevel1();
+			Play(1, "First");
 			Goal(); Goal(); Goal();
 			var level1 = Points;
 			Run("click EolNextButton", "wait 0.2");
@@ -173,8 +112,7 @@ namespace Tests
 		[Fact]
 		public void OnlyAStrictIncreaseReplacesTheHighScore()
 		{
-			Start();
-			PenaltyLevel1();
+			Play(1, "First");
 			Goal(); Goal(); Miss();
 			var two = Points;
 			Assert.True(Active("EolHighScore"));
@@ -255,8 +193,7 @@ namespace Tests
 		[Fact]
 		public void FreeEditionBannerIsHiddenAtStartShownAtTheEndAndHiddenWhenTheNextLevelStarts()
 		{
-			Start(lite: true);
-			PenaltyLevel1();
+			Play(1, "First", lite: true);
 			Assert.True(Banner.IsLoaded);
 			Assert.False(Banner.IsVisible);
 			Goal(); Goal(); Goal();
@@ -270,14 +207,12 @@ namespace Tests
 		[Fact]
 		public void FullEditionHasNoBannerAndInTheFreeEachEndButtonHidesIt()
 		{
-			Start();
-			PenaltyLevel1();
+			Play(1, "First");
 			Goal(); Goal(); Goal();
 			Assert.True(Active("PanelEndOfLevel"));
 			Assert.False(Logged("AdMob"));
 
-			Start(lite: true);
-			PenaltyLevel1();
+			Play(1, "First", lite: true);
 			Goal(); Goal(); Miss();
 			Assert.True(Banner.IsVisible);
 			Run("click EolLevelsButton");
@@ -292,8 +227,7 @@ namespace Tests
 		[Fact]
 		public void ALevelIsRecordedWithItsResultAndTheReplayPlays()
 		{
-			Start();
-			PenaltyLevel1();
+			Play(1, "First");
 			Assert.True(Everyplay.SharedInstance.IsRecording());
 			Assert.True(Active("RecSprite"));
 			Goal(); Goal(); Goal();
@@ -310,15 +244,14 @@ namespace Tests
 		[Fact]
 		public void LevelEventsAreSentWithTheirValues()
 		{
-			Start();
-			PenaltyLevel1();
+			Play(1, "First");
 			var from = GA.API.Design.Sent.Count;
 			Goal(); Goal(); Goal();
 			var sent = GA.API.Design.Sent.Skip(from).ToList();
 			var rating = PlaceSwitcher.Instance.GetTotalRatingMade();
 			Assert.Equal(Points, sent.Single(e => e.EventName == "LevelCompletion:Rating:" + rating).Value);
 			var time = sent.Single(e => e.EventName.StartsWith("LevelCompletion:Time:"));
-			Assert.InRange(time.Value.Value, 5f, PlaceSwitcher.Instance.playerCharacter.LevelInfo.CurrentLevelTime);
+			Assert.InRange(time.Value.Value, 5f, Character.LevelInfo.CurrentLevelTime);
 			Assert.Equal(time.Value <= 15 ? "LevelCompletion:Time:Fast" : "LevelCompletion:Time:Normal", time.EventName);
 			Assert.Contains(sent, e => e.EventName == "LevelProgress:EP01 Penalty : Level 1:Succeeded" && e.Area == "EP01 Penalty : Level 1");
 

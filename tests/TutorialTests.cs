@@ -1,5 +1,3 @@
-using System;
-using Assets.Scripts.Control;
 using Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialState;
 using Assets.Scripts.FSM.Player;
 using Assets.Scripts.GUI.Tutorials;
@@ -10,23 +8,8 @@ using static Tests.Game;
 namespace Tests
 {
 	// The ghost, joystick and video tutorials, and moving the player, played with the player's commands.
-	public class TutorialTests : IDisposable
+	public class TutorialTests
 	{
-		public void Dispose()
-		{
-			GameMgr.Instance.ControlType = ControlType.Joystick;
-			Episode.Forget();
-		}
-
-		// The menu's cheat unlock, then the episode, its place and the level.
-		private static void Play(int episode, string place, int level)
-		{
-			Episode.Forget();
-			Run("click CheatLeft", "click CheatLeft", "click CheatLeft", "click CheatRight", "click CheatRight",
-				"click CheatLeft", "click CheatLeft", "click CheatLeft");
-			Run("click ButtonEp0" + episode, "click " + place + "MinigameButton", "click NGUILevel" + level, "wait 0.2");
-		}
-
 		private static void Shoot(string on, float dy = 200f)
 		{
 			Run("press " + on, "drag " + on + " 0 " + dy, "release " + on);
@@ -44,13 +27,13 @@ namespace Tests
 			Play(1, "First", 2);
 			Assert.True(Active("GhostTutorialShooting"));
 			Assert.Equal("see \ninstructions...", Text("LetMeShowLabel"));
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 			Assert.False(Active("Joystick"));
 
 			Run("wait 8");
 			Assert.Equal("follow \ninstructions!", Text("LetMeShowLabel"));
 			Run("press TouchPlace");
-			Assert.Equal("AimingPanelState", Episode.PanelState);
+			Assert.Equal("AimingPanelState", PanelState);
 			Run("drag TouchReleasePlace 0 200", "release TouchReleasePlace");
 			Assert.Equal("great!", Text("LetMeShowLabel"));
 			Assert.Equal(1, Kicks);
@@ -58,7 +41,7 @@ namespace Tests
 
 			Run("wait 2.1");
 			Assert.False(Active("GhostTutorialShooting"));
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 			Assert.Equal(0, Kicks);
 			Assert.True(Active("Joystick"));
 		}
@@ -68,7 +51,7 @@ namespace Tests
 		{
 			Play(1, "First", 2);
 			Shoot("TouchPlace");
-			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.Equal("StillPanelState", PanelState);
 			Assert.Equal(0, Kicks);
 
 			Run("wait 8.2", "press TouchPlace", "drag TouchPlace 0 200", "release TouchReleasePlace");
@@ -78,12 +61,12 @@ namespace Tests
 			Assert.Equal("try \nagain...", Text("LetMeShowLabel"));
 			Assert.True(Logged("GA Design Tutorial:Ghost:Shooting:Failed:3"));
 			Assert.Equal(0, Kicks);
-			Assert.Equal("StillPanelState", Episode.PanelState);
+			Assert.Equal("StillPanelState", PanelState);
 
 			Run("click SkipShooting");
 			Assert.False(Active("GhostTutorialShooting"));
 			Assert.True(Logged("GA Design Tutorial:Ghost:Shooting:Skipped"));
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 		}
 
 		[Fact]
@@ -93,7 +76,7 @@ namespace Tests
 			Run("click buttonMenu", "click buttonTutorials");
 			Assert.True(Active("GhostTutorialShooting"));
 			Assert.Equal("see \ninstructions...", Text("LetMeShowLabel"));
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 		}
 
 		[Fact]
@@ -125,7 +108,7 @@ namespace Tests
 
 			Run("wait 2.1");
 			Assert.False(Active("GhostTutorialJoystick"));
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 		}
 
 		[Fact]
@@ -135,13 +118,13 @@ namespace Tests
 			Run("click SkipJoystick");
 			Assert.IsAssignableFrom<ITutorialSkippedJoystickTutorialState>(JoystickState);
 			Assert.False(Active("GhostTutorialJoystick"));
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 
-			Play(2, "First", 1);
-			Run("click CloseTutorial", "click buttonMenu", "click buttonControls", "click buttonGyro", "click buttonMenu", "click buttonLevels", "click NGUILevel2");
+			Play(2, "First");
+			Run("click buttonMenu", "click buttonControls", "click buttonGyro", "click buttonMenu", "click buttonLevels", "click NGUILevel2");
 			Assert.False(Active("GhostTutorialJoystick"));
 			Assert.False(Logged("GA Design Tutorial:Ghost:Joystick:Started"));
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 			Assert.Equal("LEVEL 2", Text("LabelLevel"));
 		}
 
@@ -149,39 +132,38 @@ namespace Tests
 		public void VideoTutorialPlaysItsFileThenClosesAndIsPagedWithTheOthers()
 		{
 			Play(2, "Second", 2);
-			Assert.IsType<TutorialPlayerState>(Episode.State);
+			Assert.IsType<TutorialPlayerState>(State);
 			Assert.True(Logged("Movie tutorial_squashplace.mp4"));
 			Run("wait 1.1");
 			Assert.True(Logged("GA Design Tutorial:Video:tutorial_squashplace.mp4:Finished"));
 			Assert.False(Active("Tutorial4SquashPlaceVideo"));
-			Assert.IsType<MinigamePlayerState>(Episode.State);
+			Assert.IsType<MinigamePlayerState>(State);
 			Assert.Equal("LEVEL 2", Text("LabelLevel"));
 
 			Run("click buttonMenu", "click buttonLevels", "click BackToMinigames", "wait 3.5", "click TutorialsButton",
 				"click CloseTutorial", "click CloseTutorial", "click CloseTutorial");
 			Assert.True(Active("Tutorial4SquashPlaceVideo"));
 			Run("wait 1.1");
-			Assert.IsType<CrossroadPlayerState>(Episode.State);
+			Assert.IsType<CrossroadPlayerState>(State);
 			Assert.False(Active("TutorialBackground"));
 		}
 
 		[Fact]
 		public void JoystickDragAndTiltMoveThePlayerAndResetGyroRecentres()
 		{
-			Episode.Open();
-			Episode.PlayLevel1();
-			var start = Episode.Player.transform.position;
+			Play(1, "First");
+			var start = Character.transform.position;
 			Run("press Joystick", "drag Joystick 0 -100", "wait 1", "release Joystick", "wait 0.1");
-			var back = Episode.Player.transform.position;
+			var back = Character.transform.position;
 			Assert.True(back.z < start.z - 0.1f);
 			Run("wait 0.5");
-			Assert.Equal(back, Episode.Player.transform.position);
+			Assert.Equal(back, Character.transform.position);
 
 			Run("click buttonMenu", "click buttonControls", "click buttonGyro", "tilt 0.5 0 0", "wait 0.5");
-			var tilted = Episode.Player.transform.position;
+			var tilted = Character.transform.position;
 			Assert.True(tilted.x > start.x + 1f);
 			Run("click ResetGyroButton", "wait 0.5");
-			Assert.True(Vector3.Distance(tilted, Episode.Player.transform.position) < 0.2f);
+			Assert.True(Vector3.Distance(tilted, Character.transform.position) < 0.2f);
 		}
 	}
 }
