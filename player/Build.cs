@@ -10,7 +10,12 @@ namespace Player
 		public static GameObject Obj(string name, GameObject parent = null, bool active = true)
 		{
 			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
+			if (parent != null)
+			{
+				go.transform.parent = parent.transform;
+				go.transform.localPosition = Vector3.zero;
+				go.transform.localRotation = Quaternion.identity;
+			}
 			go.SetActive(active);
 			return go;
 		}

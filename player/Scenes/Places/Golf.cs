@@ -16,13 +16,13 @@ namespace Player
 			var box = hole.GetComponent<BoxCollider>();
 			box.size = new Vector3(0.3f, 0.3f, 0.3f);
 			box.center = Vector3.zero;
-			hole.Obstacle = Local(Obj("GolfFlag", place.gameObject));
+			hole.Obstacle = Obj("GolfFlag", place.gameObject);
 			hole.Obstacle.transform.localPosition = new Vector3(0f, 1f, 30f);
 			hole.Obstacle.AddComponent<Renderer>().sharedMaterial = new Material((Shader) null) {name = "Flag"};
 
-			var follow = Local(Add<CameraFollow>("GolfCameraFollow", place.gameObject));
+			var follow = Add<CameraFollow>("GolfCameraFollow", place.gameObject);
 			follow.enabled = false;
-			var tee = Local(Add<TweenPathWaypoint>("GolfWaypointTee", follow.gameObject));
+			var tee = Add<TweenPathWaypoint>("GolfWaypointTee", follow.gameObject);
 			tee.transform.localPosition = new Vector3(0f, 0.75f, 0f);
 			tee.BranchIndexes[string.Empty] = 0;
 			var branches = new[] {"a", "b"};
@@ -44,15 +44,15 @@ namespace Player
 				tee.BranchIndexes[branch] = 0;
 				for (var i = 0; i < 3; i++)
 				{
-					var zone = Local(Add<GolfZone>("golfZone" + (i + 1) + "_" + branch, zones.gameObject));
+					var zone = Add<GolfZone>("golfZone" + (i + 1) + "_" + branch, zones.gameObject);
 					zone.transform.localPosition = fairways[l][i];
 					zone.gameObject.AddComponent<BoxCollider>().size = new Vector3(8f, 2f, 10f);
-					var waypoint = Local(Add<TweenPathWaypoint>("GolfWaypoint" + (i + 1) + "_" + branch, follow.gameObject));
+					var waypoint = Add<TweenPathWaypoint>("GolfWaypoint" + (i + 1) + "_" + branch, follow.gameObject);
 					waypoint.transform.localPosition = fairways[l][i] + new Vector3(0f, 0.75f, 4f);
 					waypoint.BranchIndexes[branch] = i + 1;
 					if (l == 0 && i == 0) waypoint.BranchIndexes[string.Empty] = 1;
 				}
-				var bonus = Local(Add<GolfBonusTrigger>("GolfBonus" + (l + 1), level.transform.Find("bonuses").gameObject));
+				var bonus = Add<GolfBonusTrigger>("GolfBonus" + (l + 1), level.transform.Find("bonuses").gameObject);
 				bonus.transform.localPosition = new Vector3(2f, 0.5f, 14f + 2f * l);
 				bonus.gameObject.AddComponent<SphereCollider>().radius = 0.5f;
 			}

@@ -21,21 +21,21 @@ namespace Player
 			trigger.GetComponent<BoxCollider>().center = Vector3.zero;
 			foreach (var level in place.GetComponentsInChildren<Level>(true))
 				level.transform.Find("RespawnBallPlaceholder").localPosition = new Vector3(0f, 0.141f, 2.85f);
-			var floor = Local(Obj("PenaltyFloor", place.gameObject));
+			var floor = Obj("PenaltyFloor", place.gameObject);
 			floor.tag = "Floor";
 			floor.AddComponent<BoxCollider>().size = new Vector3(20f, 0.1f, 30f);
 
-			var goal = Local(Obj("PenaltyGoal", place.gameObject));
+			var goal = Obj("PenaltyGoal", place.gameObject);
 			goal.transform.localPosition = new Vector3(0f, 0f, 20f);
-			var container = Local(Add<GoalZonesContainer>("GoalZones", goal));
+			var container = Add<GoalZonesContainer>("GoalZones", goal);
 			for (var i = 0; i < 9; i++)
 			{
-				var zone = Local(Add<GoalZone>("Zone" + i, container.gameObject));
+				var zone = Add<GoalZone>("Zone" + i, container.gameObject);
 				zone.transform.localPosition = new Vector3(7.3f / 3f * (1 - i % 3), 2f - 0.8f * (i / 3), 0f);
 				zone.transform.localScale = new Vector3(7.3f / 3f, 0.8f, 1f);
 				zone.gameObject.AddComponent<Renderer>().sharedMaterial = new Material((Shader) null) {name = "Zone", color = new Color(1f, 1f, 1f, 0.3f)};
 			}
-			var frame = Local(Obj("GoalFrame", goal));
+			var frame = Obj("GoalFrame", goal);
 			frame.AddComponent<Rigidbody>().isKinematic = true;
 			frame.AddComponent<CollisionShaker>();
 			Bar<BarTrigger>("LeftPost", frame, new Vector3(3.7f, 1.2f, 0f), new Vector3(0.12f, 2.4f, 0.12f));
@@ -47,7 +47,7 @@ namespace Player
 			Put(defender, place.transform.Find("Level2/obstacles").gameObject, goal.transform, new Vector3(0f, 0f, 11f));
 
 			var level3 = place.transform.Find("Level3");
-			var variable = Local(Obj("VariableGoalTrigger", level3.Find("obstacles").gameObject));
+			var variable = Obj("VariableGoalTrigger", level3.Find("obstacles").gameObject);
 			variable.transform.position = trigger.position;
 			variable.transform.rotation = trigger.rotation;
 			variable.AddComponent<BoxCollider>().size = new Vector3(7.3f, 2.4f, 1f);
@@ -59,7 +59,7 @@ namespace Player
 
 		private static void Bar<T>(string name, GameObject parent, Vector3 position, Vector3 size) where T : BonusTrigger
 		{
-			var bar = Local(Add<T>(name, parent));
+			var bar = Add<T>(name, parent);
 			bar.transform.localPosition = position;
 			bar.gameObject.AddComponent<BoxCollider>().size = size;
 		}
@@ -72,9 +72,9 @@ namespace Player
 			go.AddComponent(typeof(Place).Assembly.GetType("MecanimHeadLookController"));
 			go.AddComponent<MecanimExtension>();
 			boy.boyType = type;
-			boy.model = Local(Obj(name + "Model", go)).transform;
-			boy.ikLimbLeft = Local(Add<IkLimbC>(name + "LeftHand", go));
-			boy.ikLimbRight = Local(Add<IkLimbC>(name + "RightHand", go));
+			boy.model = Obj(name + "Model", go).transform;
+			boy.ikLimbLeft = Add<IkLimbC>(name + "LeftHand", go);
+			boy.ikLimbRight = Add<IkLimbC>(name + "RightHand", go);
 			var target = Add<BallTarget>(name + "BallTarget");
 			target.planeTransform = go.transform;
 			boy.ballTarget = target.transform;
