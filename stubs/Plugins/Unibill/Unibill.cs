@@ -13,7 +13,7 @@ public class PurchasableItem
 
 public static class Unibiller
 {
-	private const string CountKey = "Unibill.purchases.";
+	private static readonly Dictionary<string, int> purchases = new Dictionary<string, int>();
 	private static UnibillHost host;
 
 	private static UnibillHost Host
@@ -51,7 +51,8 @@ public static class Unibiller
 
 	public static int GetPurchaseCount(string itemId)
 	{
-		return PlayerPrefs.GetInt(CountKey + itemId, 0);
+		int count;
+		return purchases.TryGetValue(itemId, out count) ? count : 0;
 	}
 
 	public static void initiatePurchase(string itemId)
@@ -68,7 +69,7 @@ public static class Unibiller
 	public static void CompletePurchaseForTest(string itemId)
 	{
 		Engine.Print("Unibill purchase complete " + itemId);
-		PlayerPrefs.SetInt(CountKey + itemId, GetPurchaseCount(itemId) + 1);
+		purchases[itemId] = GetPurchaseCount(itemId) + 1;
 		Host.complete?.Invoke(new PurchasableItem(itemId));
 	}
 }
