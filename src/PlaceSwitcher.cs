@@ -203,9 +203,21 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
         // it read it.
         CurrentPlace = places[placeIndex].GetComponent<Place>();
 
-        places[placeIndex].GetComponent<Place>().GetCameraTweenPathForward();
-        MyLogger.Warning("No tween forward path for camera set up is present, skiping animation. (Remember to put TweenPathWaypoint class on waypoint objects)");
-        ChooseLevelAfterTween();
+        var waypoints = places[placeIndex].GetComponent<Place>().GetCameraTweenPathForward();
+        if (waypoints.Length > 0)
+        {
+            iTween.MoveTo(playerCharacter.gameObject, iTween.Hash(
+                "time", 3,
+                "path", waypoints,
+                "orientToPath", true,
+                "onComplete", "ChooseLevelAfterTween",
+                "onCompleteTarget", gameObject));
+        }
+        else
+        {
+            MyLogger.Warning("No tween forward path for camera set up is present, skiping animation. (Remember to put TweenPathWaypoint class on waypoint objects)");
+            ChooseLevelAfterTween();
+        }
     }
 
     private void SetCameraViewAfterMovement()

@@ -20,9 +20,13 @@ namespace Tests
 			Assert.True(Obj("PlaceLock2").GetComponent<UISprite>().enabled);
 			Assert.False(Obj("SecondMinigameButton").GetComponent<Collider>().enabled);
 
-			Run("click FirstMinigameButton");
+			Run("click FirstMinigameButton", "wait 0.5");
+			Assert.IsType<TweenToMinigamePlayerState>(State);
+			Assert.True(Active("PanelTween"));
+			Run("wait 2.6");
 			Assert.IsType<ChooseLevelPlayerState>(State);
 			Assert.Equal("Penalty", PlaceSwitcher.Instance.CurrentPlace.name);
+			Assert.Equal(Obj("Penalty/CameraPos").transform.position, Character.transform.position);
 			Assert.True(Active("PanelLevels"));
 			Assert.False(Active("PanelMinigames"));
 
@@ -40,7 +44,7 @@ namespace Tests
 		{
 			Start();
 			Run("click ButtonEp01");
-			Run("click FirstMinigameButton");
+			Run("click FirstMinigameButton", "wait 3.1");
 			Assert.True(Active("NGUILevel1/Lock/EnterIcon"));
 			Assert.True(Active("NGUILevel2/Lock/LockIcon"));
 			Assert.True(Active("NGUILevel3/Lock/LockIcon"));
@@ -66,7 +70,7 @@ namespace Tests
 		{
 			Start();
 			Run("click ButtonEp01");
-			Run("click FirstMinigameButton", "click NGUILevel1");
+			Run("click FirstMinigameButton", "wait 3.1", "click NGUILevel1");
 			Assert.IsType<TutorialPlayerState>(State);
 			Assert.True(Active("Tutorial1Penalty"));
 			Assert.False(Active("PanelHud"));
@@ -99,7 +103,7 @@ namespace Tests
 			Assert.False(Active("TutorialBackground"));
 			Assert.True(Active("PanelMinigames"));
 
-			Run("click FirstMinigameButton", "click NGUILevel1", "click CloseTutorial", "wait 0.2");
+			Run("click FirstMinigameButton", "wait 3.1", "click NGUILevel1", "click CloseTutorial", "wait 0.2");
 			Run("click buttonMenu", "click buttonTutorials");
 			Assert.IsType<TutorialPlayerState>(State);
 			Assert.True(Active("Tutorial1Penalty"));
@@ -112,7 +116,7 @@ namespace Tests
 		public void GyroscopeChosenInOptionsIsKeptAcrossRuns()
 		{
 			var folder = NewFolder();
-			var commands = new[] {"click ButtonEp01", "click FirstMinigameButton", "click NGUILevel1", "click CloseTutorial",
+			var commands = new[] {"click ButtonEp01", "click FirstMinigameButton", "wait 3.1", "click NGUILevel1", "click CloseTutorial",
 				"click buttonMenu", "click buttonControls", "show", "click buttonGyro", "show", "quit"};
 			var first = Play(folder, "", commands);
 			Assert.Contains("GA Design Control:Current:Joystick", first);

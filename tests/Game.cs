@@ -33,7 +33,7 @@ namespace Tests
 		public static void Play(int episode, string place, int level = 1, bool lite = false)
 		{
 			Start(lite, episode > 1 || level > 1);
-			Run("click ButtonEp0" + episode, "click " + place + "MinigameButton", "click NGUILevel" + level);
+			Run("click ButtonEp0" + episode, "click " + place + "MinigameButton", "wait 3.1", "click NGUILevel" + level);
 			if (level == 1) Run("click CloseTutorial");
 			Run("wait 0.2");
 		}

@@ -29,7 +29,7 @@ namespace Tests
 		private static void LastLevel(int episode)
 		{
 			Start(cheat: true);
-			Run("click ButtonEp0" + episode, "click ThirdMinigameButton");
+			Run("click ButtonEp0" + episode, "click ThirdMinigameButton", "wait 3.1");
 			Run("click NGUILevel" + PlaceSwitcher.Instance.CurrentPlace.LevelsCount, "wait 0.2");
 			AllCansDown();
 		}
@@ -48,7 +48,7 @@ namespace Tests
 		public void HighScoreIsShownAfterARestartOfTheProgram()
 		{
 			var folder = NewFolder();
-			var level1 = new[] {"click ButtonEp01", "click FirstMinigameButton", "click NGUILevel1", "click CloseTutorial", "wait 0.2"};
+			var level1 = new[] {"click ButtonEp01", "click FirstMinigameButton", "wait 3.1", "click NGUILevel1", "click CloseTutorial", "wait 0.2"};
 			var goal = new[] {"press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1", "enter GoalTrigger", "wait 2.5"};
 			var first = Play(folder, "", level1.Concat(goal).Concat(goal).Concat(goal)
 				.Concat(new[] {"show", "click EolLevelsButton", "click BackToMinigames", "wait 3.5", "click MenuButton", "quit"}).ToArray());
