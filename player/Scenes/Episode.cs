@@ -1,5 +1,5 @@
 // The episode scenes "EP01".."EP06": the hub with its three minigame places, the player, and the in-game GUI.
-using System.Reflection;
+using System;
 using Assets.Scripts.Control;
 using Assets.Scripts.GUI.InGame;
 using Assets.Scripts.GUI.MainMenu;
@@ -16,10 +16,10 @@ namespace Player
 {
 	public static partial class Scenes
 	{
-		private static readonly string[][] EpisodePlaces =
+		private static readonly Func<Place>[][] EpisodePlaces =
 		{
-			new[] {"Penalty", "Golf", "Cans"}, new[] {"Targets", "Squash", "Basketball"}, new[] {"Cats", "Clothes", "Figures"},
-			new[] {"Whipper", "Granny", "Penalty"}, new[] {"Golf", "Cats", "Squash"}, new[] {"Basketball", "Clothes", "Cans"}
+			new Func<Place>[] {Penalty, Golf, Cans}, new Func<Place>[] {Targets, Squash, Basketball}, new Func<Place>[] {Cats, Clothes, Figures},
+			new Func<Place>[] {Whipper, Granny, Penalty}, new Func<Place>[] {Golf, Cats, Squash}, new Func<Place>[] {Basketball, Clothes, Cans}
 		};
 
 		private static void RegisterEpisodes()
@@ -36,14 +36,8 @@ namespace Player
 			_placesBuilt = 0;
 			var central = Add<CentralPlace>("CentralPlace", _minigames);
 			Obj("CameraPos", central.gameObject).transform.localPosition = new Vector3(0f, 0.75f, 0f);
-			var kinds = EpisodePlaces[Application.loadedLevel - 1];
 			var places = new Place[3];
-			for (var i = 0; i < 3; i++)
-			{
-				var method = typeof(Scenes).GetMethod(kinds[i], BindingFlags.Static | BindingFlags.NonPublic);
-				places[i] = (Place) (method ?? typeof(Scenes).GetMethod("Penalty", BindingFlags.Static | BindingFlags.NonPublic)).Invoke(null, null);
-				if (method == null) places[i].gameObject.name = kinds[i];
-			}
+			for (var i = 0; i < 3; i++) places[i] = EpisodePlaces[Application.loadedLevel - 1][i]();
 
 			var player = Obj("Player");
 			var character = player.AddComponent<PlayerCharacter>();
