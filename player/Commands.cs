@@ -78,8 +78,10 @@ namespace Player
 					break;
 				case "hit":
 					var ball = Ball();
+					var target = Named(a[1]);
 					var speed = a.Length > 2 ? F(a[2]) : 5f;
-					Engine.Collide("OnCollisionEnter", ball, Named(a[1]), (Named(a[1]).transform.position - ball.transform.position).normalized * speed);
+					if (target.GetComponent<Collider>() != null && !target.GetComponent<Collider>().enabled) throw new ArgumentException(a[1] + " has its collider off");
+					Engine.Collide("OnCollisionEnter", ball, target, (target.transform.position - ball.transform.position).normalized * speed);
 					break;
 				case "turn":
 					Named(a[1]).transform.eulerAngles = new Vector3(F(a[2]), F(a[3]), F(a[4]));
