@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -106,7 +107,7 @@ namespace Tests
 
 		public static string NewFolder()
 		{
-			return Path.Combine(Path.GetTempPath(), "player-" + Path.GetRandomFileName());
+			return Path.Combine(AppContext.BaseDirectory, "runs", Path.GetRandomFileName());
 		}
 
 		public static bool Logged(string part)
