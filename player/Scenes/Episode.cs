@@ -82,14 +82,7 @@ namespace Player
 			EndOfLevel(gui, root);
 			EndOfGame(gui, root);
 			Options(gui, root);
-			var buy = Add<BuyFullVersionPanel>("BuyFullVersionPanel", root);
-			buy.Panel = buy.gameObject.AddComponent<UIPanel>();
-			buy.BannerPanel = Add<UIDraggablePanel>("Banner", buy.gameObject);
-			buy.BuyButton = Button("BuyButton", buy.gameObject);
-			buy.BackButton = Button("BackButton", buy.gameObject);
-			buy.GamePlayVideoButton = Button("GamePlayVideoButton", buy.gameObject);
-			buy.ContestVideoButton = Button("ContestVideoButton", buy.gameObject);
-			buy.ArrowSprite = Obj("ArrowSprite", buy.gameObject);
+			BuyPanel(root);
 
 			var tutorials = Add<NGUITutorials>("Tutorials", root);
 			tutorials.BackgroundSprite = Obj("TutorialBackground", tutorials.gameObject, false);

@@ -53,15 +53,7 @@ namespace Player
 			items.Ep06SignHidden = Obj("Ep06SignHidden", buttons[5].gameObject, false);
 			Add<MainMenuScoreUpdater>("ScoreUpdater", main).scoreEp01 = items.ScoreLabel;
 
-			var buy = Obj("BuyFullVersionPanel", root);
-			var view = buy.AddComponent<BuyFullVersionPanel>();
-			view.Panel = buy.AddComponent<UIPanel>();
-			view.BannerPanel = Obj("Banner", buy).AddComponent<UIDraggablePanel>();
-			view.BuyButton = Button("BuyButton", buy);
-			view.BackButton = Button("BackButton", buy);
-			view.GamePlayVideoButton = Button("GamePlayVideoButton", buy);
-			view.ContestVideoButton = Button("ContestVideoButton", buy);
-			view.ArrowSprite = Obj("ArrowSprite", buy);
+			var buy = BuyPanel(root);
 
 			var cheat = Add<CheatController>("CheatController", main);
 			cheat.LeftButton = Button("CheatLeft", main);
@@ -82,6 +74,21 @@ namespace Player
 			var fromCredits = Button<NGUISwitchMenuSubs>("BackFromCreditsButton", credits);
 			fromCredits.currentPanelObjects = new[] {credits};
 			fromCredits.nextPanelObjects = new[] {main};
+		}
+
+		// The buy-full-version dialog each scene holds; its controller hides it until it is asked for.
+		private static GameObject BuyPanel(GameObject root)
+		{
+			var view = Add<BuyFullVersionPanel>("BuyFullVersionPanel", root);
+			var buy = view.gameObject;
+			view.Panel = buy.AddComponent<UIPanel>();
+			view.BannerPanel = Add<UIDraggablePanel>("Banner", buy);
+			view.BuyButton = Button("BuyButton", buy);
+			view.BackButton = Button("BackButton", buy);
+			view.GamePlayVideoButton = Button("GamePlayVideoButton", buy);
+			view.ContestVideoButton = Button("ContestVideoButton", buy);
+			view.ArrowSprite = Obj("ArrowSprite", buy);
+			return buy;
 		}
 	}
 }
