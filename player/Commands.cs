@@ -41,18 +41,46 @@ namespace Player
 			return ball.gameObject;
 		}
 
+		private static GameObject Hit(string name)
+		{
+			var go = Named(name);
+			if (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) throw new ArgumentException(name + " has its collider off");
+			return go;
+		}
+
+		// The ball arrives at NAME, plus the offset in NAME's local axes that the command's last three numbers give.
+		private static GameObject Arrive(string[] a, GameObject target)
+		{
+			var ball = Ball();
+			ball.transform.position = target.transform.TransformPoint(a.Length > 4 ? new Vector3(F(a[2]), F(a[3]), F(a[4])) : Vector3.zero);
+			return ball;
+		}
+
 		private static void Execute(string[] a)
+		{
+			if (a[0] == "wait") Engine.Run(F(a[1]));
+			else if (a[0] == "show" && a.Length > 1) Show(Named(a[1]));
+			else if (a[0] == "show") Show();
+			else if (a[0] == "quit") Application.Quit();
+			else
+			{
+				Engine.Deliver(() => Deliver(a));
+				Engine.Step();
+			}
+		}
+
+		private static void Deliver(string[] a)
 		{
 			switch (a[0])
 			{
 				case "click":
 					_touch = new UICamera.MouseOrTouch {pos = new Vector2(Screen.width / 2f, Screen.height / 2f)};
-					Touch(Named(a[1]));
+					Touch(Hit(a[1]));
 					_touch.current.SendMessage("OnClick");
 					break;
 				case "press":
 					_touch = new UICamera.MouseOrTouch {pos = new Vector2(Screen.width / 2f, Screen.height / 2f)};
-					Touch(Named(a[1]));
+					Touch(Hit(a[1]));
 					_touch.pressed = _touch.current;
 					_touch.current.SendMessage("OnPress", true);
 					break;
@@ -73,15 +101,16 @@ namespace Player
 					break;
 				case "enter":
 				case "stay":
+					Engine.Trigger("OnTrigger" + char.ToUpper(a[0][0]) + a[0].Substring(1), Named(a[1]), Arrive(a, Named(a[1])));
+					break;
 				case "exit":
-					Engine.Trigger("OnTrigger" + char.ToUpper(a[0][0]) + a[0].Substring(1), Named(a[1]), Ball());
+					Engine.Trigger("OnTriggerExit", Named(a[1]), Ball());
 					break;
 				case "hit":
-					var ball = Ball();
-					var target = Named(a[1]);
-					var speed = a.Length > 2 ? F(a[2]) : 5f;
-					if (target.GetComponent<Collider>() != null && !target.GetComponent<Collider>().enabled) throw new ArgumentException(a[1] + " has its collider off");
-					Engine.Collide("OnCollisionEnter", ball, target, (target.transform.position - ball.transform.position).normalized * speed);
+					var target = Hit(a[1]);
+					var direction = (target.transform.position - Ball().transform.position).normalized;
+					var ball = Arrive(a, target);
+					Engine.Collide("OnCollisionEnter", ball, target, direction * (a.Length > 2 ? F(a[2]) : 5f));
 					break;
 				case "turn":
 					Named(a[1]).transform.eulerAngles = new Vector3(F(a[2]), F(a[3]), F(a[4]));
@@ -94,19 +123,13 @@ namespace Player
 				case "state":
 					Named(a[1]).GetComponent<Animator>().SetState(string.Join(" ", a, 2, a.Length - 2));
 					break;
-				case "wait":
-					Engine.Run(F(a[1]));
-					return;
-				case "show":
-					Show();
-					return;
-				case "quit":
-					Application.Quit();
-					return;
+				case "pause":
+				case "resume":
+					Engine.Pause(a[0] == "pause");
+					break;
 				default:
 					throw new ArgumentException("unknown command " + a[0]);
 			}
-			Engine.Step();
 		}
 
 		private static void Touch(GameObject go)
@@ -126,7 +149,27 @@ namespace Player
 					Engine.Print("label  " + go.name + ": " + label.text);
 				else if (go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled && go.GetComponents<MonoBehaviour>().Any(IsButton))
 					Engine.Print("button " + go.name);
+				var sprite = go.GetComponent<UISprite>();
+				if (sprite != null && sprite.enabled && sprite.color.a > 0f)
+					Engine.Print("sprite " + Path(go) + (string.IsNullOrEmpty(sprite.spriteName) ? "" : ": " + sprite.spriteName) + " depth " + sprite.depth);
 			}
+		}
+
+		private static string Path(GameObject go)
+		{
+			var path = go.name;
+			var t = go.transform.parent;
+			for (var n = 0; t != null && n < 2; t = t.parent, n++) path = t.name + "/" + path;
+			return path;
+		}
+
+		public static void Show(GameObject go)
+		{
+			Engine.Print(go.name + " at " + go.transform.position);
+			var animator = go.GetComponent<Animator>();
+			if (animator != null)
+				foreach (var parameter in animator.Parameters)
+					Engine.Print("  " + parameter.Key + " = " + parameter.Value);
 		}
 
 		private static bool IsButton(MonoBehaviour b)

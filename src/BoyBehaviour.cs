@@ -15,7 +15,8 @@ public class BoyBehaviour : GoalKeeper, IAnimatedCharacter, IGoalKeeper, IObserv
     public enum BoyType
     {
         GoalKeeper,
-        Blocking, BallCollider
+        Blocking,
+        BallCollider
     }
     
     public IkLimbC ikLimbLeft;

@@ -20,7 +20,7 @@ public class GolfPlace : Place
     {
         base.Prepare();
 
-        // Camera follow stays off at level start; GolfPlace never turns it on again here.
+        // Camera follow stays off at level start.
         CurrentLevel.Zones.CameraFollow.enabled = false;
 
         CameraFollowOff();
@@ -31,6 +31,7 @@ public class GolfPlace : Place
         // Assumes the current level has its own goalTrigger; a null here throws.
         CurrentLevel.goalTrigger.gameObject.SetActive(true);
         UnitySharedLibrary.Global.Singleton<GUISwitcher>.Instance.ResetBallGolf += ResetBallButtonPressed;
+        UnitySharedLibrary.Global.Singleton<GUISwitcher>.Instance.CameraFollow += CameraFollowButtonClicked;
     }
 
     private void OnBallOutsideZones()
@@ -57,6 +58,7 @@ public class GolfPlace : Place
         CurrentLevel.Zones.BallLost -= OnBallOutsideZones;
 
         UnitySharedLibrary.Global.Singleton<GUISwitcher>.Instance.ResetBallGolf -= ResetBallButtonPressed;
+        UnitySharedLibrary.Global.Singleton<GUISwitcher>.Instance.CameraFollow -= CameraFollowButtonClicked;
         // Pairs with the FollowTransform set at the start of the level in AttemptNew.
         PlaceSwitcher.Instance.playerCharacter.DisableFollow();
     }
@@ -135,6 +137,7 @@ public class GolfPlace : Place
     private void CameraFollowButtonClicked(NguiCustomCheckbox checkbox)
     {
             bool cameraFollowState = !CurrentLevel.Zones.CameraFollow.enabled;
+            CurrentLevel.Zones.CameraFollow.enabled = cameraFollowState;
             checkbox.SwitchState(cameraFollowState);
     }
 

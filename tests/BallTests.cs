@@ -41,28 +41,26 @@ namespace Tests
 
 			Run("click buttonMenu", "click buttonRestart");
 			Run("press PanelHud", "drag PanelHud 40 100", "drag PanelHud -40 100", "release PanelHud");
-			Obj("Ball(Clone)").transform.position = Obj("GoalTrigger").transform.position;
 			Run("enter GoalTrigger");
 			Assert.True(Ball.angularVelocity != Vector3.zero);
 			Assert.Equal(PlaceSwitcher.Instance.BallController.CalculateSideSpinScore(), PlaceSwitcher.Instance.BallController.ScoringInfo.GetParam("spin"));
 			Assert.True(PlaceSwitcher.Instance.BallController.ScoringInfo.CalculatePoints() > 1000);
 		}
 
-		[Theory]
-		[InlineData("0 200", "0 -195", false)]
-		[InlineData("0 20", null, false)]
-		[InlineData("0 -100", null, false)]
-		[InlineData("0 200", "0 -100", true)]
-		public void ReleaseInTheCancelSquareOrBelowTheStartCancels(string drag, string back, bool kicked)
+		[Fact]
+		public void ReleaseInTheCancelSquareOrBelowTheStartCancelsEveryTime()
 		{
 			Play(1, "First");
-			Run("press PanelHud", "drag PanelHud " + drag);
-			if (back != null) Run("drag PanelHud " + back);
-			Run("release PanelHud", "wait 0.1");
-			Assert.Equal(kicked, Logged("Shoot velocity="));
-			Assert.Equal(kicked ? 1 : 0, PlaceSwitcher.Instance.BallController.Kicks);
-			Assert.Equal(!kicked, Ball.isKinematic);
+			Run("press PanelHud", "drag PanelHud 0 10", "release PanelHud");
+			Run("press PanelHud", "drag PanelHud 0 10", "release PanelHud");
+			Run("press PanelHud", "drag PanelHud 0 200", "drag PanelHud 0 -195", "release PanelHud");
+			Run("press PanelHud", "drag PanelHud 0 -100", "release PanelHud", "wait 0.1");
+			Assert.False(Logged("Shoot velocity="));
+			Assert.Equal(0, PlaceSwitcher.Instance.BallController.Kicks);
+			Assert.True(Ball.isKinematic);
 			Assert.Equal("StillPanelState", PanelState);
+			Shoot();
+			Assert.Equal(1, PlaceSwitcher.Instance.BallController.Kicks);
 		}
 
 		[Fact]
@@ -123,7 +121,6 @@ namespace Tests
 			Assert.Equal("0/ 0", Text("LabelScore"));
 			Assert.Equal("3", Obj("BallsLeftDigit1").GetComponent<UISprite>().spriteName);
 			Shoot();
-			Obj("Ball(Clone)").transform.position = Obj("GoalTrigger").transform.position;
 			Run("enter GoalTrigger", "wait 0.1");
 			Assert.True(PlaceSwitcher.Instance.BallController.ScoringInfo.Scored());
 			Assert.Equal("+ 1000", Text("ScoringText1"));

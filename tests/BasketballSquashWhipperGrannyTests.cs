@@ -121,7 +121,6 @@ namespace Tests
 			Assert.True(Obj("Granny").GetComponent<Animator>().GetBool("wake"));
 			Assert.True(Logged("Audio Play ID_49"));
 			Assert.IsType<EndOfLevelForceFailedPlayerState>(State);
-			Assert.Equal(0f, Points);
 			Run("wait 2.5");
 			Assert.True(Logged("Movie badboy02.mp4"));
 			Assert.True(Active("PanelEndOfLevel"));

@@ -17,23 +17,27 @@ namespace Tests
 		public static readonly List<string> ScoreNames = new List<string> {"EP01", "EP02", "EP03", "EP04", "EP05", "EP06", "ALL"};
 		public static readonly string Device = SystemInfo.deviceUniqueIdentifier;
 
-		// A fresh game: what lasts in the process between runs (scores, the cloud copies, the cheat, the device id) is forgotten.
-		public static void Start(bool lite = false, bool cheat = false)
+		// A fresh game: what the game's own statics keep in the process between runs (scores, the cheat, the device id) is forgotten.
+		public static void Start(bool lite = false)
 		{
 			Engine.Output = null;
 			Engine.Reset();
-			foreach (var name in ScoreNames) JCloudData.DeleteKey("highscore_" + name);
-			foreach (var name in ScoreNames) JCloudData.DeleteKey("finished_" + name + "_cloud");
 			SystemInfo.deviceUniqueIdentifier = Device;
 			GameMgr.Instance.Score = new Score(ScoreNames);
-			GameMgr.Instance.CheatOn = Globals.LEVEL_UNLOCK = cheat;
+			GameMgr.Instance.CheatOn = Globals.LEVEL_UNLOCK = false;
 			Program.Start(lite, null);
 		}
 
-		// A fresh game, then the episode, its First, Second or Third place and the level; later episodes and levels are opened by the cheat.
+		public static void Cheat()
+		{
+			Run("click CheatLeft", "click CheatLeft", "click CheatLeft", "click CheatRight", "click CheatRight", "click CheatLeft", "click CheatLeft", "click CheatLeft");
+		}
+
+		// A fresh game, then the episode, its First, Second or Third place and the level; later episodes, places and levels are opened by the cheat.
 		public static void Play(int episode, string place, int level = 1, bool lite = false)
 		{
-			Start(lite, episode > 1 || level > 1);
+			Start(lite);
+			if (episode > 1 || level > 1 || place != "First") Cheat();
 			Run("click ButtonEp0" + episode, "click " + place + "MinigameButton", "wait 3.1", "click NGUILevel" + level);
 			if (level == 1) Run("click CloseTutorial");
 			Run("wait 0.2");
@@ -44,13 +48,10 @@ namespace Tests
 			Run("press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1");
 		}
 
-		// The ball flies into the level's goal trigger (the stand-in has no physics to carry it there).
 		public static void Goal()
 		{
 			Shoot();
-			var trigger = PlaceSwitcher.Instance.CurrentPlace.MainTrigger.transform;
-			PlaceSwitcher.Instance.BallController.transform.position = trigger.position;
-			Run("enter " + trigger.name, "wait 2.5");
+			Run("enter " + PlaceSwitcher.Instance.CurrentPlace.MainTrigger.name, "wait 2.5");
 		}
 
 		public static void Miss()

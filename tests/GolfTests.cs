@@ -73,16 +73,13 @@ namespace Tests
 			Play(1, "Second");
 			var tee = Ball.position;
 			Shoot();
-			Run("enter golfZone1_a");
-			Ball.position = InGolf(0f, 0.141f, 12f);
-			Run("enter golfZone2_a", "exit golfZone1_a");
+			Run("enter golfZone2_a 0 0.141 -4", "exit golfZone1_a");
 			Assert.Equal(InGolf(0f, 0.141f, 12f), Ball.position);
 
-			// The player walks up to the ball (the stand-in's NavMeshAgent does not move him).
-			Character.transform.position = InGolf(0f, 0.75f, 10f);
+			// The camera follow walks the player up to the ball (the stand-in's NavMeshAgent does not move him).
+			Run("click CameraFollowButton", "wait 4", "click CameraFollowButton");
 			Shoot();
-			Ball.position = InGolf(9f, 0.141f, 14f);
-			Run("exit golfZone2_a");
+			Run("hit GolfBonus1", "exit golfZone2_a");
 			Assert.Equal(InGolf(0f, 0.141f, 12f), Ball.position);
 			Assert.NotEqual(tee, Ball.position);
 			Assert.True(PlaceSwitcher.Instance.BallController.rigidbody.IsSleeping());
@@ -95,25 +92,20 @@ namespace Tests
 			var watcher = Obj("BallWatcher").GetComponent<BallWatcher>();
 			var camera = Obj("Main Camera").transform;
 			Assert.Equal(BallWatcher.WatchType.CameraAndHeading, watcher.watchType);
-			Ball.position = InGolf(3f, 0.141f, 5f);
-			Run("wait 1");
+			Shoot();
+			Run("enter golfZone1_a 3 0.141 -1", "wait 1");
 			Assert.True(camera.forward.x > 0.2f && watcher.transform.forward.x > 0.2f);
 
 			Run("click CameraFocusButton");
 			Assert.Equal(BallWatcher.WatchType.BallPosition, watcher.watchType);
 			var held = camera.forward;
-			Ball.position = InGolf(-3f, 0.141f, 5f);
-			Run("wait 1");
+			Run("stay golfZone1_a -3 0.141 -1", "wait 1");
 			Assert.True(Vector3.Angle(held, camera.forward) < 1f);
 			Run("click CameraFocusButton");
 			Assert.Equal(BallWatcher.WatchType.CameraFollow, watcher.watchType);
 
 			var player = Character.transform;
-			Ball.position = InGolf(0f, 0.141f, 2f);
-			Shoot();
-			Run("enter golfZone1_a");
-			Ball.position = InGolf(0f, 0.141f, 20f);
-			Run("click CameraFollowButton");
+			Run("enter golfZone2_a 0 0.141 4", "click CameraFollowButton");
 			Assert.Equal(51, Obj("CameraFollowOn").GetComponent<UISprite>().depth);
 			Run("wait 2");
 			var onPath = player.position;
@@ -124,6 +116,17 @@ namespace Tests
 			Run("click CameraFollowButton", "wait 1");
 			Assert.Equal(InGolf(0f, 0f, 18f).z, player.position.z, 1);
 			Assert.Equal(50, Obj("CameraFollowOn").GetComponent<UISprite>().depth);
+
+			// The HUD checkbox does the same after the player walks back.
+			Run("press Joystick", "drag Joystick 0 -300", "wait 3", "release Joystick");
+			Assert.True(player.position.z < InGolf(0f, 0f, 17.5f).z);
+			Run("click CameraFollowCheckbox");
+			Assert.Equal(51, Obj("CameraFollowOn").GetComponent<UISprite>().depth);
+			Run("wait 5");
+			Assert.Equal(InGolf(0f, 0f, 18f).z, player.position.z, 1);
+			Run("click CameraFollowCheckbox");
+			Assert.Equal(50, Obj("CameraFollowOn").GetComponent<UISprite>().depth);
+			Assert.True(Character.GetComponent<CharacterMotor>().enabled);
 		}
 	}
 }

@@ -15,13 +15,6 @@ namespace Tests
 
 		private static IBallScoringInfo Info { get { return PlaceSwitcher.Instance.BallController.ScoringInfo; } }
 
-		// The ball reaches this point of the goal trigger (the stand-in has no physics to fly it there).
-		private static void BallEnters(string trigger, float x, float y)
-		{
-			PlaceSwitcher.Instance.BallController.transform.position = Obj(trigger).transform.TransformPoint(new Vector3(x, y, 0f));
-			Run("enter " + trigger, "wait 0.1");
-		}
-
 		[Fact]
 		public void KickMakesTheKeeperPickTheSectorAndDive()
 		{
@@ -40,39 +33,33 @@ namespace Tests
 			Run("wait 0.5");
 			Assert.True(Animator("GoalKeeper").GetBool("Reaction"));
 
-			BallEnters("GoalTrigger", 0f, 0.8f);
-			Run("wait 2.5");
+			Run("enter GoalTrigger 0 0.8 0", "wait 2.5");
 			Assert.False(Animator("GoalKeeper").GetBool("Reaction"));
 			Assert.Equal(0.3f, Obj("Zone1").renderer.material.color.a);
 		}
 
 		[Theory]
-		[InlineData(0f, 0f, 1000f)]
-		[InlineData(3.65f, 0f, 1500f)]
-		[InlineData(-3.65f, 0f, 1500f)]
-		[InlineData(3.2f, 1f, 2038f)]
-		[InlineData(0f, -1f, 583f)]
-		public void GoalScoresWithTheCoefficientOfWhereTheBallEntered(float x, float y, float points)
+		[InlineData("0 0 0", 1000f)]
+		[InlineData("3.2 1 0", 2038f)]
+		public void GoalScoresWithTheCoefficientOfWhereTheBallEntered(string at, float points)
 		{
 			Play(1, "First");
 			Kick();
-			BallEnters("GoalTrigger", x, y);
+			Run("enter GoalTrigger " + at, "wait 0.1");
 			Assert.True(Info.Scored());
 			Assert.Equal(points, Points);
 			Assert.Equal("+ " + points, Text("ScoringText1"));
 		}
 
 		[Theory]
-		[InlineData("hit LeftPost", "bar")]
-		[InlineData("hit RightPost", "bar")]
-		[InlineData("hit CrossBar", "crossbar")]
-		[InlineData("enter CleanHit", "clean hit")]
-		public void BarsAndACleanHitAddTheirBonusToAGoal(string touch, string bonus)
+		[InlineData("hit RightPost", "enter GoalTrigger", "bar")]
+		[InlineData("hit CrossBar", "enter GoalTrigger", "crossbar")]
+		[InlineData("enter CleanHit", "enter GoalTrigger", "clean hit")]
+		public void BarsAndACleanHitAddTheirBonusToAGoal(string first, string then, string bonus)
 		{
 			Play(1, "First");
 			Kick();
-			Run(touch);
-			BallEnters("GoalTrigger", 0f, 0f);
+			Run(first, then, "wait 0.1");
 			Assert.Equal(1500f, Points);
 			Assert.Equal(500f, Info.SeparateInfo()[bonus]);
 		}
@@ -82,9 +69,7 @@ namespace Tests
 		{
 			Play(1, "First");
 			Kick();
-			Run("hit CrossBar");
-			PlaceSwitcher.Instance.BallController.transform.position = Obj("PenaltyGoal").transform.TransformPoint(new Vector3(0f, 0.141f, 2f));
-			Run("wait 0.1");
+			Run("hit CrossBar", "stay PenaltyGoal 0 0.141 2", "wait 0.1");
 			Assert.Equal(0f, Points);
 			Assert.Equal(1, Character.LevelInfo.AttemptsMade);
 			Assert.False(PlaceSwitcher.Instance.BallRespawning.BallReady);

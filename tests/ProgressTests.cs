@@ -28,7 +28,8 @@ namespace Tests
 		// With the cheat, the last level of the episode's last place.
 		private static void LastLevel(int episode)
 		{
-			Start(cheat: true);
+			Start();
+			Cheat();
 			Run("click ButtonEp0" + episode, "click ThirdMinigameButton", "wait 3.1");
 			Run("click NGUILevel" + PlaceSwitcher.Instance.CurrentPlace.LevelsCount, "wait 0.2");
 			AllCansDown();

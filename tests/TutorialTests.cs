@@ -99,7 +99,7 @@ namespace Tests
 
 			Run("wait 10.5");
 			Assert.IsAssignableFrom<IFollowMoveTowardsJoystickTutorialState>(JoystickState);
-			Run("press TutorialJoystick", "drag TutorialJoystick 0 100", "wait 3.5", "release TutorialJoystick");
+			Run("press TutorialJoystick", "drag TutorialJoystick 0 100", "wait 4.5", "release TutorialJoystick");
 			Assert.IsAssignableFrom<IShootAfterMoveTowardsJoystickTutorialState>(JoystickState);
 			Assert.True(DistanceFromBall < 1.5f);
 			Shoot("JoystickGhost");

@@ -62,8 +62,6 @@ namespace Player
 				var scoring = Add<ScoringLabel>("ScoringLabel" + i, proxy.gameObject);
 				var text = Label("ScoringText" + i, scoring.gameObject);
 				text.enabled = false;
-				// ScoringLabel wakes before its controller, as the project's script execution order has it.
-				Set(scoring, "<Label>k__BackingField", text);
 			}
 			Obj("BallWatcherPositioner", player);
 			Add<BallWatcher>("BallWatcher", player);

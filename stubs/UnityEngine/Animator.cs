@@ -18,6 +18,7 @@ namespace UnityEngine
 		private int _stateHash;
 
 		public float speed { get; set; } = 1f;
+		public IEnumerable<KeyValuePair<string, object>> Parameters { get { return _parameters; } }
 		public Vector3 lookAtPosition { get; private set; }
 		public float lookAtWeight { get; private set; }
 

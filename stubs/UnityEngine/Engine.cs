@@ -18,13 +18,15 @@ namespace UnityEngine
 		static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
 		static int? pendingLevel;
-		static bool stepping, building;
+		static bool stepping, building, delivering;
 		static int tick;
 
 		public static float FrameTime = 0.02f;
 		public static Action<string> Output = Console.WriteLine;
 		public static readonly List<string> Log = new List<string>();
 		public static bool QuitRequested;
+		public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+		public static event Action Resetting;
 		public static string PrefsFile { get { return PlayerPrefs.file; } set { PlayerPrefs.Load(value); } }
 		public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
 
@@ -55,6 +57,7 @@ namespace UnityEngine
 			PlayerPrefs.Load(null);
 			Log.Clear();
 			QuitRequested = false;
+			Resetting?.Invoke();
 		}
 
 		public static void RegisterScene(int index, string name, Action build) { scenes[index] = new KeyValuePair<string, Action>(name, build); }
@@ -68,7 +71,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index)
 		{
 			if (!scenes.ContainsKey(index)) Print("Error: Level " + index + " couldn't be loaded because it has not been added to the build settings.");
-			else if (stepping) pendingLevel = index;
+			else if (stepping || delivering) pendingLevel = index;
 			else Load(index);
 		}
 		static void Load(int index)
@@ -103,17 +106,7 @@ namespace UnityEngine
 				Time.now += Time.delta;
 				Time.real += FrameTime;
 				Destroys();
-				for (int n = 0; n < 100; n++)
-				{
-					var pending = behaviours.Where(b => b.live && !b.started).ToList();
-					if (pending.Count == 0) break;
-					foreach (var b in pending)
-						if (b.live && !b.started && !b.destroyed)
-						{
-							b.started = true;
-							if (Call(b, "Start", null) is IEnumerator routine) StartCoroutine(b, routine, null);
-						}
-				}
+				Starts();
 				while (Time.fixedDeltaTime > 0f && Time.fixedNow + Time.fixedDeltaTime <= Time.now + 1E-05)
 				{
 					Time.fixedNow += Time.fixedDeltaTime;
@@ -145,8 +138,33 @@ namespace UnityEngine
 				int level = pendingLevel.Value;
 				pendingLevel = null;
 				Load(level);
+				Starts();
 			}
 		}
+
+		static void Starts()
+		{
+			for (int n = 0; n < 100; n++)
+			{
+				var pending = behaviours.Where(b => b.live && !b.started).ToList();
+				if (pending.Count == 0) break;
+				foreach (var b in pending)
+					if (b.live && !b.started && !b.destroyed)
+					{
+						b.started = true;
+						if (Call(b, "Start", null) is IEnumerator routine) StartCoroutine(b, routine, null);
+					}
+			}
+		}
+
+		public static void Deliver(Action message)
+		{
+			delivering = true;
+			try { message(); }
+			finally { delivering = false; }
+		}
+
+		public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
 
 		public static void Run(float seconds)
 		{
@@ -218,10 +236,10 @@ namespace UnityEngine
 			catch (Exception e) { Report(e); return null; }
 		}
 
-		static void Broadcast(string message)
+		static void Broadcast(string message, object arg = null)
 		{
 			foreach (var b in behaviours.ToArray())
-				if (b.live && b.started && !b.destroyed) Call(b, message, null);
+				if (b.live && b.started && !b.destroyed) Call(b, message, arg);
 		}
 
 		internal static void Wake(MonoBehaviour b)
@@ -256,10 +274,9 @@ namespace UnityEngine
 		{
 			var list = new List<GameObject>();
 			Subtree(root.transform, list);
-			foreach (var go in list)
-				if (!go.destroyed && go.activeInHierarchy)
-					foreach (var c in go.components.ToArray())
-						if (c is MonoBehaviour b && go.activeInHierarchy) Wake(b);
+			var all = list.Where(go => !go.destroyed && go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>());
+			foreach (var b in all.OrderBy(b => ExecutionOrder.TryGetValue(b.GetType(), out var order) ? order : 0).ToList())
+				if (b.gameObject.activeInHierarchy) Wake(b);
 		}
 
 		internal static void ChangeActivity(GameObject root, Action change)

@@ -41,7 +41,7 @@ namespace Player
 			Bar<BarTrigger>("LeftPost", frame, new Vector3(3.7f, 1.2f, 0f), new Vector3(0.12f, 2.4f, 0.12f));
 			Bar<BarTrigger>("RightPost", frame, new Vector3(-3.7f, 1.2f, 0f), new Vector3(0.12f, 2.4f, 0.12f));
 			Bar<CrossBarTrigger>("CrossBar", frame, new Vector3(0f, 2.44f, 0f), new Vector3(7.5f, 0.12f, 0.12f));
-			Bar<CleanHitTrigger>("CleanHit", goal, new Vector3(0f, 1.2f, 1.5f), new Vector3(7.3f, 2.4f, 0.5f));
+			Bar<CleanHitTrigger>("CleanHit", goal, new Vector3(0f, 1.2f, -1.5f), new Vector3(7.3f, 2.4f, 0.5f));
 
 			Put(keeper, goal, goal.transform, new Vector3(0f, 0f, -0.5f));
 			Put(defender, place.transform.Find("Level2/obstacles").gameObject, goal.transform, new Vector3(0f, 0f, 11f));

@@ -64,8 +64,6 @@ namespace Player
 			var breakable = node.AddComponent<Breakable>();
 			breakable.brokenObjects = new[] {broken};
 			breakable.connectionType = Breakable.ConnectionTypes.HigherIndex;
-			// Breakable wakes before Obstacles resets it, as the project's script execution order has it.
-			Set(breakable, "mainObject", whole);
 			return breakable;
 		}
 	}

@@ -31,6 +31,8 @@ namespace GA.API
 	{
 		public static readonly List<DesignEvent> Sent = new List<DesignEvent>();
 
+		static Design() { Engine.Resetting += Sent.Clear; }
+
 		public static void NewEvent(string eventName) { Send(eventName, null, null); }
 		public static void NewEvent(string eventName, float eventValue) { Send(eventName, eventValue, null); }
 		public static void NewEvent(string eventName, Vector3 trackPosition) { Send(eventName, null, trackPosition); }

@@ -1,4 +1,4 @@
-// Stand-in of Standard Assets' CharacterMotor: no character controller; Update moves the transform by the input direction at the max speed.
+// Stand-in of Standard Assets' CharacterMotor: no character controller; Update moves the transform on the ground plane by the input direction at the max speed.
 using System;
 using UnityEngine;
 
@@ -23,7 +23,8 @@ public class CharacterMotor : MonoBehaviour
 
 	internal void Update()
 	{
-		movement.velocity = inputMoveDirection * movement.maxForwardSpeed;
+		var ground = new Vector3(inputMoveDirection.x, 0f, inputMoveDirection.z);
+		movement.velocity = ground.normalized * inputMoveDirection.magnitude * movement.maxForwardSpeed;
 		transform.position += movement.velocity * Time.deltaTime;
 	}
 }

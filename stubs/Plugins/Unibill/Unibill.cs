@@ -16,6 +16,8 @@ public static class Unibiller
 	private static readonly Dictionary<string, int> purchases = new Dictionary<string, int>();
 	private static UnibillHost host;
 
+	static Unibiller() { Engine.Resetting += purchases.Clear; }
+
 	private static UnibillHost Host
 	{
 		get

@@ -113,6 +113,7 @@ namespace Assets.Scripts.NGUI
                     // Listeners hear the press before the state machine reacts to it.
                     TouchPressDown();    
                 }
+                _cancelShot = false;
                 StateMachine.HandleMessage(new Message(MessageType.ButtonOrTouchPressedDown));
             }
             else
