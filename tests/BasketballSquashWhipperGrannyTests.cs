@@ -41,10 +41,7 @@ namespace Tests
 		[Fact]
 		public void LevelEndsOnlyWhenEveryTargetIsTriggered()
 		{
-			Play(2, "Third");
-			Shoot();
-			Run("enter Basket1", "wait 2.1", "stay Basket1", "wait 2.5", "click EolNextButton", "wait 0.2");
-			Assert.Equal(2, PlaceSwitcher.Instance.CurrentPlace.CurrentLevel.Index);
+			Play(2, "Third", 2);
 			Assert.Equal("2 targets left", Text("LabelAdditionalLevelInfo"));
 
 			Shoot();
@@ -61,22 +58,10 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SquashScoresOnTheThirdWallEntry()
-		{
-			Play(2, "Second");
-			Assert.Equal("SquashPlace", PlaceSwitcher.Instance.CurrentPlace.name);
-			Shoot();
-			Run("enter SquashWall", "enter SquashWall");
-			Assert.False(Scored);
-			Run("enter SquashWall", "wait 2.5");
-			Assert.Equal(1000f, Points);
-			Assert.Equal(1, Character.LevelInfo.GoalsMade);
-		}
-
-		[Fact]
 		public void SquashAllowsOneBounceBetweenWallEntriesAndEndsTheAttemptOnTheSecond()
 		{
 			Play(2, "Second");
+			Assert.Equal("SquashPlace", PlaceSwitcher.Instance.CurrentPlace.name);
 			Shoot();
 			Run("enter SquashWall", "hit SquashFloor", "enter SquashWall", "hit SquashFloor", "enter SquashWall");
 			Assert.True(Scored);

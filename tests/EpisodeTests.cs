@@ -19,6 +19,9 @@ namespace Tests
 			Assert.True(Active("FirstMinigameButton") && Active("SecondMinigameButton") && Active("ThirdMinigameButton"));
 			Assert.True(Obj("PlaceLock2").GetComponent<UISprite>().enabled);
 			Assert.False(Obj("SecondMinigameButton").GetComponent<Collider>().enabled);
+			Run("click ThirdMinigameButton");
+			Assert.True(Logged("Error: ThirdMinigameButton has its collider off"));
+			Assert.IsType<CrossroadPlayerState>(State);
 
 			Run("click FirstMinigameButton", "wait 0.5");
 			Assert.IsType<TweenToMinigamePlayerState>(State);
@@ -154,11 +157,10 @@ namespace Tests
 		public void HudMenuOpensControlsLevelsTutorialsAndRestarts()
 		{
 			Play(1, "First");
-			Assert.False(Obj("buttonRestart").GetComponent<Collider>().enabled);
-			Run("click buttonMenu");
-			Assert.True(Obj("buttonRestart").GetComponent<Collider>().enabled);
-
 			Shoot();
+			Run("click buttonRestart");
+			Assert.True(Logged("Error: buttonRestart has its collider off"));
+			Assert.Equal(1, PlaceSwitcher.Instance.BallController.Kicks);
 			Run("click buttonMenu", "click buttonRestart");
 			Assert.IsType<MinigamePlayerState>(State);
 			Assert.Equal(0, Character.LevelInfo.AttemptsMade);
@@ -178,21 +180,32 @@ namespace Tests
 		{
 			Play(1, "First");
 			Goal();
-			Goal();
 			Miss();
-			Assert.Equal(2, PlaceSwitcher.Instance.GetScorePlaceLevelsTotals(0).Stars);
+			Miss();
+			Run("wait 2");
+			Assert.Contains("sprite EolStars/Star1/spriteActive", Show());
+			Assert.DoesNotContain("sprite EolStars/Star2/spriteActive", Show());
 			Run("click EolLevelsButton");
+			Assert.Contains("sprite NGUILevel1/Stars/Star1", Show());
+			Assert.DoesNotContain("sprite NGUILevel1/Stars/Star2", Show());
 			Assert.True(Active("NGUILevel2/Lock/LockIcon"));
 
 			Run("click NGUILevel1");
 			Goal();
 			Goal();
 			Goal();
+			Run("wait 2");
+			Assert.Contains("sprite EolStars/Star3/spriteActive", Show());
+			Assert.DoesNotContain("sprite EolStars/Star4/spriteActive", Show());
 			Run("click EolLevelsButton");
-			Assert.True(Active("NGUILevel1/Stars/Star3"));
-			Assert.False(Active("NGUILevel1/Stars/Star4"));
+			Assert.Contains("sprite NGUILevel1/Stars/Star3", Show());
+			Assert.DoesNotContain("sprite NGUILevel1/Stars/Star4", Show());
 			Assert.True(Active("NGUILevel2/Lock/EnterIcon"));
 			Assert.True(Active("NGUILevel3/Lock/LockIcon"));
+			Run("click BackToMinigames", "wait 3.5");
+			// The hub shows the place's stars over its three levels.
+			Assert.Contains("sprite FirstMinigameButton/PlaceStars1/PlaceStar1_1", Show());
+			Assert.DoesNotContain("PlaceStar1_2", Show());
 		}
 
 		[Fact]

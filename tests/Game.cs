@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Assets.Scripts.DependencyInjection;
 using Assets.Scripts.Game.Score;
 using Player;
 using UnityEngine;
@@ -17,7 +19,7 @@ namespace Tests
 		public static readonly List<string> ScoreNames = new List<string> {"EP01", "EP02", "EP03", "EP04", "EP05", "EP06", "ALL"};
 		public static readonly string Device = SystemInfo.deviceUniqueIdentifier;
 
-		// A fresh game: what the game's own statics keep in the process between runs (scores, the cheat, the device id) is forgotten.
+		// A fresh game: what the game's own statics keep in the process between runs (scores, the cheat, the device id, its container) is forgotten.
 		public static void Start(bool lite = false)
 		{
 			Engine.Output = null;
@@ -25,6 +27,7 @@ namespace Tests
 			SystemInfo.deviceUniqueIdentifier = Device;
 			GameMgr.Instance.Score = new Score(ScoreNames);
 			GameMgr.Instance.CheatOn = Globals.LEVEL_UNLOCK = false;
+			typeof(Di).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			Program.Start(lite, null);
 		}
 
@@ -109,6 +112,14 @@ namespace Tests
 		public static string NewFolder()
 		{
 			return Path.Combine(AppContext.BaseDirectory, "runs", Path.GetRandomFileName());
+		}
+
+		// What `show` prints now.
+		public static string Show()
+		{
+			var from = Engine.Log.Count;
+			Run("show");
+			return string.Join("\n", Engine.Log.Skip(from));
 		}
 
 		public static bool Logged(string part)

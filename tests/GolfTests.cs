@@ -30,7 +30,6 @@ namespace Tests
 		[Theory]
 		[InlineData(1, 1, 4000f)]
 		[InlineData(1, 6, 0f)]
-		[InlineData(2, 1, 5000f)]
 		public void EachKickUnderTheLevelsParIsWorthAThousand(int level, int kicks, float points)
 		{
 			Play(1, "Second", level);

@@ -1,3 +1,4 @@
+using System.Linq;
 using Assets.Scripts.GUI.MainMenu;
 using UnityEngine;
 using Xunit;
@@ -90,6 +91,22 @@ namespace Tests
 			Assert.Contains("label  BuyFullEp02: buy full", shows[3]);
 			Assert.DoesNotContain("button BuyButton", shows[3]);
 			Assert.DoesNotContain("button BuyButton", shows[4]);
+		}
+
+		[Fact]
+		public void APurchaseTheStoreCompletesMakesTheFullEdition()
+		{
+			Start(lite: true);
+			Run("wait 0.1", "click ButtonEp02", "click BuyButton", "wait 0.1");
+			var purchase = Engine.Log.Last(l => l.StartsWith("Unibill initiatePurchase ")).Substring("Unibill initiatePurchase ".Length);
+			Unibiller.CompletePurchaseForTest(purchase);
+			Assert.False(Globals.LITE);
+			Assert.DoesNotContain("buy full", Show());
+
+			Cheat();
+			Run("click ButtonEp01", "click SecondMinigameButton", "wait 3.1");
+			Assert.True(Active("PanelLevels"));
+			Assert.False(Active("BuyButton"));
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.IO;
 using System.Text.RegularExpressions;
 using Assets.Scripts.DependencyInjection;
 using Assets.Scripts.Game.Score;
@@ -62,6 +63,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheCloudCopiesKeepTheFinishedEpisodeAndTheScoreWhenThePrefsFileIsGone()
+		{
+			var folder = NewFolder();
+			var cans = Enumerable.Range(8, 5).Select(i => "turn Can" + i + " 90 0 0");
+			var first = Play(folder, "", new[] {"click CheatLeft", "click CheatLeft", "click CheatLeft", "click CheatRight", "click CheatRight",
+				"click CheatLeft", "click CheatLeft", "click CheatLeft", "click ButtonEp01", "click ThirdMinigameButton", "wait 3.1", "click NGUILevel3",
+				"wait 0.2", "press PanelHud", "drag PanelHud 0 200", "release PanelHud", "wait 0.1"}
+				.Concat(cans).Concat(new[] {"wait 2.5", "show", "click EolNextEpisodeButton", "wait 0.1", "quit"}).ToArray());
+			var points = Label(first, "EolScore");
+			Assert.NotEqual("", points);
+			File.Delete(Path.Combine(folder, "playerprefs.txt"));
+
+			var second = Play(folder, "", "show", "quit");
+			Assert.Equal(points + " points", Label(second, "ScoreLabel"));
+			Assert.DoesNotContain("LockEp02", second);
+			Assert.Contains("label  LockEp03", second);
+		}
+
+		[Fact]
 		public void HighScoreIsSavedWhenTheNextLevelStartsOnPauseAndOnLeaving()
 		{
 			Play(1, "First");
@@ -73,8 +93,9 @@ namespace Tests
 
 			Goal(); Goal(); Goal();
 			var level2 = Points;
-			Obj("Main Camera").SendMessage("OnApplicationPause", true);
+			Run("pause");
 			Assert.Equal(level1 + level2, Stored);
+			Run("resume");
 
 			Run("click EolNextButton", "wait 0.2");
 			Goal(); Goal(); Goal();
@@ -96,7 +117,7 @@ namespace Tests
 			var lower = CustomPrefs.GetString("highscore_ALL");
 			Goal(); Goal(); Goal();
 			var level2 = Points;
-			Obj("Main Camera").SendMessage("OnApplicationPause", true);
+			Run("pause");
 			var higher = CustomPrefs.GetString("highscore_ALL");
 			Assert.Equal(higher, ObscuredPrefs.GetString("highscore_ALL"));
 
@@ -195,6 +216,7 @@ namespace Tests
 		public void FreeEditionBannerIsHiddenAtStartShownAtTheEndAndHiddenWhenTheNextLevelStarts()
 		{
 			Play(1, "First", lite: true);
+			Assert.Single(Engine.Log, l => l.StartsWith("AdMob BannerView"));
 			Assert.True(Banner.IsLoaded);
 			Assert.False(Banner.IsVisible);
 			Goal(); Goal(); Goal();

@@ -156,6 +156,7 @@ namespace Tests
 			Run("press Joystick", "drag Joystick 0 -100", "wait 1", "release Joystick", "wait 0.1");
 			var back = Character.transform.position;
 			Assert.True(back.z < start.z - 0.1f);
+			Assert.Equal(start.y, back.y);
 			Run("wait 0.5");
 			Assert.Equal(back, Character.transform.position);
 
