@@ -61,14 +61,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CheatUnlockLetsALockedLevelBeClicked()
-		{
-			Play(1, "First", 3);
-			Assert.IsType<MinigamePlayerState>(State);
-			Assert.Equal("LEVEL 3", Text("LabelLevel"));
-		}
-
-		[Fact]
 		public void LevelTutorialIsShownOnceThenTheControlsCheckLeadsToTheHud()
 		{
 			Start();

@@ -114,11 +114,11 @@ namespace Tests
 			return Path.Combine(AppContext.BaseDirectory, "runs", Path.GetRandomFileName());
 		}
 
-		// What `show` prints now.
-		public static string Show()
+		// What `show` or `show NAME` prints now.
+		public static string Show(string name = null)
 		{
 			var from = Engine.Log.Count;
-			Run("show");
+			Run(name == null ? "show" : "show " + name);
 			return string.Join("\n", Engine.Log.Skip(from));
 		}
 

@@ -24,7 +24,7 @@ namespace Tests
 			var target = Obj("GoalKeeperBallTarget").transform.position;
 			Assert.InRange(target.y, 1.6f, 2.4f);
 			Run("wait 0.1");
-			Assert.Equal(1, Animator("GoalKeeper").GetInteger("GoalSector"));
+			Assert.Contains("GoalSector = 1", Show("GoalKeeper"));
 			Assert.Equal(0f, Obj("Zone1").renderer.material.color.a);
 			Assert.Equal(0.3f, Obj("Zone4").renderer.material.color.a);
 

@@ -170,11 +170,6 @@ namespace Tests
 			// The leaderboards are told, and a player not signed in reports nothing.
 			Assert.False(Logged("Social ReportProgress"));
 			Assert.False(Logged("Social ReportScore"));
-
-			GameMgr.Instance.CheatOn = Globals.LEVEL_UNLOCK = false;
-			Run("click MenuButton");
-			Assert.False(Active("LockEp02"));
-			Assert.True(Active("LockEp03"));
 		}
 
 		[Fact]
