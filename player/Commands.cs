@@ -27,10 +27,10 @@ namespace Player
 
 		private static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-		private static GameObject Named(string name, bool activeOnly = true)
+		private static GameObject Named(string name)
 		{
-			var go = Engine.Objects.FirstOrDefault(o => o.name == name && (!activeOnly || o.activeInHierarchy));
-			if (go == null) throw new ArgumentException("no " + (activeOnly ? "active " : "") + "object named " + name);
+			var go = Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+			if (go == null) throw new ArgumentException("no active object named " + name);
 			return go;
 		}
 
