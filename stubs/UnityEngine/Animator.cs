@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal AnimatorStateInfo(int nameHash) { this.nameHash = nameHash; }
 
 		public int nameHash { get; }
-		public bool IsName(string name) { return Animator.StringToHash(name) == nameHash; }
 	}
 
 	public class Animator : Behaviour
@@ -43,7 +42,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { _parameters[name] = value; }
 		public bool GetBool(string name) { return Get<bool>(name); }
 		public void SetFloat(string name, float value) { _parameters[name] = value; }
-		public float GetFloat(string name) { return Get<float>(name); }
 		public void SetInteger(string name, int value) { _parameters[name] = value; }
 		public int GetInteger(string name) { return Get<int>(name); }
 

@@ -80,15 +80,6 @@ namespace UnityEngine
 			foreach (var c in components.ToArray())
 				if (c is MonoBehaviour b && !b.destroyed) Engine.Call(b, methodName, value);
 		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (var t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, options);
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			SendMessage(methodName, value, options);
-			foreach (var child in transform.children.ToArray()) child.gameObject.BroadcastMessage(methodName, value, options);
-		}
 
 		public static GameObject Find(string name) { return Engine.Lookup(name, true); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.Find(go => go.tag == tag && go.activeInHierarchy); }

@@ -1,8 +1,8 @@
-// Stand-in of Unity's Input: accelerometer, gyro, mouse position and keys as state that the host sets.
+// Stand-in of Unity's Input: accelerometer, gyro and mouse position as state that the host sets; no key is ever down.
 using System.Collections.Generic;
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, LeftShift = 304 }
+	public enum KeyCode { LeftShift = 304 }
 
 	public sealed class Gyroscope
 	{
@@ -17,11 +17,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; set; }
 		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !before.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && before.Contains(key); }
-		public static void SetKey(KeyCode key, bool down)
-		{
-			if (down) held.Add(key);
-			else held.Remove(key);
-		}
 		internal static void EndFrame()
 		{
 			before.Clear();

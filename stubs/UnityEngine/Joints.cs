@@ -5,7 +5,6 @@ namespace UnityEngine
 
 	public struct SoftJointLimit
 	{
-		public float limit { get; set; }
 		public float spring { get; set; }
 	}
 

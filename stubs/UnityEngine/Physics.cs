@@ -114,7 +114,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; }
 		public Collider collider { get; }
 		public Rigidbody rigidbody { get; }
-		public Transform transform { get { return gameObject.transform; } }
 		public Vector3 relativeVelocity { get; }
 		public ContactPoint[] contacts { get; }
 	}
@@ -137,6 +136,5 @@ namespace UnityEngine
 		}
 
 		public static void IgnoreLayerCollision(int layer1, int layer2) { _ignoredLayers.Add(layer1 <= layer2 ? (layer1, layer2) : (layer2, layer1)); }
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return _ignoredLayers.Contains(layer1 <= layer2 ? (layer1, layer2) : (layer2, layer1)); }
 	}
 }
