@@ -130,7 +130,6 @@ namespace UnityEngine
 				Broadcast("LateUpdate");
 				Resume(EndPhase);
 				Destroys();
-				Input.EndFrame();
 			}
 			finally { stepping = false; }
 			if (pendingLevel != null)

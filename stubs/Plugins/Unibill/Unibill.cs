@@ -1,4 +1,4 @@
-// Stand-in of the Unibill store plug-in: a store that answers unpaid: no purchase completes.
+// Stand-in of the Unibill store plug-in: a store that answers unpaid; only a test's CompletePurchaseForTest completes a purchase.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -66,6 +66,13 @@ public static class Unibiller
 			Engine.Print("Unibill purchase failed, not paid: " + itemId);
 			Host.failed?.Invoke(item);
 		});
+	}
+
+	public static void CompletePurchaseForTest(string itemId)
+	{
+		Engine.Print("Unibill purchase complete " + itemId);
+		purchases[itemId] = GetPurchaseCount(itemId) + 1;
+		Host.complete?.Invoke(new PurchasableItem(itemId));
 	}
 }
 
