@@ -126,6 +126,7 @@ namespace Player
 				gui.PlacesStars[i] = Stars("PlaceStars" + (i + 1), go, "PlaceStar" + (i + 1) + "_");
 				gui.PlacesLockIcons[i] = Add<UISprite>("PlaceLock" + (i + 1), go);
 			}
+			gui.PlacesLockIcons[0].enabled = false;
 			gui.FirstMinigameButton = buttons[0];
 			gui.SecondMinigameButton = buttons[1];
 			gui.ThirdMinigameButton = buttons[2];
