@@ -101,7 +101,8 @@ namespace Player
 					break;
 				case "enter":
 				case "stay":
-					Engine.Trigger("OnTrigger" + char.ToUpper(a[0][0]) + a[0].Substring(1), Named(a[1]), Arrive(a, Named(a[1])));
+					var trigger = Named(a[1]);
+					Engine.Trigger("OnTrigger" + char.ToUpper(a[0][0]) + a[0].Substring(1), trigger, Arrive(a, trigger));
 					break;
 				case "exit":
 					Engine.Trigger("OnTriggerExit", Named(a[1]), Ball());
