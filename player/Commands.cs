@@ -56,6 +56,15 @@ namespace Player
 			return ball;
 		}
 
+		// The ball touches NAME's collider on the side it comes from: its centre is its radius off NAME's bounds.
+		private static Vector3 Against(GameObject ball, GameObject target)
+		{
+			var p = ball.transform.position;
+			var b = target.GetComponent<Collider>().bounds;
+			var q = Vector3.Min(Vector3.Max(p, b.center - b.size * 0.5f), b.center + b.size * 0.5f);
+			return q + (p - q).normalized * (ball.GetComponent<Collider>().bounds.size.x * 0.5f);
+		}
+
 		private static void Execute(string[] a)
 		{
 			if (a[0] == "wait") Engine.Run(F(a[1]));
@@ -109,8 +118,9 @@ namespace Player
 					break;
 				case "hit":
 					var target = Hit(a[1]);
-					var direction = (target.transform.position - Ball().transform.position).normalized;
-					var ball = Arrive(a, target);
+					var ball = Ball();
+					var direction = (target.transform.position - ball.transform.position).normalized;
+					ball.transform.position = Against(ball, target);
 					Engine.Collide("OnCollisionEnter", ball, target, direction * (a.Length > 2 ? F(a[2]) : 5f));
 					break;
 				case "turn":
@@ -166,7 +176,7 @@ namespace Player
 
 		public static void Show(GameObject go)
 		{
-			Engine.Print(go.name + " at " + go.transform.position);
+			Engine.Print(go.name + " at " + go.transform.position + " scale " + go.transform.localScale.ToString("0.0#"));
 			var animator = go.GetComponent<Animator>();
 			if (animator != null)
 				foreach (var parameter in animator.Parameters)

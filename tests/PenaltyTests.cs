@@ -51,17 +51,20 @@ namespace Tests
 			Assert.Equal("+ " + points, Text("ScoringText1"));
 		}
 
-		[Theory]
-		[InlineData("hit RightPost", "enter GoalTrigger", "bar")]
-		[InlineData("hit CrossBar", "enter GoalTrigger", "crossbar")]
-		[InlineData("enter CleanHit", "enter GoalTrigger", "clean hit")]
-		public void BarsAndACleanHitAddTheirBonusToAGoal(string first, string then, string bonus)
+		[Fact]
+		public void BarsAndACleanHitAddTheirBonusesToAGoal()
 		{
 			Play(1, "First");
-			Kick();
-			Run(first, then, "wait 0.1");
-			Assert.Equal(1500f, Points);
-			Assert.Equal(500f, Info.SeparateInfo()[bonus]);
+			// The crossbar shakes the goal frame at random, so the post comes after it in three attempts.
+			for (var i = 1; i <= 3; i++)
+			{
+				Kick();
+				Run("hit CrossBar", "hit LeftPost", "enter CleanHit", "enter GoalTrigger", "wait 0.1");
+				Assert.Equal(2500f * i, Points);
+				foreach (var bonus in new[] {"bar", "crossbar", "clean hit"})
+					Assert.Equal(500f, Info.SeparateInfo()[bonus]);
+				Run("wait 2.5");
+			}
 		}
 
 		[Fact]
