@@ -65,6 +65,7 @@ public class ClothesPlace : TargetsPlace
     public override void Clean()
     {
         base.Clean();
+        DeactivateRopeEventTriggers();
     }
 
     private void ClothesOnRopeDisappeared(UnityEngine.GameObject sender)

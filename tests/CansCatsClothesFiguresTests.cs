@@ -1,4 +1,5 @@
 using Assets.Scripts.FSM.Player;
+using Assets.Scripts.Goals;
 using UnityEngine;
 using Xunit;
 using static Tests.Game;
@@ -138,6 +139,8 @@ namespace Tests
 		{
 			Play(3, "Second", 2);
 			Assert.Equal("3 clothes left", LevelInfo);
+			var slidOff = 0;
+			Obj("ClothTrigger4").GetComponent<ClothsTrigger>().TriggerDeactivated += sender => slidOff++;
 			Shoot();
 			Run("enter Cloth3(Clone)", "enter Cloth3(Clone)", "enter Cloth5(Clone)");
 			Assert.Equal(2f, Ball.GetParam("hitItemsCount"));
@@ -147,6 +150,7 @@ namespace Tests
 			Run("wait 7");
 			Assert.True(Active("PanelEndOfLevel"));
 			Assert.Equal("2000", Text("EolScore"));
+			Assert.Equal(1, slidOff);
 		}
 
 		[Fact]

@@ -49,6 +49,7 @@ namespace Assets.Scripts.Goals
         private float _speed = 0.003f;
         private ClothModel _clothModel;
         private bool _appeared;
+        private bool _disappearing;
 
         #endregion
 
@@ -141,6 +142,7 @@ namespace Assets.Scripts.Goals
                 _clothGameObject.renderer.enabled = false;
             }
             _appeared = false;
+            _disappearing = false;
 
             // The copy appears only after AppearDelay; until _appeared is set, FixedUpdate holds
             // the cloth still.
@@ -169,8 +171,9 @@ namespace Assets.Scripts.Goals
 				_clothGameObject.transform.position = _clothTemplate.transform.position;
 				_clothGameObject.transform.rotation = _clothTemplate.transform.rotation;
 
-				CollisionEvents events = _clothGameObject.GetComponent<CollisionEvents>() ??
-				                         _clothGameObject.AddComponent<CollisionEvents>();
+				CollisionEvents events = _clothGameObject.GetComponent<CollisionEvents>();
+				if (events == null)
+					events = _clothGameObject.AddComponent<CollisionEvents>();
 
 				events.TriggerEnter += OnCollisionEventsTriggerEnter;
 				
@@ -220,9 +223,9 @@ namespace Assets.Scripts.Goals
 
             transform.position = start + dif*_currentPercentageOnPath;
 
-            // Once the cloth is out it keeps following the path, but the disappear check does not
-            // run again.
-            if (ClothOut)
+            // Once the cloth is out, or its hiding has started, it keeps following the path, but
+            // the disappear check does not run again.
+            if (ClothOut || _disappearing)
                 return;
 
             // The threshold mirrors the direction of travel; with 95, moving forward disappears
@@ -234,6 +237,7 @@ namespace Assets.Scripts.Goals
                 // Stopping a pending appear keeps a fresh copy from spawning after the cloth has
                 // gone.
                 StopCoroutine("InstantiateClothFromTemplate");
+                _disappearing = true;
                 StartCoroutine("HideCothAndSetItOut");
             }
         }
