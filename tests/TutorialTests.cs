@@ -19,6 +19,8 @@ namespace Tests
 
 		private static object JoystickState { get { return ((Assets.Scripts.DiFsm.DiStateMachine<AnimatedTutorialGhostPlayer>) Obj("JoystickGhost").GetComponent<AnimatedTutorialGhostPlayer>().StateMachine).CurrentState; } }
 
+		private static System.Delegate JoystickPressedDown { get { return (System.Delegate) typeof(TutorialJoystickMove).GetField("PressedDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Obj("TutorialJoystick").GetComponent<TutorialJoystickMove>()); } }
+
 		private static float DistanceFromBall { get { return PlaceSwitcher.Instance.PanelMove.BallControl.DistanceFromBall; } }
 
 		[Fact]
@@ -91,6 +93,7 @@ namespace Tests
 			Run("press TutorialJoystick", "drag TutorialJoystick 0 -100", "wait 2.5", "release TutorialJoystick");
 			Assert.IsAssignableFrom<IShootAfterMoveAwayJoystickTutorialState>(JoystickState);
 			Assert.True(DistanceFromBall > 2.5f);
+			Assert.Null(JoystickPressedDown);
 			Run("press JoystickGhost", "release JoystickGhost");
 			Assert.Equal(0, Kicks);
 			Shoot("JoystickGhost");

@@ -1,3 +1,4 @@
+using System;
 using Assets.Scripts.DiFsm;
 using Assets.Scripts.GUI.Tutorials;
 using GA.API;
@@ -11,6 +12,12 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
     /// </summary>
     class FollowMoveAwayJoystickTutorialState : IDiState<AnimatedTutorialGhostPlayer>, IJoystickTutorialState, IFollowMoveAwayJoystickTutorialState
     {
+        /// <summary>
+        /// Stored so the same delegate instances can be removed in OnExit.
+        /// </summary>
+        private Action _pressedDownAction;
+        private Action _pressedUpAction;
+
         public void OnEnter(AnimatedTutorialGhostPlayer entity)
         {
             Design.NewEvent("Tutorial:Ghost:Joystick:Follow");
@@ -25,8 +32,10 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
             entity.TutorialJoystickMove.Show();
 
             // The joystick sprites hide while pressed and show again on release.
-            entity.TutorialJoystickMove.PressedDown += () => FollowMovePressedDown(entity);
-            entity.TutorialJoystickMove.PressedUp += () => FollowMovePressedUp(entity);
+            _pressedDownAction = () => FollowMovePressedDown(entity);
+            _pressedUpAction = () => FollowMovePressedUp(entity);
+            entity.TutorialJoystickMove.PressedDown += _pressedDownAction;
+            entity.TutorialJoystickMove.PressedUp += _pressedUpAction;
         }
 
         public void OnExecuteUpdate(AnimatedTutorialGhostPlayer entity)
@@ -50,6 +59,8 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
             // hidden.
             FollowMovePressedUp(entity);
             entity.TutorialJoystickMove.Hide();
+            entity.TutorialJoystickMove.PressedDown -= _pressedDownAction;
+            entity.TutorialJoystickMove.PressedUp -= _pressedUpAction;
         }
 
         public void OnPress(AnimatedTutorialGhostPlayer entity, bool isDown)

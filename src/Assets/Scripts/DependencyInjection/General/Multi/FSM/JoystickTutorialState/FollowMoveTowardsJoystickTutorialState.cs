@@ -1,3 +1,4 @@
+using System;
 using Assets.Scripts.DiFsm;
 using Assets.Scripts.GUI.Tutorials;
 using UnitySharedLibrary.Global;
@@ -10,6 +11,12 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
     /// </summary>
     class FollowMoveTowardsJoystickTutorialState : IDiState<AnimatedTutorialGhostPlayer>, IJoystickTutorialState, IFollowMoveTowardsJoystickTutorialState
     {
+        /// <summary>
+        /// Stored so the same delegate instances can be removed in OnExit.
+        /// </summary>
+        private Action _pressedDownAction;
+        private Action _pressedUpAction;
+
         public void OnEnter(AnimatedTutorialGhostPlayer entity)
         {
             // A zero fade length switches the animator state at once.
@@ -26,8 +33,10 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
             entity.TutorialJoystickMove.NegativelyConstrainMovement();
             entity.TutorialJoystickMove.Show();
 
-            entity.TutorialJoystickMove.PressedDown += () => FollowMovePressedDown(entity);
-            entity.TutorialJoystickMove.PressedUp += () => FollowMovePressedUp(entity);
+            _pressedDownAction = () => FollowMovePressedDown(entity);
+            _pressedUpAction = () => FollowMovePressedUp(entity);
+            entity.TutorialJoystickMove.PressedDown += _pressedDownAction;
+            entity.TutorialJoystickMove.PressedUp += _pressedUpAction;
         }
 
         public void OnExecuteUpdate(AnimatedTutorialGhostPlayer entity)
@@ -49,6 +58,8 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
             // Restores the sprites in case the state exits mid-press.
             FollowMovePressedUp(entity);
             entity.TutorialJoystickMove.Hide();
+            entity.TutorialJoystickMove.PressedDown -= _pressedDownAction;
+            entity.TutorialJoystickMove.PressedUp -= _pressedUpAction;
         }
 
         public void OnPress(AnimatedTutorialGhostPlayer entity, bool isDown)
