@@ -41,7 +41,7 @@ public class BallTarget : MonoBehaviour
         var localShootingPoint = pitchTransform.InverseTransformPoint(shootingPoint);
         var localShootVelocity = pitchTransform.InverseTransformDirection(shootVelocity);
 
-        var goalKeeperSideLine = pitchTransform.InverseTransformPoint(planeTransform.position).z;
+        var goalKeeperSideLine = pitchTransform.InverseTransformPoint(planeTransform.position).z - localShootingPoint.z;
 
         //distance to plane trajectory crossing
         var gkLocalShootX = localShootVelocity.x;

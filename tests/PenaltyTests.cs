@@ -38,6 +38,15 @@ namespace Tests
 			Assert.Equal(0.3f, Obj("Zone1").renderer.material.color.a);
 		}
 
+		[Fact]
+		public void KeeperAimsAtHisOwnLineWhereverTheBallIsKickedFrom()
+		{
+			Play(1, "First");
+			Run("stay PenaltyFloor 0 0.141 2");
+			Kick();
+			Assert.Equal(Obj("GoalKeeper").transform.position.z, Obj("GoalKeeperBallTarget").transform.position.z, 2);
+		}
+
 		[Theory]
 		[InlineData("0 0 0", 1000f)]
 		[InlineData("3.2 1 0", 2038f)]
