@@ -302,9 +302,9 @@ public class CameraFollow : MonoBehaviour
 						}
 						else
 						{
-								// Backward: copies closestWayPointIndex positions, walking down
-								// from the nearest waypoint. Waypoint 0 is not included.
-								actualWaypointsPositions = new Vector3[closestWayPointIndex];
+								// Backward: copies the nearest waypoint and every waypoint before
+								// it, walking down to waypoint 0.
+								actualWaypointsPositions = new Vector3[closestWayPointIndex + 1];
 
 								// make path
 								for (int indexInActual = 0, indexInBranch = closestWayPointIndex;
@@ -331,10 +331,12 @@ public class CameraFollow : MonoBehaviour
 								branchWaypoints[actualBranch].Count - 1] + " - " + branchWaypoints[actualBranch][closestWayPointIndex].name
 						);
 
-				// The path length is taken from the nearest waypoint to the last one. Update uses
-				// it as the speed divisor.
-				actualDistance = branchWaypoints[actualBranch][branchWaypoints[actualBranch].Count - 1].GetCumulativeDistance(actualBranch)
-				                 - branchWaypoints[actualBranch][closestWayPointIndex].GetCumulativeDistance(actualBranch);
+				// The path length is taken from the nearest waypoint to the last one, or to waypoint 0
+				// when going backward. Update uses it as the speed divisor.
+				actualDistance = Mathf.Abs((pathForwardDirection
+				                            	? branchWaypoints[actualBranch][branchWaypoints[actualBranch].Count - 1].GetCumulativeDistance(actualBranch)
+				                            	: branchWaypoints[actualBranch][0].GetCumulativeDistance(actualBranch))
+				                           - branchWaypoints[actualBranch][closestWayPointIndex].GetCumulativeDistance(actualBranch));
 
 				MyLogger.Info(string.Format("Current path distance is '{0}'", actualDistance));
 

@@ -85,6 +85,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void BallKickedBackTakesTheCameraFollowBackAlongThePathToTheTee()
+		{
+			Play(1, "Second");
+			Shoot();
+			Run("enter golfZone2_a 0 0.141 4", "click CameraFollowButton", "wait 5", "click CameraFollowButton");
+			Run("stay golfZone2_a 0 0.141 -0.5", "wait 1");
+			Shoot();
+			Run("stay golfZone1_a 0 0.141 -4", "click CameraFollowButton", "wait 1");
+			// 10 units a second with the ball far ahead, as forward.
+			Assert.InRange(Character.transform.position.z, InGolf(0f, 0f, 11f).z, InGolf(0f, 0f, 13.5f).z);
+			Run("wait 3");
+			Assert.Equal(InGolf(0f, 0f, 4f).z, Character.transform.position.z, 1);
+		}
+
+		[Fact]
 		public void CameraLooksAtTheBallFollowsTheGolfPathAndItsButtonsSwitchTheMode()
 		{
 			Play(1, "Second");
