@@ -294,7 +294,7 @@ public class BoyBehaviour : GoalKeeper, IAnimatedCharacter, IGoalKeeper, IObserv
         else if (modelLocalBallTarget.z < -middleDeadZone)
         {
             this.ikLimbRight.transition = 0.0f;
-            this.ikLimbLeft.returning = false;
+            this.ikLimbRight.returning = false;
             this.ballTarget.position = new Vector3(
                 this.ballTarget.position.x, this.ballTarget.position.y, animationInfo.rightHandPosition.z - 0.125f);
         }

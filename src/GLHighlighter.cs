@@ -334,10 +334,11 @@ public class GLHighlighter : MonoBehaviour
         float tex2 = radiusInner / radiusOuter;
         float PI2 = 2f * Mathf.PI;
         float angle = PI2 / segments;
-        // Float steps of 2π/segments may stop one short of 2π through rounding, leaving the strip
-        // one segment open.
-        for (float theta = 0f; theta <= PI2; theta += angle)
+        // Each angle is taken from its step's index, so the last step lands on 2π and the strip
+        // closes.
+        for (int index = 0; index <= segments; ++index)
         {
+            float theta = angle * index;
             float delta = angle;
             GL.Color(color1);
             GL.TexCoord2(0.5f + Mathf.Cos(theta + circleRotation) * tex1 * 0.5f, 0.5f + Mathf.Sin(theta + circleRotation) * tex1 * 0.5f);

@@ -112,6 +112,7 @@ public class PlayerCharacter : MonoBehaviour
     public void EnableFollow()
     {
         _navMeshAgent.enabled = true;
+        _navMeshAgent.Resume();
         _navMeshAgentRunning = true;
     }
 

@@ -155,7 +155,7 @@ internal class PlayerFPSInputController : MonoBehaviour
 
 			var absoluteMoveVector = camera.TransformPoint(newXRelative, relativePlayerPos.y, newZRelative);
 
-			rigidbody.AddForce(absoluteMoveVector.x, 0, absoluteMoveVector.z);
+			rigidbody.AddForce(absoluteMoveVector.x - transform.position.x, 0, absoluteMoveVector.z - transform.position.z);
 		}
 
 		public void MovePersonRelative(float deltaX, float deltaY)

@@ -39,7 +39,8 @@ public class ScreenTouchFollowing : MonoBehaviour {
         }
         Vector2 screenPos = Input.mousePosition;
         Vector3 vec = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 1));
-        // Spawned at the old position, since the follow only starts next Update.
+        // Moved to the pointer first, so the trail starts where the press is.
+        transform.position = vec;
         trailInstance = Instantiate(trail, transform.position, Quaternion.identity) as GameObject;
         trailInstance.transform.parent = transform;
         trailInstance.GetComponent<TrailRenderer>().enabled = true;

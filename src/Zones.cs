@@ -101,8 +101,8 @@ public class Zones : MonoBehaviour
     /// </summary>
     public int GetScore(int numAttempts)
     {
-        // Integer math: index 4 with 8 attempts gives 4 * 2000 / (8 / 4) = 4000; an index of 0, or
-        // fewer attempts than the index, divides by zero.
-        return  this.ActualZoneIndex * 2000 / (numAttempts / this.ActualZoneIndex);
+        // Integer math: index 4 with 8 attempts gives 4 * 2000 * 4 / 8 = 4000; index 0 gives 0
+        // once an attempt is made.
+        return  this.ActualZoneIndex * 2000 * this.ActualZoneIndex / numAttempts;
     }
 }

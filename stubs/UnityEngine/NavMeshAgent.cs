@@ -9,5 +9,6 @@ namespace UnityEngine
 		public bool isStopped { get; private set; }
 
 		public void Stop() { isStopped = true; }
+		public void Resume() { isStopped = false; }
 	}
 }
