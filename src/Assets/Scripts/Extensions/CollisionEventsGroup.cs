@@ -32,8 +32,9 @@ namespace Assets.Scripts.Extensions
 
             // groups above this one stop listening to the children that this group handles
             foreach (var interceptingCollisionEventsGroup in interceptingCollisionEventsGroups)
-                foreach (var collisionEvents in ChildCollisionEvents)
-                    interceptingCollisionEventsGroup.UnRegisterCollisionEventsListener(collisionEvents);
+                if (interceptingCollisionEventsGroup != this)
+                    foreach (var collisionEvents in ChildCollisionEvents)
+                        interceptingCollisionEventsGroup.UnRegisterCollisionEventsListener(collisionEvents);
         }
 
         /// <summary>
@@ -77,6 +78,11 @@ namespace Assets.Scripts.Extensions
         public void UnRegisterCollisionEventsListener(CollisionEvents collisionEvents)
         {
             collisionEvents.CollisionEnter -= ChildCollisionEventOnCollisionEnter;
+            collisionEvents.CollisionStay -= ChildCollisionEventOnCollisionStay;
+            collisionEvents.CollisionExit -= ChildCollisionEventOnCollisionExit;
+            collisionEvents.TriggerEnter -= ChildCollisionEventOnTriggerEnter;
+            collisionEvents.TriggerStay -= ChildCollisionEventOnTriggerStay;
+            collisionEvents.TriggerExit -= ChildCollisionEventOnTriggerExit;
             ChildCollisionEvents.Remove(collisionEvents);
         }
 
