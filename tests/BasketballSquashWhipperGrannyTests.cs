@@ -58,6 +58,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ABreakWithoutTheBallScoresNothingThoughTheBallTouchedTheTargetInAnEarlierAttempt()
+		{
+			Play(2, "Third", 2);
+			Shoot();
+			Run("hit Backboard2", "wait 10.5");
+			Shoot();
+			Run("break Backboard2", "wait 0.1");
+			Assert.False(Scored);
+			Assert.Equal("1 target left", Text("LabelAdditionalLevelInfo"));
+			Run("wait 10.5");
+			Assert.Equal(0f, Points);
+		}
+
+		[Fact]
 		public void SquashAllowsOneBounceBetweenWallEntriesAndEndsTheAttemptOnTheSecond()
 		{
 			Play(2, "Second");

@@ -17,6 +17,7 @@ namespace Assets.Scripts.Goals
         public Rigidbody ConnectedObject;
 
         private GameObject _ball;
+        private IBallScoringInfo _ballScoringInfo;
     	public float ScoreCoef = 1;
 
     	private FixedJoint _fixedJoint;
@@ -76,6 +77,7 @@ namespace Assets.Scripts.Goals
             if (collision.collider.CompareTag("Ball"))
             {
                 _ball = collision.gameObject;
+                _ballScoringInfo = PlaceSwitcher.Instance.BallController.ScoringInfo;
             }
         }
 
@@ -91,7 +93,7 @@ namespace Assets.Scripts.Goals
 
             // Only a ball seen by OnCollisionEnter completes the goal; a break without ball
             // contact still adds to the score.
-            if (_ball != null)
+            if (_ball != null && _ballScoringInfo == ball.ScoringInfo)
             {
                 ball.ScoringInfo.Position = _ball.transform.position;
                 GoalAchieved(_ball);
