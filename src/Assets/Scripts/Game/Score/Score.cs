@@ -92,7 +92,7 @@ namespace Assets.Scripts.Game.Score
 				MyLogger.Info("Saving highscore to drive.");
 				MemoryStream stream = new MemoryStream();
 				UnitySerializer.Serialize(_mapScorePlaces, stream);
-				var serializedMapScorePlaces = Convert.ToBase64String(stream.GetBuffer());
+				var serializedMapScorePlaces = Convert.ToBase64String(stream.ToArray());
 
 				ObscuredPrefs.SetString("highscore_ALL", serializedMapScorePlaces);
 				ObscuredPrefs.Save();
