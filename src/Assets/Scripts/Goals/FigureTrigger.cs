@@ -15,13 +15,11 @@ namespace Assets.Scripts.Goals
     /// </summary>
     public class FigureTrigger : GoalTrigger
     {
-		private Figure[] _figures; 
+		private Figure[] _figures = new Figure[0];
 		private int _figuresCompletedCounter;
 
         public override void OnDisable()
         {
-            // _figures is filled only in PrepareNewLevel, so this loop throws if that method has
-            // not run before the object is disabled.
             foreach (Figure figure in _figures)
             {
                 figure.JointBroken -= FigureOnJointBroken;
