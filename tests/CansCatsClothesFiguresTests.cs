@@ -85,12 +85,14 @@ namespace Tests
 		{
 			Play(3, "First");
 			Shoot();
-			Run("enter Cat1", "enter Cat1", "wait 0.3");
+			Run("enter Cat1 3 0 0", "enter Cat1 3 0 0", "wait 0.3");
 			Assert.True(Cat("Cat1").GetBool("close"));
 			Assert.False(Cat("Cat1").GetBool("hit"));
 			Run("wait 8.5");
 			Assert.Equal(500f, Points);
 			Assert.Equal("+ 500", Text("ScoringText1"));
+			// The score shows where the ball was, to the right of the camera, while the cat is left of it.
+			Assert.True(Obj("ScoringLabel1").transform.position.x > Obj("CameraProxymator").transform.position.x);
 
 			Run("wait 2");
 			Shoot();
