@@ -41,12 +41,22 @@ namespace Assets.Scripts.External
 
         }
 
-        /// <summary>
-        /// Handlers subscribed in OnEnable are never removed here, so enabling the component again
-        /// adds duplicate subscriptions.
-        /// </summary>
         internal void OnDisable()
         {
+            // The singletons may already be gone during scene teardown.
+            if (Singleton<PlaceSwitcher>.Instance != null)
+            {
+                Singleton<PlaceSwitcher>.Instance.PlaceLevelStarted -= OnPlaceLevelStarted;
+                Singleton<PlaceSwitcher>.Instance.PlaceAttemptStarted -= OnPlaceAttemptStarted;
+                Singleton<PlaceSwitcher>.Instance.PlaceAttemptEnded -= OnPlaceAttemptEnded;
+                Singleton<PlaceSwitcher>.Instance.PlaceEndOfLevel -= OnPlaceEndOfLevel;
+                Singleton<PlaceSwitcher>.Instance.ChooseLevelPhase -= OnChooseLevelPhase;
+            }
+            if (Singleton<GUISwitcher>.Instance != null)
+            {
+                Singleton<GUISwitcher>.Instance.PlayLastRecording -= PlayLastRecording;
+                Singleton<GUISwitcher>.Instance.AllStarsDisplayed -= RecordEolTable;
+            }
         }
 
         private void OnChooseLevelPhase()

@@ -99,7 +99,7 @@ namespace Assets.Scripts.Global
 				if (_androidPlatform) {
 					return _jo.Call<float>("getRotationRateY")*2f;
 				}
-				return Input.gyro.rotationRateUnbiased.x;
+				return Input.gyro.rotationRateUnbiased.y;
 			}
 		}
 	}

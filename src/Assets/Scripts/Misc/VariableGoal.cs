@@ -25,9 +25,9 @@ namespace Assets.Scripts.Misc
             _maxWidth = collider.bounds.size.z/transform.localScale.x;
 
             _maxWidth = _maxWidth + 1;
-            // The bars are sized for the largest possible goal: Diversity 0.1 adds 5%.
-            _maxHeight = _maxHeight* (1f + (Diversity/2));
-            _maxWidth = _maxWidth * (1f + (Diversity / 2));
+            // The bars are sized for the largest possible goal: Diversity 0.1 adds 10%.
+            _maxHeight = _maxHeight* (1f + Diversity);
+            _maxWidth = _maxWidth * (1f + Diversity);
             _width = 2 * Diversity;
 
             // One highlighter component is added to the player camera each time Awake runs.
