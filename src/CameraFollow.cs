@@ -333,10 +333,8 @@ public class CameraFollow : MonoBehaviour
 
 				// The path length is taken from the nearest waypoint to the last one, or to waypoint 0
 				// when going backward. Update uses it as the speed divisor.
-				actualDistance = Mathf.Abs((pathForwardDirection
-				                            	? branchWaypoints[actualBranch][branchWaypoints[actualBranch].Count - 1].GetCumulativeDistance(actualBranch)
-				                            	: branchWaypoints[actualBranch][0].GetCumulativeDistance(actualBranch))
-				                           - branchWaypoints[actualBranch][closestWayPointIndex].GetCumulativeDistance(actualBranch));
+				actualDistance = Mathf.Abs(branchWaypoints[actualBranch][pathForwardDirection ? branchWaypoints[actualBranch].Count - 1 : 0].GetCumulativeDistance(actualBranch)
+				                 - branchWaypoints[actualBranch][closestWayPointIndex].GetCumulativeDistance(actualBranch));
 
 				MyLogger.Info(string.Format("Current path distance is '{0}'", actualDistance));
 
