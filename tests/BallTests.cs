@@ -1,3 +1,4 @@
+using Assets.Scripts.GUI.InGame;
 using Assets.Scripts.FSM.Player;
 using UnityEngine;
 using Xunit;
@@ -86,6 +87,8 @@ namespace Tests
 			Run("release DribbleButton");
 			Assert.Equal("NullPanelState", PlaceSwitcher.Instance.PanelMove.StateMachine.ParallelState.GetType().Name);
 			Assert.False(PlaceSwitcher.Instance.PanelMove.GetComponent<BallDribble>().enabled);
+			Assert.True(PlaceSwitcher.Instance.PanelMove.Move.IsEnabled());
+			Assert.True(Active("Joystick"));
 		}
 
 		[Fact]
@@ -144,6 +147,21 @@ namespace Tests
 			Assert.False(Active("EolStars/Star4/spriteActive"));
 			Assert.True(Active("EolHighScore"));
 			Assert.Equal(3, GameMgr.Instance.Score.GetScorePlace(PlaceSwitcher.Instance.CurrentPlace.CurrentLevel).Stars);
+		}
+
+		[Fact]
+		public void AHudStarLostAndRestartedWhileFallingShowsInPlaceAtTheNextGoal()
+		{
+			Play(1, "First");
+			Goal();
+			Shoot();
+			Run("wait 8.1");
+			Assert.True(Logged("Audio Play ID_07"));
+			Run("click buttonMenu", "click buttonRestart");
+			Goal();
+			var star = Obj("HudStars/Star3").GetComponent<GuiStar>();
+			Assert.True(HudStar(3));
+			Assert.Equal(star.OriginalPosition, star.SpriteActive.transform.localPosition);
 		}
 
 		[Fact]

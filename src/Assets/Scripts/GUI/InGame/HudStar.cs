@@ -25,6 +25,7 @@ namespace Assets.Scripts.GUI.InGame
 
         public override void HideStar()
         {
+            CancelInvoke("WaitForEndOfParticleEffect");
             StartCoroutine(HideStarCoroutine());
         }
 
@@ -63,11 +64,14 @@ namespace Assets.Scripts.GUI.InGame
 
         public override void ShowStar()
         {
+            // A fall still running would carry the shown star off the screen.
+            iTween.Stop(SpriteActive);
             base.ShowStar();
         }
 
         public void ShowStarRaw()
         {
+            iTween.Stop(SpriteActive);
             SetToOriginalPlace();
             SpriteActive.SetActive(true);
         }

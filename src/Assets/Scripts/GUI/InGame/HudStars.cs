@@ -86,6 +86,11 @@ namespace Assets.Scripts.GUI.InGame
             {
                 // 0.1 s between stars; the first star also waits.
                 yield return new WaitForSeconds(0.1f);
+                // A later ShowStars with fewer stars ends the reveal at the new count.
+                if (i >= _actualCount)
+                {
+                    yield break;
+                }
                 _hudStars[i].ShowStar();
             }
         }

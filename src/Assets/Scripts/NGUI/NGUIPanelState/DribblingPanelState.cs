@@ -13,6 +13,7 @@ namespace Assets.Scripts.NGUI.NGUIPanelState
     internal class DribblingPanelState : IState<NGUIPanelMove>
     {
         private float _startTime;
+        private bool _moveWasEnabled;
 
         public void Enter(NGUIPanelMove panelMove)
         {
@@ -20,6 +21,7 @@ namespace Assets.Scripts.NGUI.NGUIPanelState
             
             // Movement controls are switched off while dribbling, and the player's stopping
             // distance grows by 10.
+            _moveWasEnabled = panelMove.Move.IsEnabled();
             panelMove.Move.Disable();
             panelMove.GetComponent<BallDribble>().enabled = true;
             Singleton<PlaceSwitcher>.Instance.playerCharacter.IncreaseStoppingDistance(10f);
@@ -39,8 +41,12 @@ namespace Assets.Scripts.NGUI.NGUIPanelState
 
         public void Exit(NGUIPanelMove panelMove)
         {
-            // Undoes Enter's ball and stopping-distance changes and reports the dribble's length
-            // in seconds to GameAnalytics.
+            // Undoes Enter's control, ball and stopping-distance changes and reports the dribble's
+            // length in seconds to GameAnalytics.
+            if (_moveWasEnabled)
+            {
+                panelMove.Move.Enable();
+            }
             panelMove.GetComponent<BallDribble>().enabled = false;
             Singleton<PlaceSwitcher>.Instance.playerCharacter.RevertStoppingDistance();
 
