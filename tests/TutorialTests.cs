@@ -32,9 +32,14 @@ namespace Tests
 
 			Run("wait 8");
 			Assert.Equal("follow \ninstructions!", Text("LetMeShowLabel"));
-			Run("press TouchPlace");
+			Run("wait 2.5");
+			Assert.Equal(1f, Obj("Step2Label").GetComponent<UILabel>().color.a);
+			Run("press TouchPlace", "wait 1");
 			Assert.Equal("AimingPanelState", PanelState);
-			Run("drag TouchReleasePlace 0 200", "release TouchReleasePlace");
+			Assert.Equal(1f, Obj("Step3Label").GetComponent<UILabel>().color.a);
+			Run("drag TouchReleasePlace 0 200", "wait 1");
+			Assert.Equal(1f, Obj("Step4Label").GetComponent<UILabel>().color.a);
+			Run("release TouchReleasePlace");
 			Assert.Equal("great!", Text("LetMeShowLabel"));
 			Assert.Equal(1, Kicks);
 			Assert.True(Logged("GA Design Tutorial:Ghost:Shooting:Finished"));

@@ -196,9 +196,12 @@ namespace Assets.Scripts.GUI.Tutorials
 			this._labelSequence4.AppendInterval(1.9f);
 			this._labelSequence = new Sequence(new SequenceParms().Loops(1));
 			this._labelSequence.Append(this._labelSequence1);
+			this._labelSequence.Append(this._labelSequence2);
+			this._labelSequence.Append(this._labelSequence3);
+			this._labelSequence.Append(this._labelSequence4);
 			// The padding makes the label sequence exactly as long as the main one, 18.1s, so both
 			// can be moved with the same GoTo positions.
-			this._labelSequence.AppendInterval(this._mainSequence.duration - this._labelSequence1.duration);
+			this._labelSequence.AppendInterval(this._mainSequence.duration - this._labelSequence.duration);
 			this._durations = new float[4];
 			this._durations[0] = this._mainSequence1.duration;
 			this._durations[1] = this._mainSequence2.duration;
