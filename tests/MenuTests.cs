@@ -102,6 +102,8 @@ namespace Tests
 			Unibiller.CompletePurchaseForTest(purchase);
 			Assert.False(Globals.LITE);
 			Assert.DoesNotContain("buy full", Show());
+			Run("click MyReplaysButton");
+			Assert.Single(Engine.Log, l => l == "Everyplay Show");
 
 			Cheat();
 			Run("click ButtonEp01", "click SecondMinigameButton", "wait 3.1");

@@ -3,6 +3,7 @@ using Assets.Scripts.DependencyInjection.General.Single;
 using Assets.Scripts.DependencyInjection.PlatformDependent.Single.Store;
 using Assets.Scripts.NGUI;
 using Autofac;
+using System.Collections.Generic;
 using CustomPlayerPrefs.DependencyInjection.General.Single.Prefs.Modifiers.Utils;
 using UnityEngine;
 
@@ -56,6 +57,7 @@ namespace Assets.Scripts.GUI.MainMenu
         private bool _isCompletedEp06;
         private string _nextPlayEpisode;
         private UIDraggablePanel _draggablePanel;
+        private readonly HashSet<NguiSimpleButton> _wiredButtons = new HashSet<NguiSimpleButton>();
         
         private IStoreController _storeController;
         private ILeaderboardsController _leaderboardsController;
@@ -68,8 +70,8 @@ namespace Assets.Scripts.GUI.MainMenu
             // The key is set after Initialize, which already read the prefs.
             Di.Instance.Container.Resolve<ILockedToDeviceCryptor>().EncryptionKey = EncryptionKey;
             _storeController = Di.Instance.Container.Resolve<IStoreController>();
-            // The store calls Initialize again; each call adds more lambda handlers to the
-            // buttons, so one click can load more than once.
+            // The store calls Initialize again; each button gets its lambda handler only once, so
+            // one click loads once.
             _storeController.Initialize(Initialize);
 
             _draggablePanel = GetComponent<UIDraggablePanel>();
@@ -100,12 +102,15 @@ namespace Assets.Scripts.GUI.MainMenu
             LoadingEp06.SetActive(false);
 
             _nextPlayEpisode = "EP01";
-            ButtonEp01.ButtonClicked +=
-                () =>
-                {
-                    LoadLevel("EP01");
-                    LoadingEp01.SetActive(true);
-                };
+            if (_wiredButtons.Add(ButtonEp01))
+            {
+                ButtonEp01.ButtonClicked +=
+                    () =>
+                    {
+                        LoadLevel("EP01");
+                        LoadingEp01.SetActive(true);
+                    };
+            }
 
             
 
@@ -117,52 +122,67 @@ namespace Assets.Scripts.GUI.MainMenu
                 {
                     LockEp02.SetActive(false);
                     _nextPlayEpisode = "EP02";
-                    ButtonEp02.ButtonClicked +=
-                        () =>
-                        {
-                            LoadLevel("EP02");
-                            LoadingEp02.SetActive(true);
-                        };
+                    if (_wiredButtons.Add(ButtonEp02))
+                    {
+                        ButtonEp02.ButtonClicked +=
+                            () =>
+                            {
+                                LoadLevel("EP02");
+                                LoadingEp02.SetActive(true);
+                            };
+                    }
                     if (_isCompletedEp02 || Globals.LEVEL_UNLOCK)
                     {
                         LockEp03.SetActive(false);
                         _nextPlayEpisode = "EP03";
-                        ButtonEp03.ButtonClicked +=
-                            () =>
-                            {
-                                LoadLevel("EP03");
-                                LoadingEp03.SetActive(true);
-                            };
+                        if (_wiredButtons.Add(ButtonEp03))
+                        {
+                            ButtonEp03.ButtonClicked +=
+                                () =>
+                                {
+                                    LoadLevel("EP03");
+                                    LoadingEp03.SetActive(true);
+                                };
+                        }
                         if (_isCompletedEp03 || Globals.LEVEL_UNLOCK)
                         {
                             LockEp04.SetActive(false);
                             _nextPlayEpisode = "EP04";
-                            ButtonEp04.ButtonClicked +=
-                                () =>
-                                {
-                                    LoadLevel("EP04");
-                                    LoadingEp04.SetActive(true);
-                                };
+                            if (_wiredButtons.Add(ButtonEp04))
+                            {
+                                ButtonEp04.ButtonClicked +=
+                                    () =>
+                                    {
+                                        LoadLevel("EP04");
+                                        LoadingEp04.SetActive(true);
+                                    };
+                            }
                             if (_isCompletedEp04 || Globals.LEVEL_UNLOCK)
                             {
                                 LockEp05.SetActive(false);
                                 _nextPlayEpisode = "EP05";
-                                ButtonEp05.ButtonClicked +=
-                                    () =>
-                                    {
-                                        LoadLevel("EP05");
-                                        LoadingEp05.SetActive(true);
-                                    };
+                                if (_wiredButtons.Add(ButtonEp05))
+                                {
+                                    ButtonEp05.ButtonClicked +=
+                                        () =>
+                                        {
+                                            LoadLevel("EP05");
+                                            LoadingEp05.SetActive(true);
+                                        };
+                                }
                                 if (_isCompletedEp05 || Globals.LEVEL_UNLOCK)
                                 {
                                     LockEp06.SetActive(false);
                                     _nextPlayEpisode = "EP06";
-                                    ButtonEp06.ButtonClicked +=
-                                        () =>
-                                        {
-                                            LoadLevel("EP06");
-                                            LoadingEp06.SetActive(true);
-                                        };
+                                    if (_wiredButtons.Add(ButtonEp06))
+                                    {
+                                        ButtonEp06.ButtonClicked +=
+                                            () =>
+                                            {
+                                                LoadLevel("EP06");
+                                                LoadingEp06.SetActive(true);
+                                            };
+                                    }
                                 }
                             }
                         }
@@ -179,10 +199,15 @@ namespace Assets.Scripts.GUI.MainMenu
                 BuyFullEp05.SetActive(true);
                 BuyFullEp06.SetActive(true);
                 // In lite builds the buttons for episodes 2 to 6 open the store.
+                ButtonEp02.ButtonClicked -= BuyFullVersionAction;
                 ButtonEp02.ButtonClicked += BuyFullVersionAction;
+                ButtonEp03.ButtonClicked -= BuyFullVersionAction;
                 ButtonEp03.ButtonClicked += BuyFullVersionAction;
+                ButtonEp04.ButtonClicked -= BuyFullVersionAction;
                 ButtonEp04.ButtonClicked += BuyFullVersionAction;
+                ButtonEp05.ButtonClicked -= BuyFullVersionAction;
                 ButtonEp05.ButtonClicked += BuyFullVersionAction;
+                ButtonEp06.ButtonClicked -= BuyFullVersionAction;
                 ButtonEp06.ButtonClicked += BuyFullVersionAction;
             }
             else
@@ -202,11 +227,17 @@ namespace Assets.Scripts.GUI.MainMenu
             }
 
             // Reads _nextPlayEpisode when clicked, so it uses the most recent Initialize.
-            PlayButton.ButtonClicked += () => PlayButtonLoadLevel(_nextPlayEpisode);
-            MyReplaysButton.ButtonClicked += () =>
+            if (_wiredButtons.Add(PlayButton))
             {
-                Everyplay.SharedInstance.Show();
-            };
+                PlayButton.ButtonClicked += () => PlayButtonLoadLevel(_nextPlayEpisode);
+            }
+            if (_wiredButtons.Add(MyReplaysButton))
+            {
+                MyReplaysButton.ButtonClicked += () =>
+                {
+                    Everyplay.SharedInstance.Show();
+                };
+            }
             
         }
 
