@@ -18,11 +18,13 @@ namespace Assets.Scripts.NGUI
         }
 
         /// <summary>
-        /// Hidden on every enable; only Show turns the widgets and collider back on.
+        /// Hidden on every enable; only Show, once the sign-in started here succeeds, turns the
+        /// widgets and collider back on.
         /// </summary>
         internal void OnEnable()
         {
             Hide();
+            Social.localUser.Authenticate(SocialCallback);
         }
 
         internal void OnDisable()
