@@ -16,17 +16,17 @@ namespace Assets.Scripts.GUI.InGame
 
         internal void OnEnable()
         {
-            // -1 forces the next ChangeNumber to redraw even when the value is 0.
-            DisplayedNumber = -1;
+            // A value no call can pass forces the next ChangeNumber to redraw whatever the value.
+            DisplayedNumber = int.MinValue;
         }
 
         public void ChangeNumber(int number)
         {
             // Values outside -99..99 are ignored and the old display stays.
-            if (number != DisplayedNumber && number > -100 && number < 100)
+            if ((number != DisplayedNumber || UnderParLabels.activeSelf) && number > -100 && number < 100)
             {
-                // DisplayedNumber holds the magnitude, so -5 and 5 compare equal and switching
-                // sign alone does not redraw the under-par labels.
+                // DisplayedNumber holds the magnitude, so -5 and 5 compare equal; the under-par
+                // labels still shown force the redraw that hides them.
                 DisplayedNumber = Mathf.Abs(number);
                 if (DisplayedNumber < 10)
                 {

@@ -78,8 +78,9 @@ namespace Assets.Scripts.GUI.InGame
 
         public bool IsVisible()
         {
-            // Shown labels are always reported visible, since only Hide clears Label.enabled.
-            return Label.enabled || TimeToDisappear - (Time.time - _showTime) > VisibilityThreshold;
+            // A shown label stops counting as visible in the last VisibilityThreshold seconds of
+            // its flight.
+            return Label.enabled && TimeToDisappear - (Time.time - _showTime) > VisibilityThreshold;
         }
 
         public void Hide()
