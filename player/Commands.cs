@@ -13,11 +13,11 @@ namespace Player
 
 		public static void Run(string line)
 		{
-			var a = line.Split(new[] {' ', '\t'}, StringSplitOptions.RemoveEmptyEntries);
-			if (a.Length == 0) return;
+			var words = line.Split(new[] {' ', '\t'}, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) return;
 			try
 			{
-				Execute(a);
+				Execute(words);
 			}
 			catch (Exception e)
 			{
@@ -49,10 +49,10 @@ namespace Player
 		}
 
 		// The ball arrives at NAME, plus the offset in NAME's local axes that the command's last three numbers give.
-		private static GameObject Arrive(string[] a, GameObject target)
+		private static GameObject Arrive(string[] words, GameObject target)
 		{
 			var ball = Ball();
-			ball.transform.position = target.transform.TransformPoint(a.Length > 4 ? new Vector3(F(a[2]), F(a[3]), F(a[4])) : Vector3.zero);
+			ball.transform.position = target.transform.TransformPoint(words.Length > 4 ? new Vector3(F(words[2]), F(words[3]), F(words[4])) : Vector3.zero);
 			return ball;
 		}
 
@@ -65,81 +65,81 @@ namespace Player
 			return q + (p - q).normalized * (ball.GetComponent<Collider>().bounds.size.x * 0.5f);
 		}
 
-		private static void Execute(string[] a)
+		private static void Execute(string[] words)
 		{
-			if (a[0] == "wait") Engine.Run(F(a[1]));
-			else if (a[0] == "show" && a.Length > 1) Show(Named(a[1]));
-			else if (a[0] == "show") Show();
-			else if (a[0] == "quit") Application.Quit();
+			if (words[0] == "wait") Engine.Run(F(words[1]));
+			else if (words[0] == "show" && words.Length > 1) Show(Named(words[1]));
+			else if (words[0] == "show") Show();
+			else if (words[0] == "quit") Application.Quit();
 			else
 			{
-				Engine.Deliver(() => Deliver(a));
+				Engine.Deliver(() => Deliver(words));
 				Engine.Step();
 			}
 		}
 
-		private static void Deliver(string[] a)
+		private static void Deliver(string[] words)
 		{
-			switch (a[0])
+			switch (words[0])
 			{
 				case "click":
 					_touch = new UICamera.MouseOrTouch {pos = new Vector2(Screen.width / 2f, Screen.height / 2f)};
-					Touch(Hit(a[1]));
+					Touch(Hit(words[1]));
 					_touch.current.SendMessage("OnClick");
 					break;
 				case "press":
 					_touch = new UICamera.MouseOrTouch {pos = new Vector2(Screen.width / 2f, Screen.height / 2f)};
-					Touch(Hit(a[1]));
+					Touch(Hit(words[1]));
 					_touch.pressed = _touch.current;
 					_touch.current.SendMessage("OnPress", true);
 					break;
 				case "release":
-					Touch(Named(a[1]));
+					Touch(Named(words[1]));
 					(_touch.pressed ?? _touch.current).SendMessage("OnPress", false);
 					break;
 				case "drag":
-					var delta = new Vector2(F(a[2]), F(a[3]));
-					Touch(Named(a[1]));
+					var delta = new Vector2(F(words[2]), F(words[3]));
+					Touch(Named(words[1]));
 					_touch.delta = delta;
 					_touch.pos += delta;
 					_touch.totalDelta += delta;
 					(_touch.pressed ?? _touch.current).SendMessage("OnDrag", delta);
 					break;
 				case "tilt":
-					Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3]));
+					Input.acceleration = new Vector3(F(words[1]), F(words[2]), F(words[3]));
 					break;
 				case "enter":
 				case "stay":
-					var trigger = Named(a[1]);
-					Engine.Trigger("OnTrigger" + char.ToUpper(a[0][0]) + a[0].Substring(1), trigger, Arrive(a, trigger));
+					var trigger = Named(words[1]);
+					Engine.Trigger("OnTrigger" + char.ToUpper(words[0][0]) + words[0].Substring(1), trigger, Arrive(words, trigger));
 					break;
 				case "exit":
-					Engine.Trigger("OnTriggerExit", Named(a[1]), Ball());
+					Engine.Trigger("OnTriggerExit", Named(words[1]), Ball());
 					break;
 				case "hit":
-					var target = Hit(a[1]);
+					var target = Hit(words[1]);
 					var ball = Ball();
 					var direction = (target.transform.position - ball.transform.position).normalized;
 					ball.transform.position = Against(ball, target);
-					Engine.Collide("OnCollisionEnter", ball, target, direction * (a.Length > 2 ? F(a[2]) : 5f));
+					Engine.Collide("OnCollisionEnter", ball, target, direction * (words.Length > 2 ? F(words[2]) : 5f));
 					break;
 				case "turn":
-					Named(a[1]).transform.eulerAngles = new Vector3(F(a[2]), F(a[3]), F(a[4]));
+					Named(words[1]).transform.eulerAngles = new Vector3(F(words[2]), F(words[3]), F(words[4]));
 					break;
 				case "break":
-					var joint = Named(a[1]).GetComponent<Joint>();
-					Named(a[1]).SendMessage("OnJointBreak", joint != null ? joint.breakForce : float.PositiveInfinity);
+					var joint = Named(words[1]).GetComponent<Joint>();
+					Named(words[1]).SendMessage("OnJointBreak", joint != null ? joint.breakForce : float.PositiveInfinity);
 					if (joint != null) UnityEngine.Object.Destroy(joint);
 					break;
 				case "state":
-					Named(a[1]).GetComponent<Animator>().SetState(string.Join(" ", a, 2, a.Length - 2));
+					Named(words[1]).GetComponent<Animator>().SetState(string.Join(" ", words, 2, words.Length - 2));
 					break;
 				case "pause":
 				case "resume":
-					Engine.Pause(a[0] == "pause");
+					Engine.Pause(words[0] == "pause");
 					break;
 				default:
-					throw new ArgumentException("unknown command " + a[0]);
+					throw new ArgumentException("unknown command " + words[0]);
 			}
 		}
 

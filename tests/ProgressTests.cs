@@ -14,7 +14,7 @@ using static Tests.Game;
 
 namespace Tests
 {
-	// Finishing episodes and the game, high scores, saved prefs, analytics, ads and recording (jobs 4, 5, 30-33).
+	// Finishing episodes and the game, high scores, saved prefs, analytics, ads and recording.
 	public class ProgressTests
 	{
 		// One kick that knocks every can of the level down.

@@ -26,7 +26,7 @@ namespace Player
 
 			var episodes = Obj("Episodes", main);
 			episodes.AddComponent<UIPanel>();
-			var panel = episodes.AddComponent<UIDraggablePanel>();
+			episodes.AddComponent<UIDraggablePanel>();
 			var items = episodes.AddComponent<MainMenuItems>();
 			items.LiteLabel = Label("LiteLabel", main, "Free edition").gameObject;
 			items.ScoreLabel = Label("ScoreLabel", main);
