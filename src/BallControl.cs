@@ -171,7 +171,7 @@ public class BallControl : MonoBehaviour
 
             // determine the move direction.
 
-            bool toFarthestDirection = (vStart.y - vEnd.y) < 0 ? true : false;
+            bool toFarthestDirection = (vStart.y - vEnd.y) < 0;
 
             // For example, with direction 250 and a denominator of 500, rotationValue is -0.5 and
             // the sideways component is (-50 + -500)/200 = -2.75.
@@ -222,45 +222,45 @@ public class BallControl : MonoBehaviour
         // Without a still point, the whole swipe is used up to its last sample.
         int index = (spinLastPointIndex < 0) ? listInput.Count - 1 : spinLastPointIndex;
         Vector2 vEnd = listInput[index].Position;
-        float A, division;
+        float intercept, slope;
 
         if (vStart.x == vEnd.x)
         {
             // A vertical chord would divide by zero, so a tiny denominator stands in and gives a
             // very steep slope.
-            division = (float) ((vStart.y - vEnd.y) / 0.000001);
+            slope = (float) ((vStart.y - vEnd.y) / 0.000001);
         }
         else 
         {
-            division = (float) ((vStart.y - vEnd.y) / (vStart.x - vEnd.x));
+            slope = (vStart.y - vEnd.y) / (vStart.x - vEnd.x);
         }
         
-        if (division == 0)
+        if (slope == 0)
         {
             // A zero slope would make the inverse below divide by zero, so it is nudged to a tiny
             // value.
-            division = (float) 0.000001;;
+            slope = 0.000001f;
         }
 
-        A = vStart.y - division * vStart.x;        
+        intercept = vStart.y - slope * vStart.x;        
         float totalCurving = 0;
 
         for (int i = 0; i < index; i++)
         {
-            InputControlStructure input = (InputControlStructure)listInput[i];
+            InputControlStructure input = listInput[i];
             // This is the x on the start-to-end chord at the point's y; the signed gap between
             // that x and the actual x adds up to the curving.
-            float x = (input.Position.y - A) / division;
+            float x = (input.Position.y - intercept) / slope;
             
             float currentCurving = x - input.Position.x;
             totalCurving += currentCurving;
         }
 
-        float divider = totalCurving / 200;
+        float scaledCurving = totalCurving / 200;
 
         // The curving is divided by 200 and clamped to magnitude 20, then divided by 200 again, so
         // spin lies within ±0.1; for example, a total of 1000 gives 5/200 = 0.025.
-        float sideSpin = Mathf.Sign(divider) * Mathf.Min(Mathf.Abs(divider), 20) / 200;
+        float sideSpin = Mathf.Sign(scaledCurving) * Mathf.Min(Mathf.Abs(scaledCurving), 20) / 200;
         return sideSpin;
     }
 

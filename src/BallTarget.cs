@@ -65,19 +65,19 @@ public class BallTarget : MonoBehaviour
 
         var spinVector = shootingObject.TransformDirection(new Vector3(-spinAmount, 0f, 0f));
 
-        // Despite its name this is the flight time to the line: distance over horizontal speed.
-        var blockingZoneStartZ = planeTargetDistance/totalXZShotVelocity;
-        var shortestPointSearchFrames = blockingZoneStartZ*(1/Time.fixedDeltaTime);
+        // This is the flight time to the line: distance over horizontal speed.
+        var flightTime = planeTargetDistance/totalXZShotVelocity;
+        var shortestPointSearchFrames = flightTime*(1/Time.fixedDeltaTime);
 
         // Side spin is applied once per physics step over that time and subtracted from the
         // straight-line prediction.
-        var targetX = (shootVelocity.x - spinVector.x * shortestPointSearchFrames) * blockingZoneStartZ;
-        var targetZ = (shootVelocity.z - spinVector.z * shortestPointSearchFrames) * blockingZoneStartZ;        
+        var targetX = (shootVelocity.x - spinVector.x * shortestPointSearchFrames) * flightTime;
+        var targetZ = (shootVelocity.z - spinVector.z * shortestPointSearchFrames) * flightTime;        
 
 		transform.position = new Vector3(shootingPoint.x + targetX, shootingPoint.y + height, shootingPoint.z + targetZ);
 
 
-        timeToImpact = blockingZoneStartZ;
+        timeToImpact = flightTime;
 		targetInitialized = true;
 	}
 

@@ -11,11 +11,11 @@ public class Bonuses : MonoBehaviour {
     void Awake()
     {
         // Includes this root transform, so it is also restored on Initialize.
-        Transform[] tr = GetComponentsInChildren<Transform>();
-        if (tr.Length > 0)
+        Transform[] transforms = GetComponentsInChildren<Transform>();
+        if (transforms.Length > 0)
         {
             dictPlacesInScene = new Dictionary<Transform, PlaceInScene>();
-            foreach (Transform t in tr)
+            foreach (Transform t in transforms)
             {
                 dictPlacesInScene.Add(t, new PlaceInScene(t));
             }
@@ -32,8 +32,8 @@ public class Bonuses : MonoBehaviour {
         {
             Transform t = pair.Key;
             PlaceInScene p = pair.Value;
-            t.position = pair.Value.position;
-            t.rotation = pair.Value.rotation;
+            t.position = p.position;
+            t.rotation = p.rotation;
             if (t.rigidbody != null)
                 t.rigidbody.Sleep();
         }

@@ -131,7 +131,7 @@ public class BoyBehaviour : GoalKeeper, IAnimatedCharacter, IGoalKeeper, IObserv
     {
         this.animator.SetBool(
           "GoalScored",
-          scoringInfo.Scored() ?  true : false);
+          scoringInfo.Scored());
     }
 
     public override void CatchBall()
@@ -260,7 +260,7 @@ public class BoyBehaviour : GoalKeeper, IAnimatedCharacter, IGoalKeeper, IObserv
 
         var delay = timeToImpact - delays[animationIndex];
 
-        Assets.Scripts.Global.MyLogger.Info(delays[animationIndex]);
+        MyLogger.Info(delays[animationIndex]);
 
         var animation = animations[animationIndex];
 
@@ -314,8 +314,8 @@ public class BoyBehaviour : GoalKeeper, IAnimatedCharacter, IGoalKeeper, IObserv
 
             this.animator.SetLookAtWeight(this.lookWeight);
             this.animator.SetLookAtPosition(ballPosition);
-            // Eases the look weight toward 1. In FixedUpdate deltaTime is the fixed step, so 0.02
-            // * 3 closes 6% of the gap per step.
+            // Eases the look weight toward 1. In FixedUpdate deltaTime is the fixed step, so 0.02 * 3
+            // closes 6% of the gap per step.
             this.lookWeight = Mathf.Lerp(this.lookWeight, 1.0f, Time.deltaTime * this.lookSmoother);
             if (currentBaseState.nameHash != IDLE_STATE)
             {

@@ -34,8 +34,8 @@ public class Breakable : MonoBehaviour
 
         // Every trigger under the intact object must report back to this node before any hit
         // arrives.
-        BreakableTrigger[] bt = mainObject.GetComponentsInChildren<BreakableTrigger>();
-        foreach (BreakableTrigger trigger in bt)
+        BreakableTrigger[] triggers = mainObject.GetComponentsInChildren<BreakableTrigger>();
+        foreach (BreakableTrigger trigger in triggers)
         {
             trigger.BreakableNode = this;
         }

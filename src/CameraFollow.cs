@@ -271,7 +271,7 @@ public class CameraFollow : MonoBehaviour
 						positions.Add(waypointScript);
 				}
 
-				var closestWayPointIndex = CloserWaypointIndex(currentPlayerPos, positions);
+				var closestWayPointIndex = ClosestWaypointIndex(currentPlayerPos, positions);
 				SetPathForwardDirection(closestWayPointIndex);
 				MyLogger.Info("Following path forward: " + pathForwardDirection);
 
@@ -294,10 +294,10 @@ public class CameraFollow : MonoBehaviour
 								     indexInActual < actualWaypointsPositions.Length;
 								     ++indexInActual, ++indexInBranch)
 								{
-										var transform = branchWaypoints[actualBranch][indexInBranch].transform;
-										actualWaypointsPositions[indexInActual] = transform.position;
+										var waypointTransform = branchWaypoints[actualBranch][indexInBranch].transform;
+										actualWaypointsPositions[indexInActual] = waypointTransform.position;
 
-										MyLogger.Info(transform.name);
+										MyLogger.Info(waypointTransform.name);
 								}
 						}
 						else
@@ -311,10 +311,10 @@ public class CameraFollow : MonoBehaviour
 								     indexInActual < actualWaypointsPositions.Length;
 								     ++indexInActual, --indexInBranch)
 								{
-										var transform = branchWaypoints[actualBranch][indexInBranch].transform;
-										actualWaypointsPositions[indexInActual] = transform.position;
+										var waypointTransform = branchWaypoints[actualBranch][indexInBranch].transform;
+										actualWaypointsPositions[indexInActual] = waypointTransform.position;
 
-										MyLogger.Info(transform.name);
+										MyLogger.Info(waypointTransform.name);
 								}
 						}
 
@@ -381,7 +381,7 @@ public class CameraFollow : MonoBehaviour
 		public void SetPathForwardDirectionFromClosestPoint()
 		{
 				Vector3 currentPlayerPos = PlaceSwitcher.Instance.playerCharacter.transform.position;
-				int closestWayPointIndex = CloserWaypointIndex(currentPlayerPos, positions);
+				int closestWayPointIndex = ClosestWaypointIndex(currentPlayerPos, positions);
 				SetPathForwardDirection(closestWayPointIndex);
 		}
 
@@ -394,7 +394,7 @@ public class CameraFollow : MonoBehaviour
 		/// Returns the branch index of the nearest waypoint, or -1 for an empty list. If the
 		/// nearest is the last one, the index drops by one so at least one segment remains ahead.
 		/// </summary>
-		private int CloserWaypointIndex(Vector3 actualPos, List<TweenPathWaypoint> waypoints)
+		private int ClosestWaypointIndex(Vector3 actualPos, List<TweenPathWaypoint> waypoints)
 		{
 				var actualClosest = -1.0f;
 				var actualIndex = -1;

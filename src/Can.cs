@@ -37,8 +37,8 @@ public class Can : MonoBehaviour
 	 /// </summary>
 	 void OnCollisionStay(Collision collisionInfo)
     {
-        var cInfo = collisionInfo.collider;
-        if (cInfo.CompareTag("Floor") || cInfo.CompareTag("HighFriction"))
+        var otherCollider = collisionInfo.collider;
+        if (otherCollider.CompareTag("Floor") || otherCollider.CompareTag("HighFriction"))
         {
             if (Mathf.Abs(rigidbody.velocity.x) < .025f)
             {

@@ -35,8 +35,8 @@ public class CansTrigger : GoalTrigger {
 
 	public override void OnDisable() {
 		base.OnDisable();
-		foreach (var canGroup in _cans) {
-			canGroup.CanWasPutDown -= OnCanWasPutDown;
+		foreach (var can in _cans) {
+			can.CanWasPutDown -= OnCanWasPutDown;
 		}
 	}
 	#endregion

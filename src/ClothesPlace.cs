@@ -135,9 +135,9 @@ public class ClothesPlace : TargetsPlace
         PlaceSwitcher.Instance.PanelMove.StateMachine.ChangeState(new StrikedBallPanelState(string.Empty));
     }
 
-    private void OnClothesCountUpdated(int catsLeft)
+    private void OnClothesCountUpdated(int clothesLeft)
     {
-        // Always uses the plural "clothes"; the parameter holds a clothes count despite its name.
-        GUISwitcher.Instance.ShowAdditionalLevelInfo(string.Format("{0} {1} left", catsLeft, "clothes"));
+        // Always uses the plural "clothes".
+        GUISwitcher.Instance.ShowAdditionalLevelInfo(string.Format("{0} {1} left", clothesLeft, "clothes"));
     }
 }

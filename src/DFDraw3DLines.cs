@@ -119,19 +119,19 @@ public class DFDraw3DLines : MonoBehaviour
             listInputPlayerPos.RemoveAt(listInputPlayerPos.Count - stayCount - 1);
             listInputBallPos.RemoveAt(listInputBallPos.Count - stayCount - 1);
 
-            int maxMouseDevitaion = 2;
-            float maxPlayerPosDevitation = playerPosStayTolerance;
-            float maxBallPosDevitation = ballPosStayTolerance;
+            int maxMouseDeviation = 2;
+            float maxPlayerPosDeviation = playerPosStayTolerance;
+            float maxBallPosDeviation = ballPosStayTolerance;
 
             isInputStay = true;
             // Compares the current touch against the latest stayCount samples, newest included;
             // any one outside a ±2 pixel box marks the finger as moving.
             for (int i = 0; i < stayCount; i++)
             {
-                if (touch.pos.x < listInput[listInput.Count - i - 1].x - maxMouseDevitaion ||
-                    touch.pos.x > listInput[listInput.Count - i - 1].x + maxMouseDevitaion ||
-                    touch.pos.y < listInput[listInput.Count - i - 1].y - maxMouseDevitaion ||
-                    touch.pos.y > listInput[listInput.Count - i - 1].y + maxMouseDevitaion)
+                if (touch.pos.x < listInput[listInput.Count - i - 1].x - maxMouseDeviation ||
+                    touch.pos.x > listInput[listInput.Count - i - 1].x + maxMouseDeviation ||
+                    touch.pos.y < listInput[listInput.Count - i - 1].y - maxMouseDeviation ||
+                    touch.pos.y > listInput[listInput.Count - i - 1].y + maxMouseDeviation)
                 {
                     isInputStay = false;
                     break;
@@ -143,10 +143,10 @@ public class DFDraw3DLines : MonoBehaviour
             // tolerance is playerPosStayTolerance in world units.
             for (int i = 0; i < stayCount; i++)
             {
-                if ((float)System.Math.Round(player.position.x,3) < listInputPlayerPos[listInputPlayerPos.Count - i - 1].x - maxPlayerPosDevitation ||
-                    (float)System.Math.Round(player.position.x, 3) > listInputPlayerPos[listInputPlayerPos.Count - i - 1].x + maxPlayerPosDevitation ||
-                    (float)System.Math.Round(player.position.z, 3) < listInputPlayerPos[listInputPlayerPos.Count - i - 1].z - maxPlayerPosDevitation ||
-                    (float)System.Math.Round(player.position.z, 3) > listInputPlayerPos[listInputPlayerPos.Count - i - 1].z + maxPlayerPosDevitation)
+                if ((float)System.Math.Round(player.position.x,3) < listInputPlayerPos[listInputPlayerPos.Count - i - 1].x - maxPlayerPosDeviation ||
+                    (float)System.Math.Round(player.position.x, 3) > listInputPlayerPos[listInputPlayerPos.Count - i - 1].x + maxPlayerPosDeviation ||
+                    (float)System.Math.Round(player.position.z, 3) < listInputPlayerPos[listInputPlayerPos.Count - i - 1].z - maxPlayerPosDeviation ||
+                    (float)System.Math.Round(player.position.z, 3) > listInputPlayerPos[listInputPlayerPos.Count - i - 1].z + maxPlayerPosDeviation)
                 {
                     isPlayerPosStay = false;
                     break;
@@ -158,10 +158,10 @@ public class DFDraw3DLines : MonoBehaviour
             // samples; y is ignored as for the player.
             for (int i = 0; i < stayCount; i++)
             {
-                if ((float)System.Math.Round(ballPos.x, 3) < listInputBallPos[listInputBallPos.Count - i - 1].x - maxBallPosDevitation ||
-                    (float)System.Math.Round(ballPos.x, 3) > listInputBallPos[listInputBallPos.Count - i - 1].x + maxBallPosDevitation ||
-                    (float)System.Math.Round(ballPos.z, 3) < listInputBallPos[listInputBallPos.Count - i - 1].z - maxBallPosDevitation ||
-                    (float)System.Math.Round(ballPos.z, 3) > listInputBallPos[listInputBallPos.Count - i - 1].z + maxBallPosDevitation)
+                if ((float)System.Math.Round(ballPos.x, 3) < listInputBallPos[listInputBallPos.Count - i - 1].x - maxBallPosDeviation ||
+                    (float)System.Math.Round(ballPos.x, 3) > listInputBallPos[listInputBallPos.Count - i - 1].x + maxBallPosDeviation ||
+                    (float)System.Math.Round(ballPos.z, 3) < listInputBallPos[listInputBallPos.Count - i - 1].z - maxBallPosDeviation ||
+                    (float)System.Math.Round(ballPos.z, 3) > listInputBallPos[listInputBallPos.Count - i - 1].z + maxBallPosDeviation)
                 {
                     isBallPosStay = false;
                     break;
@@ -211,7 +211,7 @@ public class DFDraw3DLines : MonoBehaviour
         var sideSpin = Singleton<PlaceSwitcher>.Instance.playerCharacter.GetComponent<BallControl>().CalculateSideSpin();
         // Side spin mapped through the shooting object's orientation gives a sideways drift vector
         // in world space; the minus sign flips the spin direction.
-        Vector3 offsetPerStep = shootingObject.TransformDirection(new Vector3(-sideSpin, 0, 0)); ;
+        Vector3 offsetPerStep = shootingObject.TransformDirection(new Vector3(-sideSpin, 0, 0));
 
         List<Vector3> points = new List<Vector3>();
         points.Add(startPoint);
@@ -279,12 +279,12 @@ public class DFDraw3DLines : MonoBehaviour
                 colors[i] = new Color(1, 1, 1, alpha);
             }
 
-            Vector3[] array = slicedPoints.ToArray();
+            Vector3[] newPoints = slicedPoints.ToArray();
 
             // Resize must come before assigning points3 so the line's vertex and colour buffers
             // match the new array length.
-            line3d.Resize(array.Length);
-            line3d.points3 = array;
+            line3d.Resize(newPoints.Length);
+            line3d.points3 = newPoints;
             line3d.SetColorsSmooth(colors);
             line3d.Draw3D();
         }

@@ -91,8 +91,8 @@ public class DFDrawLines : MonoBehaviour
     }
     public void Draw(UICamera.MouseOrTouch touch)
     {
-        Vector2 touch_pos = touch.pos;
-        touch_pos += offset;
+        Vector2 touchPos = touch.pos;
+        touchPos += offset;
 
 #pragma warning disable 612,618
         //***** Draw circles
@@ -101,7 +101,7 @@ public class DFDrawLines : MonoBehaviour
 
         // The difference is flipped when the touch is below its start, so the aim vector always
         // points upward from the ball marker.
-        Vector2 dif = touch_pos.y > firstTouchPos.y ? touch_pos - firstTouchPos : firstTouchPos - touch_pos;
+        Vector2 dif = touchPos.y > firstTouchPos.y ? touchPos - firstTouchPos : firstTouchPos - touchPos;
         // 700/450 × 2.54 ≈ 3.95 cm, converted to pixels, caps the length of the drag vector.
         float maxDistance = 700f / 450 * 2.54f;
         maxDistance = Globals.ConvertCmToPixels(maxDistance);
@@ -114,17 +114,17 @@ public class DFDrawLines : MonoBehaviour
         {
             // Side spin is scaled by -2000 to give a screen-space bend; the sign turns it to the
             // opposite side.
-            float _curveSpinTouchPosChange = Singleton<PlaceSwitcher>.Instance.playerCharacter.GetComponent<BallControl>().CalculateSideSpin()*200 * -10;
-            Vector2 _curveTouchPosChange = dif;
-            Vector2 _curveTouchEndDif = Geometry.GetSpinVector(_curveSpinTouchPosChange, ballTouchPos, ballTouchPos + _curveTouchPosChange);
+            float curveSpinTouchPosChange = Singleton<PlaceSwitcher>.Instance.playerCharacter.GetComponent<BallControl>().CalculateSideSpin()*200 * -10;
+            Vector2 curveTouchPosChange = dif;
+            Vector2 curveTouchEndDif = Geometry.GetSpinVector(curveSpinTouchPosChange, ballTouchPos, ballTouchPos + curveTouchPosChange);
 
             estimateLineCurvePoints = new Vector2[4];
             estimateLineCurvePoints[0] = ballTouchPos;
-            estimateLineCurvePoints[1] = _curveTouchEndDif;
+            estimateLineCurvePoints[1] = curveTouchEndDif;
             // The last two control points are the same end point, so the Bézier bends only through
             // the spin point.
-            estimateLineCurvePoints[2] = ballTouchPos + _curveTouchPosChange;
-            estimateLineCurvePoints[3] = ballTouchPos + _curveTouchPosChange;
+            estimateLineCurvePoints[2] = ballTouchPos + curveTouchPosChange;
+            estimateLineCurvePoints[3] = ballTouchPos + curveTouchPosChange;
         
             estimateLine.MakeCurve(estimateLineCurvePoints[0], estimateLineCurvePoints[1], estimateLineCurvePoints[2], estimateLineCurvePoints[3], estimateLineSegments);
             estimateLine.SetTextureScale(1);

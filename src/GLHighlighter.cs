@@ -250,20 +250,20 @@ public class GLHighlighter : MonoBehaviour
         float circleRotation = colorCoef * Mathf.PI;
 
         // Calculating color point entre green and red
-        Color color2;
-        Color color1;
+        Color innerColor;
+        Color outerColor;
         // Above 0.5 the rim fades from red to green with the centre full green; below it the
         // centre moves from red to green with a red rim; 0.5 gives pure red rim and pure green
         // centre.
         if (colorCoef > 0.5f)
         {
-            color1 = new Color(1f - (colorCoef - 0.5f) * 2, (colorCoef - 0.5f) * 2, 0, 0.5f);
-            color2 = new Color(0, 1, 0, 1);
+            outerColor = new Color(1f - (colorCoef - 0.5f) * 2, (colorCoef - 0.5f) * 2, 0, 0.5f);
+            innerColor = new Color(0, 1, 0, 1);
         }
         else
         {
-            color2 = new Color((0.5f - colorCoef) * 2, 1f - (0.5f - colorCoef) * 2, 0, 1);
-            color1 = new Color(1, 0, 0, 0.5f);
+            innerColor = new Color((0.5f - colorCoef) * 2, 1f - (0.5f - colorCoef) * 2, 0, 1);
+            outerColor = new Color(1, 0, 0, 0.5f);
         }
         for (int index = 0; index < segments; ++index)
         {
@@ -277,11 +277,11 @@ public class GLHighlighter : MonoBehaviour
             float redGreenColorMagnitude1 = tempCo1 * 0.5f + 0.5f;
             float redGreenColorMagnitude2 = tempSi1 * 0.5f + 0.5f;
 
-            GL.Color(color2);
+            GL.Color(innerColor);
             GL.TexCoord2(0.5f, 0.5f);
             GL.Vertex3(center.x, center.y, center.z);
 
-            GL.Color(color1);
+            GL.Color(outerColor);
             GL.TexCoord2(redGreenColorMagnitude1, redGreenColorMagnitude2);
             GL.Vertex3(pointX, center.y, pointZ);
 
@@ -296,7 +296,7 @@ public class GLHighlighter : MonoBehaviour
             redGreenColorMagnitude1 = tempCo1 * 0.5f + 0.5f;
             redGreenColorMagnitude2 = tempSi1 * 0.5f + 0.5f;
 
-            GL.Color(color1);
+            GL.Color(outerColor);
             GL.TexCoord2(redGreenColorMagnitude1, redGreenColorMagnitude2);
             GL.Vertex3(pointX, center.y, pointZ);
         }
@@ -312,21 +312,21 @@ public class GLHighlighter : MonoBehaviour
         float circleRotation = colorCoef * Mathf.PI;
 
         // Calculating color point entre green and red
-        Color color2;
-        Color color1;
+        Color innerColor;
+        Color outerColor;
         var isShotRaw = Singleton<PlaceSwitcher>.Instance.BallController.ShotRaw;
         // The ring is dimmer at 0.3 while aiming or on a raw shot, otherwise 0.7.
         float alpha = Singleton<GUISwitcher>.Instance.IsAiming() || isShotRaw ? 0.3f : 0.7f;
 
         if (colorCoef > 0.5f)
         {
-            color1 = new Color(1f - (colorCoef - 0.5f) * 2, (colorCoef - 0.5f) * 2, 0, alpha);
-            color2 = new Color(0, 1, 0, alpha);
+            outerColor = new Color(1f - (colorCoef - 0.5f) * 2, (colorCoef - 0.5f) * 2, 0, alpha);
+            innerColor = new Color(0, 1, 0, alpha);
         }
         else
         {
-            color2 = new Color((0.5f - colorCoef) * 2, 1f - (0.5f - colorCoef) * 2, 0, alpha);
-            color1 = new Color(1, 0, 0, alpha);
+            innerColor = new Color((0.5f - colorCoef) * 2, 1f - (0.5f - colorCoef) * 2, 0, alpha);
+            outerColor = new Color(1, 0, 0, alpha);
         }
         float tex1 = 1f;
         // Texture radius for inner vertices is the radius ratio, so the texture maps evenly across
@@ -340,10 +340,10 @@ public class GLHighlighter : MonoBehaviour
         {
             float theta = angle * index;
             float delta = angle;
-            GL.Color(color1);
+            GL.Color(outerColor);
             GL.TexCoord2(0.5f + Mathf.Cos(theta + circleRotation) * tex1 * 0.5f, 0.5f + Mathf.Sin(theta + circleRotation) * tex1 * 0.5f);
             GL.Vertex3(center.x + Mathf.Cos(theta) * radiusOuter, center.y, center.z + Mathf.Sin(theta) * radiusOuter);
-            GL.Color(color2);
+            GL.Color(innerColor);
             GL.TexCoord2(0.5f + Mathf.Cos(theta + circleRotation) * tex2 * 0.5f, 0.5f + Mathf.Sin(theta + circleRotation) * tex2 * 0.5f);
             GL.Vertex3(center.x + Mathf.Cos(theta) * radiusInner, center.y, center.z + Mathf.Sin(theta) * radiusInner);
         }

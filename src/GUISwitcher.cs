@@ -630,10 +630,10 @@ public class GUISwitcher : Singleton<GUISwitcher>
         int i = 1;
         foreach (KeyValuePair<string, float> separateScore in separateInfo)
         {
-            ScoringLabel actualScoringLabel = _scoringLabelController.GetScoringLabel(i);
+            ScoringLabel separateScoringLabel = _scoringLabelController.GetScoringLabel(i);
             // Keys are lowercased and values rounded. For example, "Bonus" with 12.6 becomes
             // "(bonus  +13)".
-            actualScoringLabel.Initialize(string.Format("({0}  +{1})", separateScore.Key.ToLower(), Mathf.Round(separateScore.Value)),
+            separateScoringLabel.Initialize(string.Format("({0}  +{1})", separateScore.Key.ToLower(), Mathf.Round(separateScore.Value)),
                                             position, i);
             i++;
         }
@@ -831,8 +831,7 @@ public class GUISwitcher : Singleton<GUISwitcher>
     {
         for (int i = 0; i < labelPlacesScore.Length; i++)
         {
-            ScorePlace cummScorePlace = PlaceSwitcher.Instance.GetScorePlaceLevelsTotals(i);
-            cumulativeScorePlaces[i] = cummScorePlace;
+            cumulativeScorePlaces[i] = PlaceSwitcher.Instance.GetScorePlaceLevelsTotals(i);
         }
     }
 

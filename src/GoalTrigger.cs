@@ -32,9 +32,9 @@ public class GoalTrigger : Observer
 			var sideScore = minVal + Mathf.Abs(ballLocal.x/boxSize.x);
 			// The vertical offset is signed, so a point below the centre lowers the factor below
 			// 1.
-			var beneathTheScore = minVal + ballLocal.y/boxSize.y;
+			var heightScore = minVal + ballLocal.y/boxSize.y;
 
-			var resultScore = sideScore*beneathTheScore;
+			var resultScore = sideScore*heightScore;
 			PlaceSwitcher.Instance.BallController.ScoringInfo.SetParam("coef", resultScore);
 			PlaceSwitcher.Instance.BallController.ScoringInfo.Position = ball.transform.position;
 		}

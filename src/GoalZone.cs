@@ -12,9 +12,9 @@ public class GoalZone : MonoBehaviour, IComparable<GoalZone>
 	private Rect zoneRectangle;
 	private Color originalColor;
 	
-	int IComparable<GoalZone>.CompareTo(GoalZone obj)
+	int IComparable<GoalZone>.CompareTo(GoalZone other)
 	{
-		return index.CompareTo(obj.index);
+		return index.CompareTo(other.index);
 	}
 
 	// Use this for initialization

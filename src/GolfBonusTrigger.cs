@@ -24,19 +24,19 @@ public class GolfBonusTrigger : BonusTrigger
 		{
 			if (!triggered)
 			{
-				BallController ball = PlaceSwitcher.Instance.BallController;
+				BallController ballController = PlaceSwitcher.Instance.BallController;
 
 				// The bonus is read and written back, so it adds to earlier bonuses; for example
 				// 500 with amount 1000 becomes 1500.
-				float currentBonus = ball.ScoringInfo.GetParam("bonuses");
+				float currentBonus = ballController.ScoringInfo.GetParam("bonuses");
 				float newBonus = currentBonus + amount;
-				ball.ScoringInfo.SetParam("bonuses", newBonus);
+				ballController.ScoringInfo.SetParam("bonuses", newBonus);
 
 				triggered = true;
 
 				MyLogger.Info(string.Format("Collecting golf bonus, currently have amount of '{0}' bonuses.", newBonus));
-            	PlaceSwitcher.Instance.BallController.ScoringInfo.Position = ball.Position;
-				ball.BonusUpdatedBallStatus();
+            	PlaceSwitcher.Instance.BallController.ScoringInfo.Position = ballController.Position;
+				ballController.BonusUpdatedBallStatus();
 			}
 
 		}

@@ -109,7 +109,7 @@ public class GolfPlace : Place
     public override void AttemptEnded(IBallScoringInfo ballScoringInfo)
     {
         base.AttemptEnded(ballScoringInfo);
-        // Deactivate camera follow for all places.. Helpful especially if respawn is done (BallStopped does not cover that case) or in case of EOG
+        // Deactivate camera follow for all places. Helpful especially if respawn is done (BallStopped does not cover that case) or in case of EOG
         CameraFollowOff();
         PlaceSwitcher.Instance.playerCharacter.StopFollow();
     }
@@ -157,7 +157,7 @@ public class GolfPlace : Place
 
     private void CameraFollowOff()
     {
-        // Raises the stopping distance by 4 so the player waits farther from the ball;
+        // Sets the stopping distance to 4 so the player waits farther from the ball;
         // CameraFollowOn reverts it.
         PlaceSwitcher.Instance.playerCharacter.IncreaseStoppingDistance(4);
     }

@@ -65,10 +65,10 @@ public class GyroMove : MonoBehaviour, IMove
 				// The curve is applied to the magnitude and the sign is restored, so the response
 				// is symmetric. The default curve doubles its input, so tilt 0.5 gives x = -1.5 ×
 				// 1 = -1.5.
-				var sigAxis = Mathf.Sign(axis);
-				var sigWin = Mathf.Sign(rollNormalized);
+				var axisSign = Mathf.Sign(axis);
+				var rollSign = Mathf.Sign(rollNormalized);
 				MovementAmountChanged(new Vector2(
-						-1.5f * sigAxis * accelerometerCurve.Evaluate(Mathf.Abs(axis)), 0.75f * sigWin * accelerometerCurve.Evaluate(Mathf.Abs(rollNormalized))));
+						-1.5f * axisSign * accelerometerCurve.Evaluate(Mathf.Abs(axis)), 0.75f * rollSign * accelerometerCurve.Evaluate(Mathf.Abs(rollNormalized))));
 		}
 
 		public void ResetGyro()

@@ -6,7 +6,7 @@ public class MovingBreakablePart : MonoBehaviour
     public int partIndex;
 
 
-	private PlaceInScene startupPlaceInParent;
+	private PlaceInScene startupPlaceInWorld;
 
 	private PlaceInScene localPlaceInParent;
 
@@ -14,7 +14,7 @@ public class MovingBreakablePart : MonoBehaviour
 	void Awake()
 	{
 		// Both the world pose and the local pose are stored; Reset writes both back.
-		startupPlaceInParent = new PlaceInScene(rigidbody.position, rigidbody.rotation);
+		startupPlaceInWorld = new PlaceInScene(rigidbody.position, rigidbody.rotation);
 		localPlaceInParent = new PlaceInScene(transform.localPosition, transform.localRotation);
 	}
 
@@ -27,8 +27,8 @@ public class MovingBreakablePart : MonoBehaviour
 
 	private void StopMovingAndReturnToBasePosition()
 	{
-		rigidbody.position = startupPlaceInParent.position;
-		rigidbody.rotation = startupPlaceInParent.rotation;
+		rigidbody.position = startupPlaceInWorld.position;
+		rigidbody.rotation = startupPlaceInWorld.rotation;
 		transform.localPosition = localPlaceInParent.position;
 		transform.localRotation = localPlaceInParent.rotation;
 

@@ -33,6 +33,6 @@ public class NGUICameraFocus : MonoBehaviour
 
     private BallWatcher.WatchType DetermineWatchType()
     {
-        return (BallWatcher.WatchType) (buttonChecked ? BallWatcher.WatchType.CameraFollow : BallWatcher.WatchType.BallPosition);
+        return buttonChecked ? BallWatcher.WatchType.CameraFollow : BallWatcher.WatchType.BallPosition;
     }
 }

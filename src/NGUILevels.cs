@@ -30,9 +30,9 @@ public class NGUILevels : MonoBehaviour
             _scheduleReset = false;
         }
         
-        var actual = Singleton<PlaceSwitcher>.Instance.CurrentPlace;
-        MyLogger.Info(string.Format("Loading disponible levels for place '{0}'", actual));
-        var scoreLevelsForSelectedPlace = Singleton<PlaceSwitcher>.Instance.playerCharacter.Score.GetScoreLevelsForPlace(actual);
+        var currentPlace = Singleton<PlaceSwitcher>.Instance.CurrentPlace;
+        MyLogger.Info(string.Format("Loading disponible levels for place '{0}'", currentPlace));
+        var scoreLevelsForSelectedPlace = Singleton<PlaceSwitcher>.Instance.playerCharacter.Score.GetScoreLevelsForPlace(currentPlace);
 
         levels = new GameObject[scoreLevelsForSelectedPlace.Count];
 
@@ -46,23 +46,23 @@ public class NGUILevels : MonoBehaviour
             // Six levels per row, 220 units apart, rows 200 lower each; level 8 (i = 7) sits at
             // (440, 0).
             var indexInRow = i%6;
-            var rowo = i/6;
-            levelGo.transform.localPosition = new Vector3(220f + 220*indexInRow, 200f - 200*rowo, 0);
+            var row = i/6;
+            levelGo.transform.localPosition = new Vector3(220f + 220*indexInRow, 200f - 200*row, 0);
             var level = levelGo.GetComponent<NGUILevel>();
 
             var scorePlace = scoreLevelsForSelectedPlace[i];
             level.Stars.ShowStars(scorePlace.Stars);
             level.StarsBackground.ShowStars(5);
 
-            int n = i + 1;
-            level.name = "NGUILevel" + n;
-            level.LevelNameLabel.text = "Level " + n;
+            int levelNumber = i + 1;
+            level.name = "NGUILevel" + levelNumber;
+            level.LevelNameLabel.text = "Level " + levelNumber;
             if (LevelsAtlas != null)
             {
                 level.FramePhoto.atlas = LevelsAtlas;
                 // Sprite names are zero-padded to two digits: level 3 uses "lvl03", level 12
                 // "lvl12".
-                level.FramePhoto.spriteName = n < 10 ? "lvl0" + n : "lvl" + n;
+                level.FramePhoto.spriteName = levelNumber < 10 ? "lvl0" + levelNumber : "lvl" + levelNumber;
                 level.FramePhoto.enabled = true;
             }
 

@@ -18,7 +18,7 @@ public class NGUITutorials : MonoBehaviour
     private List<PlaceTutorial> _placeTutorialsPlayableInEpMenuArray;
     private GhostTutorial[] _ghostTutorialsArray;
     private List<Level> _visitedTutorialLevels; 
-    private ITutorial _lastlyOpenedTutorial;
+    private ITutorial _lastOpenedTutorial;
 
     void Awake()
     {
@@ -78,7 +78,7 @@ public class NGUITutorials : MonoBehaviour
         {
             PlaceTutorial placeTutorial = _placeTutorialsPlayableInEpMenuArray[index];
             placeTutorial.gameObject.SetActive(true);
-            _lastlyOpenedTutorial = placeTutorial;
+            _lastOpenedTutorial = placeTutorial;
         }
         else
         {
@@ -107,7 +107,7 @@ public class NGUITutorials : MonoBehaviour
         {
             tutorial = _placeTutorials[level];
             tutorial.Show();
-            _lastlyOpenedTutorial = tutorial;
+            _lastOpenedTutorial = tutorial;
             providedBySceneTutorial = true;
         }
 
@@ -123,7 +123,7 @@ public class NGUITutorials : MonoBehaviour
             {
                 tutorial = _ghostTutorials[level];
                 tutorial.Show();
-                _lastlyOpenedTutorial = tutorial;
+                _lastOpenedTutorial = tutorial;
             }
         }
         return true;
@@ -143,7 +143,7 @@ public class NGUITutorials : MonoBehaviour
 
         ITutorial tutorial = _ghostTutorials[level];
         tutorial.Show();
-        _lastlyOpenedTutorial = tutorial;
+        _lastOpenedTutorial = tutorial;
     }
 
     /// <summary>
@@ -151,8 +151,8 @@ public class NGUITutorials : MonoBehaviour
     /// </summary>
     public void HideLastOpenedTutorial()
     {
-        if (_lastlyOpenedTutorial != null)
-            _lastlyOpenedTutorial.Hide();
+        if (_lastOpenedTutorial != null)
+            _lastOpenedTutorial.Hide();
     }
 
     /// <summary>

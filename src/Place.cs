@@ -290,7 +290,7 @@ public abstract class Place : MonoBehaviour, IPlace
         // Waypoints are sorted so the path order does not depend on hierarchy traversal order.
         Array.Sort(wp);
 
-        var wps = new Transform[(wp.Length)];
+        var wps = new Transform[wp.Length];
         for (int j = 0; j < wp.Length; j++)
         {
             wps[j] = wp[j].transform;
@@ -306,7 +306,7 @@ public abstract class Place : MonoBehaviour, IPlace
         // Same sorting as the forward path, applied to the "Backward" waypoints.
         Array.Sort(wp);
 
-        var wps = new Transform[(wp.Length)];
+        var wps = new Transform[wp.Length];
         for (int j = 0; j < wp.Length; j++)
         {
             wps[j] = wp[j].transform;

@@ -268,10 +268,10 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
         playerCharacter.StateMachine.ChangeState(new AllTutorialsPlayerState(false));
     }
 
-    private void GuiStartOfLevel(int level)
+    private void GuiStartOfLevel(int levelIndex)
     {
         // Setting this index selects the level that CurrentLevel returns.
-        CurrentPlace.CurrentLevelIndex = level;
+        CurrentPlace.CurrentLevelIndex = levelIndex;
         var levelObject = CurrentPlace.CurrentLevel;
         
         MyLogger.Info(string.Format("Starting level '{0}'", levelObject));
@@ -306,17 +306,17 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
         // other name forces a failed end that carries that video.
         if (videoName == string.Empty)
         {
-            var avgRating = GetTotalRatingMade();
+            var totalRating = GetTotalRatingMade();
        
-            MyLogger.Info("Forcing end of attempt with rating: " + avgRating);
-            if (avgRating >= Globals.MIN_STARS_TO_CONTINUE)
+            MyLogger.Info("Forcing end of attempt with rating: " + totalRating);
+            if (totalRating >= Globals.MIN_STARS_TO_CONTINUE)
             {
                 MyLogger.Info("Rating ok, it's possible to go to next level...");
                 playerCharacter.StateMachine.ChangeState(new EndOfLevelSuccessPlayerState());
             }
             else
             {
-                MyLogger.Info(string.Format("Rating '{0}' too low, not possible to go to next level", avgRating));
+                MyLogger.Info(string.Format("Rating '{0}' too low, not possible to go to next level", totalRating));
                 playerCharacter.StateMachine.ChangeState(new EndOfLevelFailedPlayerState(string.Empty));
             }
         }

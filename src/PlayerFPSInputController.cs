@@ -89,11 +89,11 @@ internal class PlayerFPSInputController : MonoBehaviour
 						var playerPos = PlaceSwitcher.Instance.PlayerCamera.transform.position;
 						var ballPos = PlaceSwitcher.Instance.BallRespawning.ActualBallController.Position;
 
-						var xyDistance = Vector2.Distance(new Vector2(playerPos.x, playerPos.z), new Vector2(ballPos.x, ballPos.z));
+						var xzDistance = Vector2.Distance(new Vector2(playerPos.x, playerPos.z), new Vector2(ballPos.x, ballPos.z));
 						// Within 0.5 units of the ball on the ground plane, forward movement is
 						// cut and only sideways and backward movement pass, so the player cannot
 						// walk through the ball.
-						directionVector = (xyDistance < 0.5) ? new Vector3(delta.x, 0, Mathf.Min(0f, delta.y)) : new Vector3(delta.x, 0, delta.y);
+						directionVector = (xzDistance < 0.5) ? new Vector3(delta.x, 0, Mathf.Min(0f, delta.y)) : new Vector3(delta.x, 0, delta.y);
 				}
 				else
 				{

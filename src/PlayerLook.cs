@@ -93,14 +93,14 @@ public class PlayerLook : MonoBehaviour
 
             // A transform's own forward in its local space is (0,0,1), so P1 below is the local
             // forward axis.
-            Vector3 angleY = cameraPositioner.transform.InverseTransformDirection(cameraPositioner.transform.forward);
+            Vector3 localForward = cameraPositioner.transform.InverseTransformDirection(cameraPositioner.transform.forward);
 
             Vector2 P1 = Vector2.zero, P2 = Vector2.zero;
             var isOnTop = false;
             var bLocalPosition = cameraPositioner.transform.InverseTransformPoint(lookPosition);
             var pLocalPosition = cameraPositioner.transform.InverseTransformPoint(transform.position);
 
-            P1 = new Vector2(angleY.z, angleY.x);
+            P1 = new Vector2(localForward.z, localForward.x);
             P2 = new Vector2(bLocalPosition.z, bLocalPosition.x) - new Vector2(pLocalPosition.z, pLocalPosition.x);
 
             float betaX = rotationX;
@@ -123,10 +123,10 @@ public class PlayerLook : MonoBehaviour
             rotationY = 0f;
             rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
 
-            P1 = new Vector2(angleY.z, angleY.y);
+            P1 = new Vector2(localForward.z, localForward.y);
             P2 = new Vector2(bLocalPosition.z, bLocalPosition.y) - new Vector2(pLocalPosition.z, pLocalPosition.y);
 
-            // This is positive when the look point is above the forward axis. It is negated at 132
+            // This is positive when the look point is above the forward axis. It is negated in genAngle below
             // because positive X Euler angles pitch down.
             float originalAngle = Mathf.Sign(P2.y - P1.y)*Vector2.Angle(P1, P2);
             float betaY = rotationY;
@@ -269,31 +269,31 @@ public class PlayerLook : MonoBehaviour
 
             case BallWatcher.WatchType.CameraAndHeading:
 
-                Vector3 bP = placeSwitcher.BallController.Position;
+                Vector3 ballPosition = placeSwitcher.BallController.Position;
 
                 // Keeping the positioner's height turns shootingObject only around the vertical
                 // axis.
-                shootingObject.transform.LookAt(new Vector3(bP.x, shootingObjectPositioner.position.y, bP.z));
+                shootingObject.transform.LookAt(new Vector3(ballPosition.x, shootingObjectPositioner.position.y, ballPosition.z));
 
                 if (triggerForLook == null)
                 {
                     
-                    lookPosition = new Vector3(bP.x, shootingObjectPositioner.position.y, bP.z);
+                    lookPosition = new Vector3(ballPosition.x, shootingObjectPositioner.position.y, ballPosition.z);
                     return;
                 }
 
-                Vector3 tP = triggerForLook.transform.position;
+                Vector3 triggerPosition = triggerForLook.transform.position;
 
-                Vector3 eP = placeSwitcher.playerCharacter.transform.InverseTransformPoint(bP);
+                Vector3 ballRelativeToPlayer = placeSwitcher.playerCharacter.transform.InverseTransformPoint(ballPosition);
 
                 // The midpoint is recomputed only while the ball is in front of the player.
-                if (eP.z > 0)
+                if (ballRelativeToPlayer.z > 0)
                 {
                     var maxX = 0.6f;
                     var maxY = 0.6f;
 
-                    var triggerViewport = (Vector2) Camera.main.WorldToViewportPoint(tP);
-                    var ballViewport = (Vector2) Camera.main.WorldToViewportPoint(bP);
+                    var triggerViewport = (Vector2) Camera.main.WorldToViewportPoint(triggerPosition);
+                    var ballViewport = (Vector2) Camera.main.WorldToViewportPoint(ballPosition);
                     
                     // Keeps the ball within 0.6 viewport units of the trigger on each axis.
                     // Example: trigger x 0.5, ball x 1.3 becomes 1.1, so the midpoint is 0.8.
@@ -305,14 +305,14 @@ public class PlayerLook : MonoBehaviour
                     // Uses the trigger's depth along the camera forward, so the point lies at the
                     // trigger's distance.
                     lookPosition = Camera.main.ViewportToWorldPoint(new Vector3(point.x, point.y,
-                        Camera.main.transform.InverseTransformPoint(tP).z));
+                        Camera.main.transform.InverseTransformPoint(triggerPosition).z));
                 }
 
                 break;
             case BallWatcher.WatchType.Heading:
-                bP = placeSwitcher.BallController.Position;
+                ballPosition = placeSwitcher.BallController.Position;
                 
-                shootingObject.transform.LookAt(new Vector3(bP.x, 1.5f, bP.z));
+                shootingObject.transform.LookAt(new Vector3(ballPosition.x, 1.5f, ballPosition.z));
                 
                 lookPosition = transform.forward;
 

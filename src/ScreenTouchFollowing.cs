@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ScreenTouchFollowing : MonoBehaviour {
     public GameObject trail;
-    private float foTimeStamp;
+    private float releaseTimeStamp;
     private GameObject trailInstance;
     private bool newTrail = true;
 
@@ -17,7 +17,7 @@ public class ScreenTouchFollowing : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Wait 2 s after release so the trail can fade before it is destroyed.
-        if(!newTrail && foTimeStamp < Time.time - 2.0f)
+        if(!newTrail && releaseTimeStamp < Time.time - 2.0f)
         {
             DestroyTrail();
         }
@@ -25,9 +25,9 @@ public class ScreenTouchFollowing : MonoBehaviour {
         if (trailInstance != null && newTrail)
         {
             Vector2 screenPos = Input.mousePosition;
-            Vector3 vec = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 1));
+            Vector3 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 1));
             // Placed 1 unit in front of the main camera.
-            transform.position = vec;
+            transform.position = worldPos;
         }
     }
 
@@ -38,16 +38,16 @@ public class ScreenTouchFollowing : MonoBehaviour {
             DestroyTrail();
         }
         Vector2 screenPos = Input.mousePosition;
-        Vector3 vec = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 1));
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 1));
         // Moved to the pointer first, so the trail starts where the press is.
-        transform.position = vec;
+        transform.position = worldPos;
         trailInstance = Instantiate(trail, transform.position, Quaternion.identity) as GameObject;
         trailInstance.transform.parent = transform;
         trailInstance.GetComponent<TrailRenderer>().enabled = true;
 	}
 
 	public void DisableTrailRenderer() {
-        foTimeStamp = Time.time;
+        releaseTimeStamp = Time.time;
         newTrail = false;
 	}
 

@@ -43,7 +43,7 @@ public class SquashTrigger : GoalTrigger
         }
     }
 
-	public override void Notify(IObservable observer)
+	public override void Notify(IObservable observable)
 	{
 		actualBallJumpsCount++;
 	}

@@ -53,12 +53,12 @@ public class StayTrigger : GoalTrigger, ITriggeredObject
 	{
 		MyLogger.Info("Goal scored by staying and sleeping in stay trigger.");
 
-		var ballGO = PlaceSwitcher.Instance.BallController;
-		ballGO.ScoringInfo.SetScored();
-		ballGO.ScoringInfo.SetParam("coef", ScoreCoef);
-		ballGO.ScoringInfo.AddParam("objectValueTrigger", 1);
-		ballGO.ScoringInfo.AddParam("hitItemsCount", 1);
-		ballGO.ScoringInfo.Position = ballGO.Position;
+		var ballController = PlaceSwitcher.Instance.BallController;
+		ballController.ScoringInfo.SetScored();
+		ballController.ScoringInfo.SetParam("coef", ScoreCoef);
+		ballController.ScoringInfo.AddParam("objectValueTrigger", 1);
+		ballController.ScoringInfo.AddParam("hitItemsCount", 1);
+		ballController.ScoringInfo.Position = ballController.Position;
 
 		// Resetting enterTime stops a new score while the ball stays inside.
 		enterTime = -1;

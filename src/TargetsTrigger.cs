@@ -51,7 +51,9 @@ public class TargetsTrigger : GoalTrigger
 		PlaceSwitcher.Instance.BallController.ScoringInfo.SetParam("extraTrigger", extraTriggerCoeficient);
 	}
 
-	public override void Notify(IObservable observable) {}public override IAttempt AttemptType()
+	public override void Notify(IObservable observable) {}
+
+	public override IAttempt AttemptType()
 	{
 		return new GoalAttempt(this);
 	}

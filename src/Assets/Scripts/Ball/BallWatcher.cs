@@ -1,7 +1,6 @@
 using UnityEngine;
 
 // Sits on the object "BallWatcher"; PlayerLook reads watchType to choose how the camera follows
-
 // the ball.
 public class BallWatcher : MonoBehaviour
 {

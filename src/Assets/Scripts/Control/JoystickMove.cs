@@ -85,7 +85,7 @@ namespace Assets.Scripts.Control
 
                                 // The drag is constrained to about 1 cm of screen in pixels before
                                 // it is scaled.
-                                _deltaMousePos = (Geometry.ComputeConstrainedVelocity(absoluteTouchPosition - _firstTouchPos, Globals.ConvertCmToPixels(1f)));
+                                _deltaMousePos = Geometry.ComputeConstrainedVelocity(absoluteTouchPosition - _firstTouchPos, Globals.ConvertCmToPixels(1f));
 
                                 Vector2 currentMouseMove = _deltaMousePos / 750.0f * 100 * Time.fixedDeltaTime;
                                 currentMouseMove = new Vector2(Globals.ConvertPixelsToCm(currentMouseMove.x), Globals.ConvertPixelsToCm(currentMouseMove.y)) * 50;

@@ -71,14 +71,14 @@ namespace Assets.Scripts.DependencyInjection
             platform = "Android";
 #endif
 
-            AutowireDependentClases(builder, "Assets.Scripts.DependencyInjection.PlatformDependent.Multi", platform);
-            AutowireDependentClases(builder, "Assets.Scripts.DependencyInjection.PlatformDependent.Single", platform);
+            AutowireDependentClasses(builder, "Assets.Scripts.DependencyInjection.PlatformDependent.Multi", platform);
+            AutowireDependentClasses(builder, "Assets.Scripts.DependencyInjection.PlatformDependent.Single", platform);
 
-            AutowireDependentClases(builder, "Assets.Scripts.DependencyInjection.PlatformDependent.Multi", "Editor");
-            AutowireDependentClases(builder, "Assets.Scripts.DependencyInjection.PlatformDependent.Single", "Editor");
+            AutowireDependentClasses(builder, "Assets.Scripts.DependencyInjection.PlatformDependent.Multi", "Editor");
+            AutowireDependentClasses(builder, "Assets.Scripts.DependencyInjection.PlatformDependent.Single", "Editor");
         }
 
-        private static void AutowireDependentClases(ContainerBuilder builder, string package, string identifier)
+        private static void AutowireDependentClasses(ContainerBuilder builder, string package, string identifier)
         {
                 builder.RegisterAssemblyTypes(typeof (Di).Assembly)
                     .Where(t => t.IsInNamespace(package) && t.Name.StartsWith(identifier))

@@ -61,7 +61,7 @@ namespace Assets.Scripts.DiFsm
         public void ChangeState<TE>()
             where TE : IDiState<T>
         {
-            var newState = (IDiState<T>) _stateFactory.CreateState<TE>();
+            IDiState<T> newState = _stateFactory.CreateState<TE>();
 
             MyLogger.Info(string.Format("Changing state from {0} to {1}", CurrentState, newState));
 

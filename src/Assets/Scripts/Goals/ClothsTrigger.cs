@@ -197,10 +197,10 @@ namespace Assets.Scripts.Goals
             transform.localScale = new Vector3(1, 1, 1);
             if (_clothGameObject != null)
             {
-                CollisionEvents checkCollisions = _clothGameObject.GetComponent<CollisionEvents>();
-                if (checkCollisions != null)
+                CollisionEvents collisionEvents = _clothGameObject.GetComponent<CollisionEvents>();
+                if (collisionEvents != null)
                 {
-                    checkCollisions.TriggerEnter -=
+                    collisionEvents.TriggerEnter -=
                         OnCollisionEventsTriggerEnter;
                 }
                 Destroy(_clothGameObject);
@@ -264,7 +264,7 @@ namespace Assets.Scripts.Goals
                 ball.ScoringInfo.SetParam("coef", ScoreCoef);
                 ball.ScoringInfo.SetParam("itemsCountCoef", 0);
                 // The object value grows with extraTriggerCoeficient; for example 0.5 adds 1.5.
-                ball.ScoringInfo.AddParam("objectValueTrigger", (1 + extraTriggerCoeficient) * 1);
+                ball.ScoringInfo.AddParam("objectValueTrigger", 1 + extraTriggerCoeficient);
                 ball.ScoringInfo.AddParam("hitItemsCount", 1);
                 ball.ScoringInfo.Position = ball.Position;
                 ball.BonusUpdatedBallStatus();

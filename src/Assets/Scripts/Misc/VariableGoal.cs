@@ -13,7 +13,7 @@ namespace Assets.Scripts.Misc
         private Vector3 _originalScale;
         private float _maxHeight;
         private float _maxWidth;
-        private float _width;
+        private float _lineWidth;
         private GlGoalHighlighter _glGoalHighlighter;
 
         void Awake()
@@ -28,7 +28,7 @@ namespace Assets.Scripts.Misc
             // The bars are sized for the largest possible goal: Diversity 0.1 adds 10%.
             _maxHeight = _maxHeight* (1f + Diversity);
             _maxWidth = _maxWidth * (1f + Diversity);
-            _width = 2 * Diversity;
+            _lineWidth = 2 * Diversity;
 
             // One highlighter component is added to the player camera each time Awake runs.
             _glGoalHighlighter = Singleton<PlaceSwitcher>.Instance.PlayerCamera.gameObject.AddComponent<GlGoalHighlighter>();
@@ -37,7 +37,7 @@ namespace Assets.Scripts.Misc
             _glGoalHighlighter.BarHeight = _maxHeight;
             _glGoalHighlighter.LeftBarPosition = transform.TransformPoint(-_maxWidth / 2, -_maxHeight / 2, 0);
             _glGoalHighlighter.RightBarPosition = transform.TransformPoint(_maxWidth / 2, -_maxHeight / 2, 0);
-            _glGoalHighlighter.LineWidth = _width;
+            _glGoalHighlighter.LineWidth = _lineWidth;
 
             _glGoalHighlighter.enabled = false;
         }
@@ -55,8 +55,8 @@ namespace Assets.Scripts.Misc
             // The scale factor lies in 1 ± Diversity: 0.9 to 1.1 with the default. Depth is left
             // unchanged.
             float diff = Random.Range(0f, 2 * Diversity);
-            float value = 1f - Diversity + diff;
-            transform.localScale =new Vector3(_originalScale.x * value, _originalScale.y * value, _originalScale.z);
+            float scaleFactor = 1f - Diversity + diff;
+            transform.localScale =new Vector3(_originalScale.x * scaleFactor, _originalScale.y * scaleFactor, _originalScale.z);
 
             AddGoalHighlighter();
         }

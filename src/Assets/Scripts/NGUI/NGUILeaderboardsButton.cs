@@ -63,9 +63,9 @@ namespace Assets.Scripts.NGUI
             // Falls back to 0 when the game manager has no score object yet.
             _totalScore = GameMgr.Instance.Score != null ? GameMgr.Instance.Score.GetTotalScore() : 0;
 
-            foreach (var renderer1 in _widgets)
+            foreach (var widget in _widgets)
             {
-                renderer1.enabled = true;
+                widget.enabled = true;
             }
 
             collider.enabled = true;

@@ -185,11 +185,11 @@ namespace Assets.Scripts.NGUI
             Vector2 currentPos = Touch.pos;
             // The cancel zone is a square reaching 0.762 cm each way from the start point, about
             // 1.5 cm across.
-            var trashold = Globals.ConvertCmToPixels(0.762f);
-            return currentPos.x > InputTouchPos.x - trashold &&
-                       currentPos.x < InputTouchPos.x + trashold &&
-                       currentPos.y > InputTouchPos.y - trashold &&
-                       currentPos.y < InputTouchPos.y + trashold;
+            var threshold = Globals.ConvertCmToPixels(0.762f);
+            return currentPos.x > InputTouchPos.x - threshold &&
+                       currentPos.x < InputTouchPos.x + threshold &&
+                       currentPos.y > InputTouchPos.y - threshold &&
+                       currentPos.y < InputTouchPos.y + threshold;
         }
 
         public void CancelShotAreaEvent(bool entering)

@@ -30,10 +30,10 @@ namespace Assets.Scripts.NGUI
             // left by 120 and the next frame ends the movement.
             if (_shiftAmount > 0)
             {
-                var tempLength = _shiftAmount;
-                _shiftAmount -= tempLength;
+                var shift = _shiftAmount;
+                _shiftAmount -= shift;
 
-                _uiDraggablePanel.MoveRelative(new Vector3(-tempLength, 0));
+                _uiDraggablePanel.MoveRelative(new Vector3(-shift, 0));
             }
             else
             {

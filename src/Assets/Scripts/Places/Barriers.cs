@@ -53,23 +53,23 @@ namespace Assets.Scripts.Places
 			{
 				if (barrierSide != transform)
 				{
-					Vector3 myScale = barrierSide.transform.localScale;
-					Vector3 myRotation = barrierSide.transform.localEulerAngles;
+					Vector3 sideScale = barrierSide.transform.localScale;
+					Vector3 sideRotation = barrierSide.transform.localEulerAngles;
 
-					float xScale;
+					float zScale;
 					// Sides rotated 0 or 180 degrees divide by the parent's z scale, all others by
 					// its x scale, so the world thickness stays ColliderWidth; with width 0.5 and
 					// parent scale 10 this gives 0.05.
-					if (myRotation.y == 0 || myRotation.y == 180)
+					if (sideRotation.y == 0 || sideRotation.y == 180)
 					{
-						xScale = ColliderWidth / transform.localScale.z;
+						zScale = ColliderWidth / transform.localScale.z;
 					}
 					else
 					{
-						xScale = ColliderWidth / transform.localScale.x;
+						zScale = ColliderWidth / transform.localScale.x;
 					}
 					float yScale = ColliderHeight / transform.localScale.y;
-					barrierSide.transform.localScale = new Vector3(myScale.x, yScale, xScale);
+					barrierSide.transform.localScale = new Vector3(sideScale.x, yScale, zScale);
 				}
 			}
 

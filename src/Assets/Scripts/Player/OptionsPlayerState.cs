@@ -11,12 +11,12 @@ namespace Assets.Scripts.Player
     /// </summary>
     public class OptionsPlayerState : IState<PlayerCharacter>
     {
-        private readonly bool _registerNumberOfUssages;
+        private readonly bool _registerNumberOfUsages;
         private const int MaximumRegisteredUsages = 3;
 
         public OptionsPlayerState(bool registerNumberOfUsages = false)
         {
-            _registerNumberOfUssages = registerNumberOfUsages;
+            _registerNumberOfUsages = registerNumberOfUsages;
         }
 
         #region IState<PlayerCharacter>
@@ -25,7 +25,7 @@ namespace Assets.Scripts.Player
         {
             // When built with the flag set, this state never shows the options panel and hands
             // straight over to the minigame state.
-            if (_registerNumberOfUssages) {
+            if (_registerNumberOfUsages) {
                 entity.StateMachine.ChangeState (new MinigamePlayerState());
                 return;
             }

@@ -6,11 +6,10 @@ namespace Assets.Scripts.GUI.Animations
     {
         internal void Update()
         {
-            // Despite the name, this is degrees per frame: -10 degrees per second clockwise, e.g.
-            // -0.167 at 60 fps.
-            float rotationsPerMinute = -Time.deltaTime * 10;
+            // Degrees for this frame: -10 degrees per second clockwise, e.g. -0.167 at 60 fps.
+            float degreesThisFrame = -Time.deltaTime * 10;
 
-            transform.localEulerAngles += new Vector3(0, 0, rotationsPerMinute);
+            transform.localEulerAngles += new Vector3(0, 0, degreesThisFrame);
         }
     }
 }

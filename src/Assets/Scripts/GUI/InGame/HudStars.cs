@@ -56,12 +56,12 @@ namespace Assets.Scripts.GUI.InGame
 
             // Needs the old _actualCount, so it runs before the update below; the coroutine reads
             // its start value before its first yield.
-            HidStarsWithoutAnimation(count);
+            HideStarsWithoutAnimation(count);
             StartCoroutine("ShowStarsWithAnimationCoroutine", count);
             _actualCount = count;
         }
 
-        private void HidStarsWithoutAnimation(int count)
+        private void HideStarsWithoutAnimation(int count)
         {
             // Counts down from the old count; when stars increase this loop does nothing.
             for (int i = _actualCount - 1; i >= count; i--)

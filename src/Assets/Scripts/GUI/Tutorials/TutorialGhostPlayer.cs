@@ -31,7 +31,7 @@ namespace Assets.Scripts.GUI.Tutorials
 		private readonly Color _visibleColor = new Color(1f, 1f, 1f, 1f);
 		public UISprite TouchIconSprite;
 		public UISprite DontTouchIconSprite;
-		private Color _dontTouchOriginalColor;
+		private Color _step1LabelOriginalColor;
 		public UISprite[] VectorIcons;
 		private Vector3[] _vectorIconsPaths;
 		public UISprite TouchSign;
@@ -86,7 +86,7 @@ namespace Assets.Scripts.GUI.Tutorials
 			_touchPlaceElement.Dragging += TouchPlaceElementOnDragging;
 			// Read before Step1Label is made invisible below, so it captures the label's designed
 			// color. Step 1 later fades back to this color rather than plain white.
-			_dontTouchOriginalColor = Step1Label.color;
+			_step1LabelOriginalColor = Step1Label.color;
 		    Singleton<GUISwitcher>.Instance.ForceGuiRestartLevel();
 			TouchReleasePlaceSprite.gameObject.SetActive(true);
 			TouchPlaceSprite.color = _invisibleColor;
@@ -97,11 +97,9 @@ namespace Assets.Scripts.GUI.Tutorials
 			Step2Label.color = _invisibleColor;
 			Step3Label.color = _invisibleColor;
 			Step4Label.color = _invisibleColor;
-			UISprite[] vectorIcons = VectorIcons;
-			for (int i = 0; i < vectorIcons.Length; i++)
+			for (int i = 0; i < VectorIcons.Length; i++)
 			{
-				UISprite icon = vectorIcons[i];
-				icon.color = _invisibleColor;
+				VectorIcons[i].color = _invisibleColor;
 			}
 			TouchSign.color = _invisibleColor;
 			ReleaseSign.color = _invisibleColor;
@@ -180,7 +178,7 @@ namespace Assets.Scripts.GUI.Tutorials
 			this._mainSequence.AppendCallback(MainSequenceEnded);
 			this._mainSequence.AppendInterval(10f);
 			this._labelSequence1 = new Sequence(new SequenceParms().Loops(1));
-			this._labelSequence1.Append(HOTween.To(Step1Label, 0.1f, new TweenParms().Prop("color", _dontTouchOriginalColor)));
+			this._labelSequence1.Append(HOTween.To(Step1Label, 0.1f, new TweenParms().Prop("color", _step1LabelOriginalColor)));
 			this._labelSequence1.AppendInterval(1.8f);
 			this._labelSequence1.Append(HOTween.To(Step1Label, 0.1f, new TweenParms().Prop("color", _invisibleColor)));
 			this._labelSequence2 = new Sequence(new SequenceParms().Loops(1));

@@ -24,7 +24,7 @@ namespace Assets.Scripts.GUI.Video
 
             // The start time is taken from the real-time clock, so scaled game time does not
             // affect the measured duration.
-            float currentTime = Time.realtimeSinceStartup;
+            float startTime = Time.realtimeSinceStartup;
             Design.NewEvent("Tutorial:Video:" + VideoFileName + ":Started");
             // On handheld platforms Unity pauses while a full-screen movie plays. Execution
             // resumes here only after playback ends or the player cancels it with input.
@@ -34,7 +34,7 @@ namespace Assets.Scripts.GUI.Video
 
             // The reported duration excludes the fixed one-second wait. For example, 31s elapsed
             // is reported as 30.
-            Design.NewEvent("Tutorial:Video:" + VideoFileName + ":Finished", Time.realtimeSinceStartup - currentTime - 1f);
+            Design.NewEvent("Tutorial:Video:" + VideoFileName + ":Finished", Time.realtimeSinceStartup - startTime - 1f);
             MyLogger.Info(string.Format("Closing tutorial with video file '{0}'...", VideoFileName));
 
             Singleton<PlaceSwitcher>.Instance.playerCharacter.StateMachine.HandleMessage(new Message(MessageType.CloseActualWindow));

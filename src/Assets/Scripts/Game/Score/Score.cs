@@ -179,8 +179,7 @@ namespace Assets.Scripts.Game.Score
 				goals += scorePlace.Goals;
 				bonuses += scorePlace.Bonuses;
 			}
-			var result = new ScorePlace { Points = points, Stars = stars, Goals = goals, Bonuses = bonuses };
-			return result;
+			return new ScorePlace { Points = points, Stars = stars, Goals = goals, Bonuses = bonuses };
 		}
 
 		public bool IsPlaceSuccesfullyCompleted(Place place) {

@@ -13,7 +13,7 @@ namespace Assets.Scripts.Minigames.Clothes
         private Transform _parentClothGroup;
         private InteractiveCloth _cloth;
 
-        private bool _isAttachementTeared;
+        private bool _isAttachmentTorn;
 
         void Awake()
         {
@@ -23,7 +23,7 @@ namespace Assets.Scripts.Minigames.Clothes
 
         void OnEnable()
         {
-            _isAttachementTeared = false;
+            _isAttachmentTorn = false;
             _clothOut = false;
         }
 
@@ -46,13 +46,13 @@ namespace Assets.Scripts.Minigames.Clothes
             {
                 yield return new WaitForSeconds(1f);
 
-                if (ClothAwayFromAttachement != null && !_clothOut && !_isAttachementTeared)
+                if (ClothAwayFromAttachement != null && !_clothOut && !_isAttachmentTorn)
                 {
-                    var clothVerticeLocal = transform.InverseTransformPoint(_cloth.vertices[0]);
-                    if (Mathf.Abs(clothVerticeLocal.x) > 1f || Mathf.Abs(clothVerticeLocal.y) > 1f || Mathf.Abs(clothVerticeLocal.z) > 1f)
+                    var clothVertexLocal = transform.InverseTransformPoint(_cloth.vertices[0]);
+                    if (Mathf.Abs(clothVertexLocal.x) > 1f || Mathf.Abs(clothVertexLocal.y) > 1f || Mathf.Abs(clothVertexLocal.z) > 1f)
                     {
                         MyLogger.Info("Cloth is considered teared", gameObject);
-                        _isAttachementTeared = true;
+                        _isAttachmentTorn = true;
                         ClothAwayFromAttachement();
                     }
                 }

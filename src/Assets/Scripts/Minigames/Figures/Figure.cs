@@ -16,7 +16,7 @@ namespace Assets.Scripts.Minigames.Figures
 
         private ConfigurableJoint _configurableJoint;
 
-        private bool _isJointManualyBroken;
+        private bool _isJointManuallyBroken;
 
         void Awake()
         {
@@ -55,7 +55,7 @@ namespace Assets.Scripts.Minigames.Figures
                 _configurableJoint.breakForce = 10000;
             }
 
-            _isJointManualyBroken = false;
+            _isJointManuallyBroken = false;
         }
 
         void OnCollisionEnter(Collision collision)
@@ -85,7 +85,7 @@ namespace Assets.Scripts.Minigames.Figures
 
         void FixedUpdate()
         {
-            if (!_isJointManualyBroken)
+            if (!_isJointManuallyBroken)
             {
                 // X tilt past BreakAngle either way breaks the joint, e.g. at 45 degrees tilts
                 // between 45 and 315 break it; 180 itself is not matched.
@@ -94,7 +94,7 @@ namespace Assets.Scripts.Minigames.Figures
                 {
                     Destroy(_configurableJoint);
                     OnManualJointBreak();
-                    _isJointManualyBroken = true;
+                    _isJointManuallyBroken = true;
                 }
             }
         }

@@ -28,9 +28,9 @@ namespace Assets.Scripts.Places.Place
             // Passing true includes inactive children, so hidden targets also count toward
             // completion.
             _triggeredObjects = CurrentLevel.Obstacles.gameObject.GetInterfaceComponentsInChildren<ITriggeredObject>(true);
-            foreach (ITriggeredObject jointTrigger in _triggeredObjects)
+            foreach (ITriggeredObject triggeredObject in _triggeredObjects)
             {
-                jointTrigger.Triggered += OnTriggered;
+                triggeredObject.Triggered += OnTriggered;
             }
             // Cleared after subscribing but before showing the count, so the label starts at the
             // full total.
@@ -38,9 +38,9 @@ namespace Assets.Scripts.Places.Place
             OnTargetsCountUpdated(_triggeredObjects.Length);
         }
 
-        private void OnTriggered(ITriggeredObject jointTrigger)
+        private void OnTriggered(ITriggeredObject triggeredObject)
         {
-            _setTriggered.Add(jointTrigger);
+            _setTriggered.Add(triggeredObject);
             MyLogger.Info(string.Format("Joint broken test {0} == {1}", _setTriggered.Count, _triggeredObjects.Length));
             // With no triggered objects the count is never reached, because nothing raises the
             // event.
@@ -63,9 +63,9 @@ namespace Assets.Scripts.Places.Place
             base.Clean();
             // Uses the array from the last Prepare; it is empty before the first Prepare, so Clean
             // is safe then.
-            foreach (ITriggeredObject jointTrigger in _triggeredObjects)
+            foreach (ITriggeredObject triggeredObject in _triggeredObjects)
             {
-                jointTrigger.Triggered -= OnTriggered;
+                triggeredObject.Triggered -= OnTriggered;
             }
         }
 
