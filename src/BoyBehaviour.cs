@@ -92,7 +92,7 @@ public class BoyBehaviour : GoalKeeper, IAnimatedCharacter, IGoalKeeper, IObserv
 
     internal void OnEnable()
     {
-        goalSectors = GoalSectorsFactory.Instance(goal);
+        goalSectors = GoalSectorsFactory.Create(goal);
         // Only a goalkeeper aligns the goal sectors to its own position.
         if (this.boyType == BoyType.GoalKeeper)
         {

@@ -490,7 +490,7 @@ public class GUISwitcher : Singleton<GUISwitcher>
             // DivideByZeroException.
             PlacesStars[i].ShowStars(achievedPlaceStars / scoreLevelCount);
 
-            bool placeReqCompleted = PlaceSwitcher.Instance.IsPlaceSuccesfullyCompleted(i);
+            bool placeReqCompleted = PlaceSwitcher.Instance.IsPlaceSuccessfullyCompleted(i);
 
             // The loop runs place 0 before place 1, and that order matters. Case 0 always locks
             // the third minigame, and case 1 may unlock it again when the second place is

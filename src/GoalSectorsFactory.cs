@@ -29,7 +29,7 @@ public class GoalSectorsFactory
 		_goalContainerYDiff = _goalZonesContainer.transform.position.y - goal.position.y;
 	}
 
-	public static GoalSectorsFactory Instance(Transform goal)
+	public static GoalSectorsFactory Create(Transform goal)
 	{
 		return new GoalSectorsFactory(goal);
 	}

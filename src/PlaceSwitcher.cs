@@ -83,8 +83,8 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
     
     internal void Awake()
     {
-        // The far clip plane is captured before any call to DisableCameraFrustrum shrinks it, so
-        // EnableCameraFrustrum can restore it.
+        // The far clip plane is captured before any call to DisableCameraFrustum shrinks it, so
+        // EnableCameraFrustum can restore it.
         _originalCameraFarClipPlane = Camera.main.farClipPlane;
     }
 
@@ -129,7 +129,7 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
 
     private void SetCameraToCentralPlace ()
     {
-        DisableCameraFrustrum();
+        DisableCameraFrustum();
 
 		MyLogger.Info("Beginning tween movement towards central place");
         playerCharacter.StateMachine.ChangeState(new TweenToMinigamePlayerState());
@@ -158,7 +158,7 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
     /// </summary>
     private void SetCameraToCentralPlaceAfterTween (bool episodeStart = false)
     {
-        DisableCameraFrustrum();
+        DisableCameraFrustum();
 
 		MyLogger.Info("Setting camera to central place");
 
@@ -192,7 +192,7 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
     
     private void BeginMinigame (int index)
     {
-        DisableCameraFrustrum();
+        DisableCameraFrustum();
         
         MyLogger.Info("Beginning tween movement towards minigame: " + index);
         playerCharacter.StateMachine.ChangeState(new TweenToMinigamePlayerState());
@@ -237,7 +237,7 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
 
     private void ChooseLevelAfterTween()
     {
-        DisableCameraFrustrum();
+        DisableCameraFrustum();
         CurrentPlace.Clean();
         
 		MyLogger.Info("Entering minigame levels menu: " + placeIndex);
@@ -283,7 +283,7 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
         // The high score is saved before the new level's attempts start changing LevelInfo.
         playerCharacter.Score.SaveHighScore();
 
-        EnableCameraFrustrum();
+        EnableCameraFrustum();
         SetCameraToCurrentPlace();
 
         if (PlaceLevelStarted != null)
@@ -602,9 +602,9 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
         return playerCharacter.Score.GetCumulativeScorePlaceForLevelsForPlace(places[index].GetComponent<Place>());
     }
 
-    public bool IsPlaceSuccesfullyCompleted(int index)
+    public bool IsPlaceSuccessfullyCompleted(int index)
     {
-        return playerCharacter.Score.IsPlaceSuccesfullyCompleted(places[index].GetComponent<Place>());
+        return playerCharacter.Score.IsPlaceSuccessfullyCompleted(places[index].GetComponent<Place>());
     }
 
     public bool IsBallInShootRange()
@@ -653,7 +653,7 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
     
     public Place CurrentPlace { get; private set; }
 
-    public void DisableCameraFrustrum()
+    public void DisableCameraFrustum()
     {
         playerCharacter.PlayerCamera.enabled = true;
 
@@ -662,7 +662,7 @@ public class PlaceSwitcher : Singleton<PlaceSwitcher>
         playerCharacter.PlayerCamera.farClipPlane = playerCharacter.PlayerCamera.nearClipPlane + 0.01f;
     }
 
-    public void EnableCameraFrustrum()
+    public void EnableCameraFrustum()
     {
         playerCharacter.PlayerCamera.enabled = true;
         

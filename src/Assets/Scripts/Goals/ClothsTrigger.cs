@@ -135,7 +135,7 @@ namespace Assets.Scripts.Goals
 
             // The coroutines are stopped by name, so the method names must stay the same as these
             // strings.
-            StopCoroutine("HideCothAndSetItOut");
+            StopCoroutine("HideClothAndSetItOut");
             StopCoroutine("InstantiateClothFromTemplate");
             if (_clothGameObject != null)
             {
@@ -238,7 +238,7 @@ namespace Assets.Scripts.Goals
                 // gone.
                 StopCoroutine("InstantiateClothFromTemplate");
                 _disappearing = true;
-                StartCoroutine("HideCothAndSetItOut");
+                StartCoroutine("HideClothAndSetItOut");
             }
         }
 
@@ -290,12 +290,12 @@ namespace Assets.Scripts.Goals
         }
         #endregion
 
-        private void ClothModelOnClothAwayFromAttachement()
+        private void ClothModelOnClothAwayFromAttachment()
         {
             PlaceSwitcher.Instance.BallController.ScoringInfo.AddParam("objectValueTrigger", 1);
         }
 
-        internal IEnumerator HideCothAndSetItOut()
+        internal IEnumerator HideClothAndSetItOut()
         {
             yield return new WaitForSeconds(DisappearDelay);
 

@@ -150,7 +150,7 @@ namespace Assets.Scripts.NGUI
                 {
                     StateMachine.HandleMessage(new Message(MessageType.Dragging));
 
-                    bool isInCancelArea = IsBallInCancelShotArea();
+                    bool isInCancelArea = IsTouchInCancelShotArea();
                     // Zone messages go out only when the touch crosses the zone edge, not on every
                     // drag.
                     if (isInCancelArea != _cancelShot)
@@ -180,7 +180,7 @@ namespace Assets.Scripts.NGUI
             GLHighlighter.enabled = false;
         }
 
-        public bool IsBallInCancelShotArea()
+        public bool IsTouchInCancelShotArea()
         {
             Vector2 currentPos = Touch.pos;
             // The cancel zone is a square reaching 0.762 cm each way from the start point, about

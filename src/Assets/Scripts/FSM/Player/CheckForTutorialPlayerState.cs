@@ -30,7 +30,7 @@ namespace Assets.Scripts.FSM.Player
             }
 
             // This runs after the nested ChangeState has already entered the next state.
-            UnitySharedLibrary.Global.Singleton<PlaceSwitcher>.Instance.EnableCameraFrustrum();
+            UnitySharedLibrary.Global.Singleton<PlaceSwitcher>.Instance.EnableCameraFrustum();
         }
         public void ExecuteUpdate(PlayerCharacter playerCharacter)
         {

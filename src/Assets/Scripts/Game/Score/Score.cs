@@ -182,7 +182,7 @@ namespace Assets.Scripts.Game.Score
 			return new ScorePlace { Points = points, Stars = stars, Goals = goals, Bonuses = bonuses };
 		}
 
-		public bool IsPlaceSuccesfullyCompleted(Place place) {
+		public bool IsPlaceSuccessfullyCompleted(Place place) {
 			var listScorePlaces = new List<ScorePlace>();
 			foreach (var kvp in _mapScorePlaces) {
 				var scoreLevelKey = kvp.Key;

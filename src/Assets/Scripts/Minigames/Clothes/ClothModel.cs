@@ -7,7 +7,7 @@ namespace Assets.Scripts.Minigames.Clothes
 {
     public class ClothModel : MonoBehaviour
     {
-        public event Action ClothAwayFromAttachement;
+        public event Action ClothAwayFromAttachment;
 
         private bool _clothOut;
         private Transform _parentClothGroup;
@@ -46,14 +46,14 @@ namespace Assets.Scripts.Minigames.Clothes
             {
                 yield return new WaitForSeconds(1f);
 
-                if (ClothAwayFromAttachement != null && !_clothOut && !_isAttachmentTorn)
+                if (ClothAwayFromAttachment != null && !_clothOut && !_isAttachmentTorn)
                 {
                     var clothVertexLocal = transform.InverseTransformPoint(_cloth.vertices[0]);
                     if (Mathf.Abs(clothVertexLocal.x) > 1f || Mathf.Abs(clothVertexLocal.y) > 1f || Mathf.Abs(clothVertexLocal.z) > 1f)
                     {
                         MyLogger.Info("Cloth is considered teared", gameObject);
                         _isAttachmentTorn = true;
-                        ClothAwayFromAttachement();
+                        ClothAwayFromAttachment();
                     }
                 }
             }

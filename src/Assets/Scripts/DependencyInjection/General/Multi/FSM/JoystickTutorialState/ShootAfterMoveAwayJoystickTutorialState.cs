@@ -59,7 +59,7 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
 
                 // A release inside the cancel area cancels the shot and leaves the state armed for
                 // another try.
-                if (!Singleton<PlaceSwitcher>.Instance.PanelMove.IsBallInCancelShotArea())
+                if (!Singleton<PlaceSwitcher>.Instance.PanelMove.IsTouchInCancelShotArea())
                 {
                     Singleton<GUISwitcher>.Instance.SimulatePanelMoveOnPress(false);
                     // Subscribed only when a shot fires. Removing an absent delegate in OnExit

@@ -36,7 +36,7 @@ namespace Assets.Scripts.DependencyInjection.General.Multi.FSM.JoystickTutorialS
             // A release inside the cancel area cancels the shot and keeps this state.
             if (isDown == false)
             {
-                if (!Singleton<PlaceSwitcher>.Instance.PanelMove.IsBallInCancelShotArea())
+                if (!Singleton<PlaceSwitcher>.Instance.PanelMove.IsTouchInCancelShotArea())
                 {
                     Singleton<GUISwitcher>.Instance.SimulatePanelMoveOnPress(false);
                     entity.StateMachine.ChangeState<ITutorialCompletedJoystickTutorialState>();
